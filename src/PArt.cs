@@ -1,0 +1,16 @@
+using ProtoBuf;
+using UnityEngine;
+
+/// <summary>
+/// A crystal entry kept in a Bag slot.
+/// </summary>
+[SerializeField][ProtoContract]
+public class PArt : PData
+{
+    [ProtoMember(1)]
+    public int id;
+    [ProtoMember(2)]
+    public int level;
+    [ProtoMember(3)]
+    public int grade; 
+}
