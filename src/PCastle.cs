@@ -8,4 +8,13 @@ using ProtoBuf;
     {
 	this.level = level;
     }
+
+    /// <summary>
+    /// Loading skips every constructor, so the castle joins the PItem registry here.
+    /// </summary>
+    public override void OnLoad()
+    {
+	base.OnLoad();
+	if (!PItem.GetAll().Contains(this)) PItem.GetAll().Add(this);
+    }
 }

@@ -2965,14 +2965,15 @@ public sealed class GameDataSerializer : TypeModel
         if (obj.GetType() != typeof(global::Bag)) TypeModel.ThrowUnexpectedSubtype(typeof(global::Bag), obj.GetType());
 
         global::PArt[] arts = obj.art;
-        // A null art array writes nothing and a bag with only null entries writes nothing either.
-        // Both load as a bag whose art array is null.
+        // A null art array writes nothing and loads as a bag whose art array is null.
         if (arts == null) return;
 
         foreach (global::PArt art in arts)
         {
-            // Null entries are dropped on write. An array {a, null, b} loads as {a, b}, so indices
-            // after a null shift down.
+            // Each slot is a group with an inner field 1, as for _pvpEnemies; an empty slot is an
+            // empty group, so slot positions are kept.
+            ProtoWriter.WriteFieldHeader(1, WireType.StartGroup, writer);
+            SubItemToken slotToken = ProtoWriter.StartSubItem(null, writer);
             if (art != null)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
@@ -2980,6 +2981,7 @@ public sealed class GameDataSerializer : TypeModel
                 GameDataSerializer.Write((global::PItem)art, writer);
                 ProtoWriter.EndSubItem(token, writer);
             }
+            ProtoWriter.EndSubItem(slotToken, writer);
         }
     }
     private static global::Bag Read(global::Bag obj, ProtoReader reader)
@@ -3009,8 +3011,6 @@ public sealed class GameDataSerializer : TypeModel
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             int artField;
                             // This inner loop mirrors the group-and-field-1 layout of _pvpEnemies.
-                            // Write, however, emits a length-delimited field 1 holding PItem data
-                            // directly, with no extra wrapper level.
                             while ((artField = reader.ReadFieldHeader()) > 0)
                             {
                                 if (artField == 1)

@@ -1,0 +1,72 @@
+// Unity's part: builds what the game's boot scene holds, with the values the scene would give each
+// component (scenes are not written, so this is their plainest working form).
+using UnityEngine;
+using Pathfinding;
+
+public static class BootScene
+{
+	public static Static Build()
+	{
+		// Built inactive so that every value is set before the first Awake, as a loaded scene does.
+		GameObject root = new GameObject("Static");
+		root.SetActive(false);
+		Static stat = root.AddComponent<Static>();
+		stat.Player = root.AddComponent<Player>();
+		stat.serializer = Resources.Load<Serializer>("data");
+		stat.Pathfinding = root.AddComponent<AstarPath>();
+
+		GameObject camera = new GameObject("Main Camera");
+		camera.tag = "MainCamera";
+		camera.AddComponent<Camera>();
+		stat.MainCamera = camera.AddComponent<GameCamera>();
+		camera.transform.parent = root.transform;
+
+		GameObject story = new GameObject("Story");
+		story.transform.parent = root.transform;
+		stat.story = story.AddComponent<GlobalMapManager>();
+		for (int e = 0; e < 3; e++)
+		{
+			GlobalMapManager.Episode episode = new GlobalMapManager.Episode();
+			for (int n = 0; n < 5; n++)
+			{
+				GameObject node = new GameObject("Node" + e + "_" + n);
+				node.transform.parent = story.transform;
+				node.transform.position = new Vector3(e * 20 + n * 4, 0, n * 3);
+				episode.pathNodes.Add(node.transform);
+			}
+			stat.story.episodes.Add(episode);
+		}
+
+		StandIn.SetField(stat, "guiPrefab", GUIView.BuildGUIPrefab());
+		StandIn.SetField(stat, "poolsPrefab", GUIView.BuildPoolsPrefab());
+
+		DataLoader loader = root.AddComponent<DataLoader>();
+		loader.DefaultProfile = string.Empty;
+		loader.DefaultScene = "NewCity";
+		root.AddComponent<Production>();
+		SoundManager sound = root.AddComponent<SoundManager>();
+		sound.exploreClipName = "Explore";
+		sound.battleClipName = "Battle";
+
+		GameObject loading = new GameObject("Loading");
+		loading.SetActive(false);
+		LoadingScene screen = loading.AddComponent<LoadingScene>();
+		StandIn.SetField(screen, "mainSlider", NewChild<UISlider>(loading, "MainBar"));
+		StandIn.SetField(screen, "secondSlider", NewChild<UISlider>(loading, "SecondBar"));
+		StandIn.SetField(screen, "particles", NewChild<ParticleSystem>(loading, "Particles"));
+		UIPanel panel = NewChild<UIPanel>(loading, "Panel");
+		panel.alpha = 1;
+		StandIn.SetField(screen, "panel", panel);
+
+		root.SetActive(true);
+		loading.SetActive(true);
+		return stat;
+	}
+
+	static T NewChild<T>(GameObject parent, string name) where T : Component
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// A building that takes part in battles on the side of its team.
+/// </summary>
+public class BattleBuilding : DamageDealer {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The projectile a ranged spell (SpellRangedData.bullet) fires.
+/// </summary>
+public class MagicBullet : MonoBehaviour {
+}

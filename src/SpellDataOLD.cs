@@ -1,0 +1,6 @@
+/// <summary>
+/// Older spell table; Player still has a field of this type, nothing reads it.
+/// </summary>
+public class SpellDataOLD
+{
+}

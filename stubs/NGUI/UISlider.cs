@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISlider (NGUI UI library): a progress bar the user can drag.
+public class UISlider : UIProgressBar
+{
+}
