@@ -15,15 +15,12 @@ public static class BootScene
 		stat.serializer = Resources.Load<Serializer>("data");
 		stat.Pathfinding = root.AddComponent<AstarPath>();
 
-		GameObject camera = new GameObject("Main Camera");
+		GameObject camera = NewChild<Camera>(root, "Main Camera").gameObject;
 		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
 		stat.MainCamera = camera.AddComponent<GameCamera>();
-		camera.transform.parent = root.transform;
 
-		GameObject story = new GameObject("Story");
-		story.transform.parent = root.transform;
-		stat.story = story.AddComponent<GlobalMapManager>();
+		stat.story = NewChild<GlobalMapManager>(root, "Story");
+		GameObject story = stat.story.gameObject;
 		for (int e = 0; e < 3; e++)
 		{
 			GlobalMapManager.Episode episode = new GlobalMapManager.Episode();

@@ -284,8 +284,8 @@ public class GUIManager : MonoBehaviour
 
 	/// <summary>
 	/// Sends an amount the player just got (from pos in the world) to its resource bar, which
-	/// tweens to the new total and pumps its icon. The amount is already in PPlayer.resources;
-	/// callers pass false for the last argument.
+	/// tweens to the new total and pumps its icon. The amount is already in PPlayer.resources; the
+	/// last argument (callers pass false) is not used by this view.
 	/// </summary>
 	public void SpawnResourceParticles(Vector3 pos, int amount, ResourceType type, bool fromScreen)
 	{

@@ -109,6 +109,7 @@ public class PPlayer : PData
             episodeProgress.Add(i, 0);
 
         savedScenarios = new Dictionary<string, PScenario>();
+        scenariosUnlock = new Dictionary<string, double>();
 
         tutorialComplete = new Dictionary<TutorialLines, bool>();
         // Every tutorial line starts incomplete, so newly added enum values are covered.
@@ -116,6 +117,9 @@ public class PPlayer : PData
             tutorialComplete[type] = false;
 
         name = string.Empty;
+        // Empty bags, as OnLoad sizes them.
+        bag = new Bag { art = new PArt[15] };
+        tbag = new Bag { art = new PArt[1] };
     }
 
     /// <summary>

@@ -44,6 +44,9 @@ public class WaveGenerator : MonoBehaviour {
 		get { return wave <= 0; }
 	}
 
+	/// <summary>
+	/// The last wave is on, or nothing is left to cover (a retreat sets spaceToCover to 0).
+	/// </summary>
 	public bool finalWave {
 		get { return spaceToCover <= 1; }
 	}

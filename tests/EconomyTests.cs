@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,78 @@ public class EconomyTests
 	}
 
 	/// <summary>
+	/// The started game (GUI and popups from the boot scene) with these resources; unit
+	/// definitions get a figure prefab, as the barrack shows one per unit.
+	/// </summary>
+	static void Started(int gold = 0, int gems = 0)
+	{
+		// As in a new process: a Static left by another test would make the boot's own one go.
+		Static.instance = null;
+		Boot.Start();
+		PPlayer.resources[ResourceType.Gold] = gold;
+		PPlayer.resources[ResourceType.Gem] = gems;
+		foreach (MeleeData m in Item.GetAll<MeleeData>())
+			if (m.prefab == null || m.prefab.Length == 0)
+				m.prefab = new GameObject[] { StandIn.Prefab(m.name + "Figure", null) };
+	}
+
+	static T Field<T>(object target, string name)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return (T)f.GetValue(target);
+		}
+		throw new MissingFieldException(target.GetType().Name, name);
+	}
+
+	static string Text(object target, string label)
+	{
+		return Field<UILabel>(target, label).text;
+	}
+
+	static bool Shown(object target, string field)
+	{
+		return Field<GameObject>(target, field).activeInHierarchy;
+	}
+
+	static bool Message(string text)
+	{
+		return Field<UILabel[]>(TextGUI.instance, "labels").Length > 0
+			&& Array.Exists(Field<UILabel[]>(TextGUI.instance, "labels"), delegate (UILabel l) { return l.gameObject.activeSelf && l.text == text; });
+	}
+
+	/// <summary>
+	/// Lets the popup's tweens end (its buttons work only when it stands still).
+	/// </summary>
+	static void Settle()
+	{
+		StandIn.Run(0.3f);
+	}
+
+	static GUIBarrackWindow OpenBarrack(int level = 1)
+	{
+		Barrack b = new GameObject("Barrack").AddComponent<Barrack>();
+		b.pData = new PBarrack { id = (int)ID.HumanCamp, level = level };
+		GUIManager.instance.SelectBuilding(b, false);
+		return GUIBarrackWindow.instance;
+	}
+
+	static PBarrack Current(GUIBarrackWindow window)
+	{
+		return window.currentBuilding.pData as PBarrack;
+	}
+
+	static GUIArtshopWindow OpenArtshop()
+	{
+		CityBuilding altar = new GameObject("Altar").AddComponent<CityBuilding>();
+		altar.pData = new PBuilding { id = BuildingId.ARTSHOP, level = 1 };
+		GUIManager.instance.SelectBuilding(altar, false);
+		return GUIArtshopWindow.instance;
+	}
+
+	/// <summary>
 	/// Runs a little over one tick.
 	/// </summary>
 	static void Tick()
@@ -77,7 +150,7 @@ public class EconomyTests
 		Assert.Equal(2, barrack.queue.Count);
 		Assert.Equal(2, barrack.queue[0].amount);
 		Assert.Equal(10 + 10 + 15, Production.GetTotalTrainingTime(barrack), 0);
-		Assert.Equal(2 * 2 * (sword.data as MeleeData).hireRoom + (crossbow.data as MeleeData).hireRoom, Production.GetBarrackUnitAmount(barrack));
+		Assert.Equal(2 * (sword.data as MeleeData).hireRoom + (crossbow.data as MeleeData).hireRoom, Production.GetBarrackUnitAmount(barrack));
 
 		Tick();
 		Assert.Empty(popped);
@@ -215,5 +288,284 @@ public class EconomyTests
 		Production.onTick += delegate () { ticks++; };
 		StandIn.Run(5.5f);
 		Assert.Equal(5, ticks);
+	}
+	// J15: with gold the unit's price at the player's grade is paid and one unit is queued; a
+	// cancelled unit gives its gold back.
+	[Fact]
+	public void BarrackBuysForGoldAndRefunds()
+	{
+		Started(gold: 35);
+		PPlayer.setLevel((int)ID.Swordman_Hire, 2);
+		CityMeleeData sword = Unit(ID.Swordman_Hire);
+		GUIBarrackWindow window = OpenBarrack();
+		PBarrack barrack = Current(window);
+
+		window.OrderUnit(sword);
+		window.OrderUnit(sword);
+		Assert.Equal(5, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(2, Amount(barrack.queue, ID.Swordman_Hire));
+		Assert.Equal(20, Production.GetTotalTrainingTime(barrack), 0);
+		Assert.Equal("Recruits 2/20", Text(window, "recruitsCapacityLabel"));
+
+		window.CancelUnit(sword);
+		Assert.Equal(20, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(1, Amount(barrack.queue, ID.Swordman_Hire));
+		// The head keeps training.
+		Assert.Equal(10, Production.GetTotalTrainingTime(barrack), 0);
+
+		window.CancelUnit(sword);
+		Assert.Equal(35, PPlayer.resources[ResourceType.Gold]);
+		Assert.Empty(barrack.queue);
+		Assert.Equal(0, barrack.finishTimestamp);
+	}
+
+	// Without gold the hire popup sells trained units at once for the gems of their gold and
+	// training time; +/- re-prices it.
+	[Fact]
+	public void BarrackSellsUnitsForGemsAndRepricesTheAmount()
+	{
+		Started(gold: 5, gems: 10);
+		CityMeleeData sword = Unit(ID.Swordman_Hire);
+		GUIBarrackWindow window = OpenBarrack();
+		PBarrack barrack = Current(window);
+		PopupGUI popup = PopupGUI.instance;
+
+		window.OrderUnit(sword);
+		Assert.True(Shown(popup, "unitRangeGameObject"));
+		Assert.Equal("Hire {re}1", Text(popup, "unitRangeButtonLabel"));
+		Settle();
+		popup.UnitRangePlus();
+		popup.UnitRangePlus();
+		// 30 gold (about 0.89 gems) and 30 s (about 0.32 gems).
+		Assert.Equal("Hire {re}2", Text(popup, "unitRangeButtonLabel"));
+		popup.UnitRangeConfirm();
+
+		Assert.Equal(8, PPlayer.resources[ResourceType.Gem]);
+		Assert.Equal(5, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(3, Amount(barrack.units, ID.Swordman_Hire));
+		Assert.Empty(barrack.queue);
+		Assert.Equal("Recruits 3/20", Text(window, "recruitsCapacityLabel"));
+	}
+
+	// Too few gems for the hire popup's price lead to the bank, and nothing is bought.
+	[Fact]
+	public void BarrackWithTooFewGemsLeadsToTheBank()
+	{
+		Started(gold: 0, gems: 0);
+		GUIBarrackWindow window = OpenBarrack();
+		PopupGUI popup = PopupGUI.instance;
+
+		window.OrderUnit(Unit(ID.Ironclad_Hire));
+		Settle();
+		popup.UnitRangeConfirm();
+		Settle();
+		Assert.Equal("Not enough gems", Text(popup, "resourceShortageTitleLabel"));
+		Assert.True(Shown(popup, "resourceShortageGameObject"));
+		Assert.Empty(Current(window).units);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Gem]);
+	}
+
+	// Finishing the queue costs the gems of its remaining time; the price follows the tick.
+	[Fact]
+	public void BarrackQueueFinishesForGems()
+	{
+		Started(gold: 1000, gems: 100);
+		CityMeleeData sword = Unit(ID.Swordman_Hire);
+		GUIBarrackWindow window = OpenBarrack();
+		PBarrack barrack = Current(window);
+		for (int i = 0; i < 10; i++)
+			window.OrderUnit(sword);
+		Assert.Equal(100, Production.GetTotalTrainingTime(barrack), 0);
+		// (100 s / 75) ^ 1.25 is about 1.43.
+		Assert.Equal(2, Production.GetTimeGemPrice(Production.GetTotalTrainingTime(barrack)));
+
+		window.CompleteQueue();
+		PopupGUI popup = PopupGUI.instance;
+		Assert.True(popup.finishNowIsPending);
+		Assert.Equal("Finish {re}2", Text(popup, "buyButtonLabel"));
+
+		// 70 s go by: the head and two more pop, the popup now asks the price of 70 s.
+		barrack.finishTimestamp -= 30;
+		Tick();
+		Assert.Equal(3, Amount(barrack.units, ID.Swordman_Hire));
+		Assert.Equal("Finish {re}1", Text(popup, "buyButtonLabel"));
+
+		Settle();
+		popup.Confirm();
+		Assert.Equal(99, PPlayer.resources[ResourceType.Gem]);
+		Assert.Equal(10, Amount(barrack.units, ID.Swordman_Hire));
+		Assert.Empty(barrack.queue);
+		Assert.Equal(0, barrack.finishTimestamp);
+		Assert.Equal("Recruits 10/20", Text(window, "recruitsCapacityLabel"));
+	}
+
+	// J12: lost islands pay a daily bonus at 04:00: the first look only sets the stamp, a passed
+	// stamp pays essence, tokens (as gems) and shards, then moves to the next 04:00.
+	[Fact]
+	public void LandBonusIsPaidOncePerDay()
+	{
+		Started();
+		PPlayer.pvpEnemies = new PvpInfo[22];
+		PPlayer.pvpEnemies[2] = new PvpInfo { udid = "a", elo = 100 };
+		PPlayer.pvpEnemies[4] = new PvpInfo { udid = "b", elo = -1 };
+		PPlayer.pvpEnemies[9] = new PvpInfo { udid = "c", elo = -1 };
+		PPlayer.pvpEnemies[20] = new PvpInfo { udid = "d", elo = -1 };
+		new PBuilding { id = 127, level = 1, pos = new Vector3(4, 0, 4) };
+
+		Assert.False(Player.pvpBonusReady);
+		double next = PPlayer.scenariosUnlock[Player.landBonusStamp];
+		Assert.True(next > Production.currentTimestamp && next <= Production.currentTimestamp + 24 * 3600);
+		Assert.Equal(4, DateTime.Now.AddSeconds(next - Production.currentTimestamp + 0.5).Hour);
+
+		PPlayer.scenariosUnlock[Player.landBonusStamp] = Production.currentTimestamp - 1;
+		Assert.True(Player.pvpBonusReady);
+		Player.collectPVPBonus();
+		// Essence 27 + 84 + 271, tokens 2, 4, 7, shards of slot 20.
+		Assert.Equal(382, PPlayer.resources[ResourceType.Essence]);
+		Assert.Equal(7, PPlayer.resources[ResourceType.Gem]);
+		Assert.Equal(2, PPlayer.resources[ResourceType.Shard]);
+		Assert.False(Player.pvpBonusReady);
+		Assert.True(PPlayer.scenariosUnlock[Player.landBonusStamp] > Production.currentTimestamp);
+
+		Player.collectPVPBonus();
+		Assert.Equal(382, PPlayer.resources[ResourceType.Essence]);
+	}
+
+	// J9: an unlocked episode waits 2 h (30 min for a negative level) from the clock.
+	[Fact]
+	public void UnlockedEpisodeWaitsFromTheClock()
+	{
+		Started();
+		Player player = Static.instance.Player;
+		player.unlockWait = new Vector2(1, 0);
+		player.unlockEpisode();
+		Assert.InRange(PPlayer.scenariosUnlock[ExploreSManager.getScenID(1, 0)] - Production.currentTimestamp, 2 * 3600 - 1, 2 * 3600);
+		Assert.Equal(Vector2.zero, player.unlockWait);
+
+		player.unlockWait = new Vector2(2, -1);
+		player.unlockEpisode();
+		Assert.InRange(PPlayer.scenariosUnlock[ExploreSManager.getScenID(2, -1)] - Production.currentTimestamp, 30 * 60 - 1, 30 * 60);
+	}
+
+	// J17: a normal craft pays 1000 gold and may fail; a failure charges the altar, which raises
+	// the chance and is kept over a restart.
+	[Fact]
+	public void CraftThatFailsChargesTheAltar()
+	{
+		Started(gold: 40000);
+		GUIArtshopWindow window = OpenArtshop();
+		Assert.Equal("Success 50%", Text(window, "craftProbabilityLabel"));
+
+		for (int i = 0; i < 40 && CrystalCraft.energyLevel == 0; i++)
+		{
+			int gold = PPlayer.resources[ResourceType.Gold];
+			window.Craft();
+			Assert.Equal(gold - 1000, PPlayer.resources[ResourceType.Gold]);
+			// A success: the crystal is destroyed to free the altar's slot.
+			if (PPlayer.tbag.art[0] != null)
+				window.Destroy();
+		}
+
+		Assert.Equal(1, CrystalCraft.energyLevel);
+		Assert.Null(PPlayer.tbag.art[0]);
+		Assert.Equal(3, CrystalCraft.eLimit);
+		Assert.Equal("Success 60%", Text(window, "craftProbabilityLabel"));
+
+		StandIn.Reset();
+		Assert.Equal(1, CrystalCraft.energyLevel);
+	}
+
+	// A premium craft never fails: gems buy a crystal in the altar's slot, the energy empties;
+	// while the slot is taken no craft is made or paid.
+	[Fact]
+	public void CraftThatSucceedsFillsTheAltarSlot()
+	{
+		Started(gems: 120);
+		PlayerPrefs.SetInt("CrystalEnergy", 2);
+		GUIArtshopWindow window = OpenArtshop();
+		Assert.Equal("Success 70%", Text(window, "craftProbabilityLabel"));
+
+		window.PremiumCraft();
+		Assert.Equal(70, PPlayer.resources[ResourceType.Gem]);
+		PArt crystal = PPlayer.tbag.art[0];
+		Assert.NotNull(crystal);
+		Assert.Equal(0, crystal.level);
+		Assert.IsType<ArtData>(Data.GetByID(crystal.id));
+		Assert.Contains(crystal, PItem.GetAll<PArt>());
+		Assert.Equal(0, CrystalCraft.energyLevel);
+		Assert.Equal("Success 50%", Text(window, "craftProbabilityLabel"));
+
+		window.PremiumCraft();
+		Assert.Equal(70, PPlayer.resources[ResourceType.Gem]);
+		Assert.Same(crystal, PPlayer.tbag.art[0]);
+		Assert.True(Message("The crystal bag is full"));
+	}
+
+	// A fully charged altar also asks a shard of a normal craft.
+	[Fact]
+	public void ChargedAltarCraftTakesAShard()
+	{
+		Started(gold: 1000);
+		PPlayer.resources[ResourceType.Shard] = 1;
+		PlayerPrefs.SetInt("CrystalEnergy", 4);
+		GUIArtshopWindow window = OpenArtshop();
+		Assert.Equal("1", Field<UILabel[]>(window, "craftResourcesLabels")[9].text);
+		Assert.Equal("Success 90%", Text(window, "craftProbabilityLabel"));
+
+		window.Craft();
+		Assert.Equal(0, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Shard]);
+		Assert.Equal(PPlayer.tbag.art[0] != null ? 0 : 4, CrystalCraft.energyLevel);
+	}
+
+	// Destroying a crystal gives essence for its rarity and half of what its upgrades took.
+	[Fact]
+	public void DestroyGivesTheCrystalsRemains()
+	{
+		Started();
+		GUIArtshopWindow window = OpenArtshop();
+		// Thorns is of rarity 1: 10 * 2, plus half of 40 and of 80 for levels 1 and 2.
+		PArt crystal = new PArt { id = (int)ID.Crystal_Thorns, level = 2 };
+		PPlayer.tbag.art[0] = crystal;
+		window.RefreshLabels();
+
+		window.Destroy();
+		Assert.Equal(80, PPlayer.resources[ResourceType.Essence]);
+		Assert.Null(PPlayer.tbag.art[0]);
+		Assert.DoesNotContain(crystal, PItem.GetAll<PArt>());
+		Assert.Equal("80", Field<UILabel[]>(window, "resourcesLabels")[8].text);
+	}
+
+	// Grading a crystal pays essence and raises its level; missing essence is offered for gems,
+	// the last level has no price.
+	[Fact]
+	public void GradeRaisesTheCrystalForEssence()
+	{
+		Started(gems: 5);
+		PArt crystal = new PArt { id = (int)ID.Crystal_Thorns, level = 0 };
+		PPlayer.bag.packCrystal(crystal, 0);
+		PPlayer.resources[ResourceType.Essence] = 30;
+		GUIArtshopWindow window = OpenArtshop();
+		InventorySlot slot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[0];
+		PopupGUI popup = PopupGUI.instance;
+		Assert.Equal(10, CrystalCraft.currentValue(Data.GetByID(crystal.id) as ArtData, crystal) * 2);
+		Assert.Equal(10, CrystalCraft.upgradedValue(Data.GetByID(crystal.id) as ArtData, crystal));
+
+		// 40 essence for level 1; 10 are missing and cost a gem.
+		window.ArtifactInfo(slot);
+		Assert.Equal("Upgrade {es}40", Text(popup, "upgradeButtonLabel"));
+		Settle();
+		popup.Confirm();
+		Assert.Equal("Buy {re}1", Text(popup, "buyButtonLabel"));
+		Assert.Equal("10", Field<UILabel[]>(popup, "missingResourcesLabels")[8].text);
+		Settle();
+		popup.Confirm();
+		Assert.Equal(1, crystal.level);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Essence]);
+		Assert.Equal(4, PPlayer.resources[ResourceType.Gem]);
+
+		crystal.level = 4;
+		Assert.Null(CrystalCraft.getUpgradePrice(crystal));
+		Assert.Equal(25, CrystalCraft.upgradedValue(Data.GetByID(crystal.id) as ArtData, crystal));
 	}
 }

@@ -1,17 +1,847 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+/// <summary>
+/// The GUI from the started game (J15 to J22, J27): the windows, popups, menus, messages, resource
+/// bars, floating elements and the unit list of the spawned view, through their own methods.
+/// </summary>
 public class GUITests
 {
-	[Fact]
-	public void Smoke()
+	//----------------------------------
+	// HELPERS
+	//----------------------------------
+
+	/// <summary>
+	/// The started game, past its loading screen (the first city load sends OnLevelWasLoaded,
+	/// which clears the messages), with resources set.
+	/// </summary>
+	static void Start(int gold = 0, int gems = 0)
 	{
 		Boot.Start();
-		StandIn.Run(1);
-		Assert.NotNull(PopupGUI.instance);
-		Assert.NotNull(GUIBarrackWindow.instance);
-		Assert.NotNull(FloatingGUI.instance);
+		StandIn.Run(3);
+		PPlayer.resources[ResourceType.Gold] = gold;
+		PPlayer.resources[ResourceType.Gem] = gems;
+	}
+
+	/// <summary>
+	/// A serialized (private) field of a GUI component, as the view filled it.
+	/// </summary>
+	static T Field<T>(object target, string name)
+	{
+		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null)
+				return (T)f.GetValue(target);
+		}
+		throw new MissingFieldException(target.GetType().Name, name);
+	}
+
+	static string Text(object target, string label)
+	{
+		return Field<UILabel>(target, label).text;
+	}
+
+	static bool Shown(object target, string field)
+	{
+		object o = Field<object>(target, field);
+		GameObject go = o as GameObject ?? ((Component)o).gameObject;
+		return go.activeInHierarchy;
+	}
+
+	static CityMeleeData Unit(ID id)
+	{
+		return Data.GetByID((int)id) as CityMeleeData;
+	}
+
+	static int Amount(List<PUnitStack> stacks, ID id)
+	{
+		PUnitStack s = stacks.Find(delegate (PUnitStack u) { return u.id == (int)id; });
+		return s != null ? s.amount : 0;
+	}
+
+	static T Building<T>(PBuilding pData) where T : CityBuilding
+	{
+		T b = new GameObject(typeof(T).Name).AddComponent<T>();
+		b.pData = pData;
+		return b;
+	}
+
+	static Barrack NewBarrack(int level = 1)
+	{
+		return Building<Barrack>(new PBarrack { id = (int)ID.HumanCamp, level = level });
+	}
+
+	/// <summary>
+	/// Lets the popup's open or close tweens end.
+	/// </summary>
+	static void Settle()
+	{
+		StandIn.Run(0.3f);
+	}
+
+	static void Click(Component button)
+	{
+		button.SendMessage("OnClick");
+	}
+
+	//----------------------------------
+	// J15 BARRACK WINDOW
+	//----------------------------------
+
+	// J15: a barrack's window lists the units, hires one for gold into the queue and refunds it.
+	[Fact]
+	public void BarrackWindowHiresForGoldAndCancels()
+	{
+		Start(gold: 100);
+		Barrack barrack = NewBarrack();
+		CityMeleeData sword = Unit(ID.Swordman_Hire);
+		GUIManager.instance.SelectBuilding(barrack, false);
+
+		GUIBarrackWindow window = GUIBarrackWindow.instance;
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("Barrack 1", GUIManager.scrollMenu.titleLabel.text);
+		Assert.Equal("Recruits 0/20", Text(window, "recruitsCapacityLabel"));
+		GUIItemList available = window.aUnitIcons;
+		Assert.Equal(Item.GetAll<CityMeleeData>().Count, available.list.Count);
+		UnitIcon swordIcon = (UnitIcon)available.list.Find(delegate (GUIItem i) { return ((UnitIcon)i).ut == sword; });
+
+		// The unit's icon click orders it: gold pays, it goes to the queue.
+		swordIcon.OnClick();
+		Assert.Equal(90, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(1, Amount(barrack.pData.queue, ID.Swordman_Hire));
+		Assert.Equal("Recruits 1/20", Text(window, "recruitsCapacityLabel"));
+		Assert.True(window.trainingMenuToggle.value);
+		Assert.Single(window.tUnitIcons.list);
+		Assert.Equal("+1", Field<UILabel>(window.tUnitIcons[0], "amountLabel").text);
+		StandIn.Step();
+		Assert.True(Shown(window.tUnitIcons[0], "progressBar"));
+
+		window.CancelUnit(sword);
+		Assert.Equal(100, PPlayer.resources[ResourceType.Gold]);
+		Assert.Empty(barrack.pData.queue);
+		Assert.Equal("Recruits 0/20", Text(window, "recruitsCapacityLabel"));
+		Assert.False(window.trainingMenuToggle.value);
+	}
+
+	// Without gold the hire popup sells trained units for gems; the amount is picked in the popup.
+	[Fact]
+	public void BarrackSellsTrainedUnitsForGemsWithoutGold()
+	{
+		Start(gold: 0, gems: 500);
+		Barrack barrack = NewBarrack();
+		CityMeleeData sword = Unit(ID.Swordman_Hire);
+		GUIManager.instance.SelectBuilding(barrack, false);
+
+		GUIBarrackWindow.instance.OrderUnit(sword);
+		PopupGUI popup = PopupGUI.instance;
+		Assert.True(Shown(popup, "unitRangeGameObject"));
+		Assert.Equal("Hire units", Text(popup, "unitRangeTitleLabel"));
+		Settle();
+		popup.UnitRangePlus();
+		popup.UnitRangePlus();
+		Assert.Equal("[00FF00]+3", Field<UILabel>(Field<UnitIcon>(popup, "unitRangeUnitIcon"), "amountLabel").text);
+		popup.UnitRangeConfirm();
+
+		Assert.Equal(3, Amount(barrack.pData.units, ID.Swordman_Hire));
+		Assert.Empty(barrack.pData.queue);
+		Assert.True(PPlayer.resources[ResourceType.Gem] < 500);
+		Assert.Equal("Recruits 3/20", Text(GUIBarrackWindow.instance, "recruitsCapacityLabel"));
+		Assert.Equal(3, barrack.transform.childCount);
+	}
+
+	// Dismissing takes units off the stack; the whole stack goes when all are dismissed.
+	[Fact]
+	public void BarrackDismissesUnits()
+	{
+		Start();
+		Barrack barrack = NewBarrack();
+		barrack.pData.units.Add(new PUnitStack { id = (int)ID.Swordman_Hire, amount = 4 });
+		GUIManager.instance.SelectBuilding(barrack, false);
+		StandIn.Step();
+
+		GUIBarrackWindow.instance.UnitDismiss(Unit(ID.Swordman_Hire));
+		PopupGUI popup = PopupGUI.instance;
+		Assert.Equal("Dismiss units", Text(popup, "unitRangeTitleLabel"));
+		Settle();
+		popup.UnitRangePlus();
+		popup.UnitRangeConfirm();
+		Assert.Equal(2, Amount(barrack.pData.units, ID.Swordman_Hire));
+		Assert.Equal("Recruits 2/20", Text(GUIBarrackWindow.instance, "recruitsCapacityLabel"));
+		Settle();
+
+		GUIBarrackWindow.instance.UnitDismiss(Unit(ID.Swordman_Hire));
+		Settle();
+		popup.UnitRangePlus();
+		popup.UnitRangeConfirm();
+		Assert.Empty(barrack.pData.units);
+	}
+
+	// A full barrack refuses the order with a message; finishing the queue costs gems.
+	[Fact]
+	public void FullBarrackRefusesAndQueueFinishesForGems()
+	{
+		Start(gold: 1000, gems: 500);
+		Barrack barrack = NewBarrack();
+		barrack.pData.units.Add(new PUnitStack { id = (int)ID.Swordman_Hire, amount = 18 });
+		GUIManager.instance.SelectBuilding(barrack, false);
+		GUIBarrackWindow window = GUIBarrackWindow.instance;
+
+		window.OrderUnit(Unit(ID.Swordman_Hire));
+		window.OrderUnit(Unit(ID.Swordman_Hire));
+		window.OrderUnit(Unit(ID.Ironclad_Hire)); // 3 room, 0 left
+		Assert.Equal(2, Amount(barrack.pData.queue, ID.Swordman_Hire));
+		Assert.Equal(0, Amount(barrack.pData.queue, ID.Ironclad_Hire));
+		Assert.Contains(Field<UILabel[]>(TextGUI.instance, "labels"), delegate (UILabel l) { return l.gameObject.activeSelf && l.text == "The barrack is full"; });
+
+		window.CompleteQueue();
+		PopupGUI popup = PopupGUI.instance;
+		Assert.True(popup.finishNowIsPending);
+		Assert.Equal("Not finished yet", Text(popup, "resourceShortageTitleLabel"));
+		Settle();
+		popup.Confirm();
+		Assert.Equal(20, Amount(barrack.pData.units, ID.Swordman_Hire));
+		Assert.Empty(barrack.pData.queue);
+		Assert.True(PPlayer.resources[ResourceType.Gem] < 500);
+	}
+
+	// The scroll's arrows go to the next built barrack (one at level 0 is skipped); the info
+	// button opens the unit's stats in the scroll, whose return button goes back to the barrack.
+	[Fact]
+	public void BarrackNavigationAndUnitInfo()
+	{
+		Start();
+		Barrack first = NewBarrack(), site = NewBarrack(0), second = NewBarrack(2);
+		GUIManager.instance.SelectBuilding(first, false);
+		GUIBarrackWindow window = GUIBarrackWindow.instance;
+		Assert.True(Shown(ScrollMenu.instance, "nextButton"));
+
+		window.ShowNextBarrack();
+		Assert.Same(second, GUIManager.instance.currentBuilding);
+		Assert.Equal("Barrack 3", GUIManager.scrollMenu.titleLabel.text);
+		Assert.Equal("Recruits 0/30", Text(window, "recruitsCapacityLabel"));
+		window.ShowNextBarrack();
+		Assert.Same(first, GUIManager.instance.currentBuilding);
+		window.ShowPrevBarrack();
+		Assert.Same(second, GUIManager.instance.currentBuilding);
+
+		CityMeleeData crossbow = Unit(ID.Crossbow_Hire);
+		window.UnitInfo(crossbow);
+		Assert.True(GUIInfoWindow.instance.gameObject.activeInHierarchy);
+		Assert.False(window.gameObject.activeInHierarchy);
+		Assert.Equal("Crossbowman", GUIManager.scrollMenu.titleLabel.text);
+		MeleeData m = crossbow.data as MeleeData;
+		int now = Mathf.CeilToInt(m.damage[0] / m.attackSpeed), next = Mathf.CeilToInt(m.damage[1] / m.attackSpeed);
+		StatProgress attack = (StatProgress)Field<GUIItemList>(GUIInfoWindow.instance, "statsList")[1];
+		Assert.Equal(now + " [5EC5EA]+ " + (next - now) + "[-]", Text(attack, "valueLabel"));
+		Assert.True(Shown(ScrollMenu.instance, "returnButton"));
+
+		ScrollMenu.instance.ReturnButton();
+		Assert.False(GUIInfoWindow.instance.gameObject.activeInHierarchy);
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("Barrack 3", GUIManager.scrollMenu.titleLabel.text);
+	}
+
+	// A unit leaving the queue at Production's tick shows at once in the open window.
+	[Fact]
+	public void UnitPopRefreshesTheOpenWindow()
+	{
+		Start(gold: 100);
+		Barrack barrack = NewBarrack();
+		GUIManager.instance.SelectBuilding(barrack, false);
+		GUIBarrackWindow window = GUIBarrackWindow.instance;
+		window.OrderUnit(Unit(ID.Swordman_Hire));
+		Assert.Single(window.tUnitIcons.list);
+
+		barrack.pData.finishTimestamp -= 60;
+		StandIn.Run(1.1f);
+		Assert.Equal(1, Amount(barrack.pData.units, ID.Swordman_Hire));
+		Assert.Empty(window.tUnitIcons.list);
+		Assert.False(window.trainingMenuToggle.value);
+		UnitIcon icon = (UnitIcon)window.aUnitIcons.list.Find(delegate (GUIItem i) { return ((UnitIcon)i).ut.ID == (int)ID.Swordman_Hire; });
+		Assert.Equal("1", Text(icon, "amountLabel"));
+		Assert.True(Shown(icon, "dismissButton"));
+		Assert.Equal(1, barrack.transform.childCount);
+	}
+
+	//----------------------------------
+	// J16 HERO WINDOW
+	//----------------------------------
+
+	static PHero NewHero(int level)
+	{
+		PHero hero = new PHero { id = (int)ID.Champion, level = level };
+		hero.bag.art = new PArt[6]; // as a loaded hero has
+		PHeroCamp camp = new PHeroCamp { id = (int)ID.HeroCamp, level = 1, hero = hero };
+		GUIManager.instance.SelectBuilding(Building<CityBuilding>(camp), false);
+		return hero;
+	}
+
+	// J16: the hero camp opens its hero; a crystal dragged from the bag onto the hero adds its bonus.
+	[Fact]
+	public void HeroWindowEquipsACrystalFromTheBag()
+	{
+		Start();
+		PArt crystal = new PArt { id = (int)ID.Crystal_Health };
+		PPlayer.bag.packCrystal(crystal, 0);
+		PHero hero = NewHero(2);
+
+		GUIHeroWindow window = GUIHeroWindow.instance;
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("Champion", PaperMenu.instance.titleLabel.text);
+		Assert.Equal("Level 2", Text(window, "levelLabel"));
+		MeleeData m = (hero.data as HeroData).data as MeleeData;
+		StatProgress defense = (StatProgress)Field<GUIItemList>(window, "statsList")[0];
+		Assert.Equal(m.maxHP[1] + " [5EC5EA]+ " + (m.maxHP[2] - m.maxHP[1]) + "[-]", Text(defense, "valueLabel"));
+
+		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[0];
+		EquipmentSlot heroSlot = Field<List<EquipmentSlot>>(window, "slots")[0];
+		bagSlot.OnDragStart();
+		Assert.False(bagSlot.icon.gameObject.activeSelf);
+		Assert.NotNull(UICursor.sprite);
+		heroSlot.OnDrop(bagSlot.gameObject);
+		bagSlot.OnDragEnd();
+
+		Assert.Same(crystal, hero.bag.art[0]);
+		Assert.Null(PPlayer.bag.art[0]);
+		Assert.Null(UICursor.sprite);
+		Assert.Same((Data.GetByID(crystal.id) as ArtData).icon[0], heroSlot.icon.sprite2D);
+		Assert.False(bagSlot.icon.gameObject.activeSelf);
+		int bonus = (Data.GetByID(crystal.id) as ArtData).value[0];
+		Assert.Equal((m.maxHP[1] + bonus) + " [5EC5EA]+ " + (m.maxHP[2] - m.maxHP[1]) + "[-]", Text(defense, "valueLabel"));
+	}
+
+	// The hero's slots open with his level (numArtSlots 1, 2, 2, 3, 4); a locked slot takes no drop.
+	[Fact]
+	public void HeroSlotsAreLockedByLevel()
+	{
+		Start();
+		PArt crystal = new PArt { id = (int)ID.Crystal_Attack };
+		PPlayer.bag.packCrystal(crystal, 0);
+		NewHero(1);
+		GUIHeroWindow window = GUIHeroWindow.instance;
+		List<EquipmentSlot> slots = Field<List<EquipmentSlot>>(window, "slots");
+
+		Assert.False(slots[0].locked);
+		Assert.True(slots[1].locked);
+		Assert.Equal("Level 2", Text(slots[1], "lockLabel"));
+		Assert.Equal("Level 4", Text(slots[2], "lockLabel"));
+		Assert.Equal("Level 5", Text(slots[3], "lockLabel"));
+		Assert.Equal(string.Empty, Text(slots[4], "lockLabel"));
+		Assert.True(Shown(slots[1], "lockObject"));
+		Assert.False(Shown(slots[0], "lockObject"));
+
+		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[0];
+		bagSlot.OnDragStart();
+		slots[1].OnDrop(bagSlot.gameObject);
+		bagSlot.OnDragEnd();
+		Assert.Same(crystal, PPlayer.bag.art[0]);
+		Assert.True(bagSlot.icon.gameObject.activeSelf);
+	}
+
+	//----------------------------------
+	// J17 CRYSTAL SHOP
+	//----------------------------------
+
+	static void OpenArtshop()
+	{
+		GUIManager.instance.SelectBuilding(Building<CityBuilding>(new PBuilding { id = BuildingId.ARTSHOP, level = 1 }), false);
+	}
+
+	// J17: a premium craft always gives a crystal for gems; destroying it gives its remains back.
+	[Fact]
+	public void ArtshopCraftsAndDestroysCrystals()
+	{
+		Start(gems: 500);
+		OpenArtshop();
+		GUIArtshopWindow window = GUIArtshopWindow.instance;
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("Altar level 1", PaperMenu.instance.titleLabel.text);
+		Assert.Equal("Success 50%", Text(window, "craftProbabilityLabel"));
+		Assert.Equal("Success 100%", Text(window, "premiumCraftProbabilityLabel"));
+		Assert.Equal("1000", Field<UILabel[]>(window, "craftResourcesLabels")[3].text);
+		Assert.Equal("50", Field<UILabel[]>(window, "premiumCraftResourcesLabels")[4].text);
+
+		window.PremiumCraft();
+		Assert.Equal(450, PPlayer.resources[ResourceType.Gem]);
+		PArt crystal = PPlayer.tbag.art[0];
+		Assert.NotNull(crystal);
+		InventorySlot destruction = Field<InventorySlot>(window, "destructionSlot");
+		Assert.Same((Data.GetByID(crystal.id) as ArtData).icon[0], destruction.icon.sprite2D);
+		Assert.Equal("450", Field<UILabel[]>(window, "resourcesLabels")[4].text);
+
+		int remains = CrystalCraft.getRemains(crystal)[ResourceType.Essence];
+		window.Destroy();
+		Assert.Null(PPlayer.tbag.art[0]);
+		Assert.Equal(remains, PPlayer.resources[ResourceType.Essence]);
+		Assert.Equal(remains.ToString(), Field<UILabel[]>(window, "resourcesLabels")[8].text);
+		Assert.Null(destruction.icon.sprite2D);
+	}
+
+	// A normal craft costs 1000 gold and either gives a crystal or charges the altar.
+	[Fact]
+	public void ArtshopCraftForGoldSucceedsOrChargesTheAltar()
+	{
+		Start(gold: 1000);
+		OpenArtshop();
+		GUIArtshopWindow.instance.Craft();
+		Assert.Equal(0, PPlayer.resources[ResourceType.Gold]);
+		bool crafted = PPlayer.tbag.art[0] != null;
+		Assert.Equal(crafted ? 0 : 1, CrystalCraft.energyLevel);
+		Assert.Equal(crafted ? "Success 50%" : "Success 60%", Text(GUIArtshopWindow.instance, "craftProbabilityLabel"));
+	}
+
+	// Without gold the shortage panel lists what is missing and its gem price.
+	[Fact]
+	public void ArtshopCraftWithoutGoldShowsTheShortage()
+	{
+		Start(gold: 400);
+		OpenArtshop();
+		GUIArtshopWindow.instance.Craft();
+
+		PopupGUI popup = PopupGUI.instance;
+		Assert.True(Shown(popup, "resourceShortageGameObject"));
+		Assert.False(popup.finishNowIsPending);
+		Assert.Equal("Not enough resources", Text(popup, "resourceShortageTitleLabel"));
+		int gems = Mathf.CeilToInt(GamePricing.resPrice(ResourceType.Gold, 600));
+		Assert.Equal("Buy {re}" + gems, Text(popup, "buyButtonLabel"));
+		Assert.Equal("Buy the missing resources for " + gems + " " + GUIManager.BuildGemLabel(gems) + "?", Text(popup, "resourceShortageDescriptionLabel"));
+		UI2DSprite[] icons = Field<UI2DSprite[]>(popup, "missingResourcesIcons");
+		Assert.True(icons[3].gameObject.activeInHierarchy);
+		Assert.Equal("600", Field<UILabel[]>(popup, "missingResourcesLabels")[3].text);
+		Assert.False(icons[0].gameObject.activeInHierarchy);
+		Assert.Equal(400, PPlayer.resources[ResourceType.Gold]);
+	}
+
+	// Drops work across bags: a crystal dragged to the destruction slot leaves the player's bag,
+	// and dropping on a taken slot swaps the two.
+	[Fact]
+	public void ArtshopDropsMoveCrystalsAcrossBags()
+	{
+		Start();
+		PArt a = new PArt { id = (int)ID.Crystal_Health }, b = new PArt { id = (int)ID.Crystal_Blood };
+		PPlayer.bag.packCrystal(a, 2);
+		PPlayer.tbag.packCrystal(b, 0);
+		OpenArtshop();
+		GUIArtshopWindow window = GUIArtshopWindow.instance;
+		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[2];
+		InventorySlot destruction = Field<InventorySlot>(window, "destructionSlot");
+
+		bagSlot.OnDragStart();
+		destruction.OnDrop(bagSlot.gameObject);
+		bagSlot.OnDragEnd();
+		Assert.Same(a, PPlayer.tbag.art[0]);
+		Assert.Same(b, PPlayer.bag.art[2]);
+
+		// An empty slot starts no drag; a drop without a drag moves nothing.
+		InventorySlot empty = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[5];
+		empty.OnDragStart();
+		destruction.OnDrop(empty.gameObject);
+		Assert.Same(a, PPlayer.tbag.art[0]);
+		Assert.Null(PPlayer.bag.art[5]);
+	}
+
+	//----------------------------------
+	// J18 POPUPS
+	//----------------------------------
+
+	// J18: settings toggle the sounds and keep them in PlayerPrefs; confirm only acts once the
+	// popup is fully shown, and the popup closes after its tween.
+	[Fact]
+	public void SettingsPopupTogglesSoundsAndCloses()
+	{
+		Start();
+		PopupGUI popup = PopupGUI.instance;
+		Assert.Equal("On", Text(popup, "sfxButtonLabel"));
+		Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
+
+		popup.ShowSettings();
+		Assert.True(Shown(popup, "settingsGameObject"));
+		Assert.True(Shown(popup, "fadeGameObject"));
+		popup.ToggleSFX();
+		Assert.Equal(0, PlayerPrefs.GetInt("SFX"));
+		Assert.Equal("Off", Text(popup, "sfxButtonLabel"));
+		Assert.Same(Field<Sprite>(popup, "offSprite"), Field<UI2DSprite>(popup, "sfxButtonSprite").sprite2D);
+		popup.ToggleMusic();
+		Assert.Equal(0, PlayerPrefs.GetInt("Music"));
+
+		popup.Cancel(); // still opening: ignored
+		StandIn.Step();
+		Assert.True(Shown(popup, "settingsGameObject"));
+		Settle();
+		popup.Cancel();
+		Settle();
+		Assert.False(Shown(popup, "settingsGameObject"));
+		Assert.False(Shown(popup, "fadeGameObject"));
+	}
+
+	// The name input rejects its own placeholder with a message and accepts another name.
+	[Fact]
+	public void NameInputRejectsThePlaceholder()
+	{
+		Start();
+		PopupGUI popup = PopupGUI.instance;
+		popup.ShowNameInputRequest();
+		UILabel input = Field<UILabel>(popup, "inputRequestLabel");
+		Assert.Equal("Your name", input.text);
+		Assert.Equal("Name", Text(popup, "inputRequestTitleLabel"));
+		Settle();
+
+		popup.ConfirmInput(input.text);
+		Assert.True(Shown(popup, "inputRequestGameObject"));
+		Assert.Contains(Field<UILabel[]>(TextGUI.instance, "labels"), delegate (UILabel l) { return l.gameObject.activeSelf && l.text == "Enter a name of your own"; });
+
+		// The OK button confirms what the field holds.
+		input.text = "Arthur";
+		Click(Field<UILabel>(popup, "inputRequestConfirmLabel").transform.parent);
+		Assert.Equal("Arthur", PPlayer.name);
+		Settle();
+		Assert.False(Shown(popup, "inputRequestGameObject"));
+	}
+
+	// Confirm and cancel run their handlers only when the popup is fully shown, and each once.
+	[Fact]
+	public void CharacterConfirmRunsItsHandlersWhenShown()
+	{
+		Start();
+		PopupGUI popup = PopupGUI.instance;
+		int confirmed = 0, cancelled = 0;
+		popup.ShowReturnToTownConfirm(delegate () { confirmed++; }, delegate () { cancelled++; });
+		Assert.Equal("Return to the town? The battle will be lost.", Text(popup, "characterConfirmDescriptionLabel"));
+		// The character's size follows its sprite (extents 2 by 3 units).
+		Assert.Equal(350, Field<UI2DSprite>(popup, "characterConfirmCharacterSprite").width);
+		Assert.Equal(525, Field<UI2DSprite>(popup, "characterConfirmCharacterSprite").height);
+		popup.Confirm();
+		Assert.Equal(0, confirmed);
+		Settle();
+		popup.Confirm();
+		popup.Cancel();
+		Assert.Equal(1, confirmed);
+		Assert.Equal(0, cancelled);
+
+		// An inactive defense prompt shows only its cancel button.
+		Settle();
+		popup.ShowDefenseConfirm(null, delegate () { cancelled++; }, false);
+		Assert.False(Field<UILabel>(popup, "characterConfirmConfirmLabel").transform.parent.gameObject.activeSelf);
+		Assert.Equal("The town's defenders are resting. Come back later.", Text(popup, "characterConfirmDescriptionLabel"));
+		Settle();
+		popup.Cancel();
+		Assert.Equal(1, cancelled);
+	}
+
+	// The time-only shortage hides the resource grid; the bank transition follows a confirm
+	// without gems.
+	[Fact]
+	public void TimeShortageAndBankTransition()
+	{
+		Start(gems: 0);
+		PopupGUI popup = PopupGUI.instance;
+		bool paid = false;
+		Production.instance.Pay(600, delegate () { paid = true; }, null, true);
+		Assert.True(popup.finishNowIsPending);
+		int gems = Production.GetTimeGemPrice(600);
+		Assert.Equal("The previous work is not finished yet. Finish it now for " + gems + " " + GUIManager.BuildGemLabel(gems) + "?", Text(popup, "resourceShortageDescriptionLabel"));
+		Assert.Equal("Finish {re}" + gems, Text(popup, "buyButtonLabel"));
+		Settle();
+		popup.Confirm();
+		Assert.False(paid);
+		StandIn.Run(0.5f);
+		Assert.Equal("Not enough gems", Text(popup, "resourceShortageTitleLabel"));
+		Assert.True(Shown(popup, "resourceShortageGameObject"));
+		Settle();
+		popup.Confirm();
+		Assert.True(Shown(GUIManager.instance, "bankPanel"));
+	}
+
+	// The crystal upgrade popup shows the crystal, its stat and the essence price.
+	[Fact]
+	public void UpgradePopupShowsTheCrystal()
+	{
+		Start();
+		PArt crystal = new PArt { id = (int)ID.Crystal_Health, level = 1, grade = 2 };
+		PPlayer.bag.packCrystal(crystal, 0);
+		OpenArtshop();
+		GUIArtshopWindow.instance.ArtifactInfo((InventorySlot)Field<GUIItemList>(GUIArtshopWindow.instance, "inventorySlotList")[0]);
+
+		PopupGUI popup = PopupGUI.instance;
+		Assert.True(Shown(popup, "upgradeGameObject"));
+		Assert.Equal("Uncommon Crystal of Health", Text(popup, "upgradeTitleLabel"));
+		int price = CrystalCraft.getUpgradePrice(crystal)[ResourceType.Essence];
+		Assert.Equal("Upgrade {es}" + price, Text(popup, "upgradeButtonLabel"));
+		Assert.Equal("+2", Text(popup, "upgradeIconLabel"));
+		StandIn.Step();
+		Assert.Equal("40 [5EC5EA]+ 20[-]", Text(Field<StatProgress>(popup, "upgradeStat"), "valueLabel"));
+
+		PPlayer.resources[ResourceType.Essence] = price;
+		Settle();
+		popup.Confirm();
+		Assert.Equal(2, crystal.level);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Essence]);
+	}
+
+	//----------------------------------
+	// J19 SCROLL MENU
+	//----------------------------------
+
+	// J19: the scroll opens with the asked buttons, its buttons call their handlers, closing hides
+	// it and the fade panel goes off half a second later.
+	[Fact]
+	public void ScrollMenuShowsButtonsAndHides()
+	{
+		Start();
+		ScrollMenu menu = ScrollMenu.instance;
+		List<string> calls = new List<string>();
+		menu.Show(true, true, false, true, delegate () { calls.Add("prev"); }, delegate () { calls.Add("next"); }, delegate () { calls.Add("close"); });
+		Assert.True(menu.ScrollMenuIsEnabled());
+		Assert.True(Shown(menu, "fadePanel"));
+		Assert.True(Shown(menu, "prevButton"));
+		Assert.True(Shown(menu, "closeButton"));
+		Assert.False(Shown(menu, "returnButton"));
+		Assert.True(menu.titleLabel.gameObject.activeInHierarchy);
+		Assert.True(Field<UIPanel>(menu, "scrollPanel").animation.IsPlaying("ScrollOpen"));
+
+		menu.titleLabel.text = "Page {0}";
+		menu.AddTitleData(3);
+		Assert.Equal("Page 3", menu.titleLabel.text);
+		menu.ShowPrevNext(false, true);
+		Assert.False(Shown(menu, "prevButton"));
+
+		Click(Field<UIButton>(menu, "nextButton"));
+		Click(Field<UIButton>(menu, "closeButton"));
+		Assert.Equal(new List<string> { "next", "close" }, calls);
+		Assert.False(menu.ScrollMenuIsEnabled());
+		Assert.True(Shown(menu, "fadePanel"));
+		StandIn.Run(0.6f);
+		Assert.False(Shown(menu, "fadePanel"));
+	}
+
+	// Opening the scroll closes the paper dialog, and the other way round.
+	[Fact]
+	public void ScrollAndPaperMenusExcludeEachOther()
+	{
+		Start();
+		PaperMenu.instance.Show(false, true, false, true);
+		Assert.True(Shown(PaperMenu.instance, "paperPanel"));
+		ScrollMenu.instance.Show(false, true, false, false);
+		Assert.False(Shown(PaperMenu.instance, "paperPanel"));
+		Assert.False(ScrollMenu.instance.titleLabel.gameObject.activeInHierarchy);
+		PaperMenu.instance.Show(false, true, false, true);
+		Assert.False(ScrollMenu.instance.ScrollMenuIsEnabled());
+	}
+
+	//----------------------------------
+	// J20 MESSAGES
+	//----------------------------------
+
+	// J20: a message is localized and coloured in the next slot and fades out after 2 s.
+	[Fact]
+	public void MessagesShowAndFadeOut()
+	{
+		Start();
+		TextGUI text = TextGUI.instance;
+		UILabel[] labels = Field<UILabel[]>(text, "labels");
+		Assert.All(labels, delegate (UILabel l) { Assert.False(l.gameObject.activeSelf); });
+
+		text.ShowMessage("gui_warning_nobarrackcapacity", TextGUI.Colors.Green);
+		text.ShowMessage("gui_barrack_title_label", TextGUI.Colors.Purple, new object[] { 2 });
+		Assert.Equal("The barrack is full", labels[0].text);
+		Assert.Equal(new Color(0f, 1f, 0f), labels[0].color);
+		Assert.Equal("Barrack 2", labels[1].text);
+		Assert.True(labels[1].gameObject.activeSelf);
+		Assert.Same(labels[1].transform, labels[1].transform.parent.GetChild(labels.Length - 1));
+
+		StandIn.Run(1.5f);
+		Assert.True(labels[0].gameObject.activeSelf);
+		StandIn.Run(1f);
+		Assert.False(labels[0].gameObject.activeSelf);
+		Assert.False(labels[1].gameObject.activeSelf);
+	}
+
+	//----------------------------------
+	// J21 RESOURCE BARS
+	//----------------------------------
+
+	// J21: the bar of a resource tweens its number and bar to what the player holds, pumping its icon.
+	[Fact]
+	public void ResourceBarFollowsTheResources()
+	{
+		Start(gold: 0);
+		ResourceBar bar = Field<ResourceBar[]>(GUIManager.instance, "resourceBars")[(int)ResourceType.Gold - 1];
+		UILabel label = Field<UILabel>(bar, "label");
+		UI2DSprite icon = Field<UI2DSprite>(bar, "icon");
+		Assert.Equal("0", label.text);
+
+		GUIManager.instance.SpawnResourceParticles(Vector3.zero, 0, ResourceType.Gold, false);
+		Production.AddToPlayer(ResourceType.Gold, 300);
+		GUIManager.instance.SpawnResourceParticles(Vector3.zero, 300, ResourceType.Gold, false);
+		StandIn.Step();
+		Assert.True(icon.transform.localScale.x > 1);
+		int mid = int.Parse(label.text);
+		Assert.InRange(mid, 1, 299);
+		StandIn.Run(5);
+		Assert.Equal("300", label.text);
+		Assert.Equal(300, bar.value);
+		Assert.Equal(1f, icon.transform.localScale.x);
+
+		bar.SetLimit(600);
+		Assert.Equal(0.5f, bar.progress.value, 3);
+		bar.InstantSet(150);
+		Assert.Equal("150", label.text);
+		Assert.Equal(0.25f, bar.progress.value, 3);
+		bar.Reset(0);
+		Assert.Equal(0f, bar.progress.value);
+	}
+
+	// The bars follow Production's tick on their own.
+	[Fact]
+	public void ResourceBarsRefreshOnTheTick()
+	{
+		Start(gems: 0);
+		ResourceBar bar = Field<ResourceBar[]>(GUIManager.instance, "resourceBars")[(int)ResourceType.Gem - 1];
+		Production.AddToPlayer(ResourceType.Gem, 40);
+		StandIn.Run(4);
+		Assert.Equal("40", Field<UILabel>(bar, "label").text);
+	}
+
+	//----------------------------------
+	// J22 FLOATING ELEMENTS
+	//----------------------------------
+
+	static List<T> Elements<T>() where T : FloatingElement
+	{
+		return new List<T>(FloatingGUI.instance.GetComponentsInChildren<T>(true));
+	}
+
+	// J22: a number floats up, fades and goes back to its pool, which hands it out again.
+	[Fact]
+	public void FloatingNumberFadesBackToItsPool()
+	{
+		Start();
+		FloatingGUI.instance.ShowNumber(25, Color.yellow, new Vector3(3, 0, 3));
+		FloatingNumber number = Assert.Single(Elements<FloatingNumber>());
+		Assert.True(number.gameObject.activeSelf);
+		UILabel label = number.GetComponentInChildren<UILabel>();
+		Assert.Equal("25", label.text);
+		StandIn.Step();
+		Vector3 first = number.transform.position;
+		StandIn.Run(0.2f);
+		Assert.True(number.transform.position.y > first.y);
+
+		StandIn.Run(0.5f);
+		Assert.False(number.gameObject.activeSelf);
+		FloatingGUI.instance.ShowNumber(7, Color.red, Vector3.zero);
+		Assert.Same(number, Assert.Single(Elements<FloatingNumber>()));
+		Assert.Equal("7", label.text);
+	}
+
+	// Warnings, titles, progress bars and notifications are bound to their object and go back
+	// when their fade ends.
+	[Fact]
+	public void BoundElementsFadeBackToTheirPools()
+	{
+		Start();
+		Barrack barrack = NewBarrack(2);
+		FloatingGUI pools = FloatingGUI.instance;
+
+		FloatingWarning warning = pools.ShowWarning("gui_warning_nobarrackcapacity", barrack);
+		Assert.Same(warning, pools.ShowWarning("gui_warning_nobarrackcapacity", barrack));
+		Assert.Equal("The barrack is full", Text(warning, "label"));
+		pools.HideWarning(barrack);
+		StandIn.Run(0.5f);
+		Assert.False(warning.gameObject.activeSelf);
+
+		FloatingBuildingTitle title = pools.ShowTitle(barrack);
+		Assert.Equal("BARRACK", Text(title, "titleLabel"));
+		Assert.Equal("Level 2", Text(title, "levelLabel"));
+		StandIn.Run(0.5f);
+		pools.HideTitle(barrack);
+		StandIn.Run(0.5f);
+		Assert.False(title.gameObject.activeSelf);
+
+		barrack.pData.upgradeTimestamp = Production.currentTimestamp + 90;
+		FloatingProgress progress = pools.ShowProgress(barrack,
+			delegate (PBuilding b) { return 120 - (float)(b.upgradeTimestamp - Production.currentTimestamp); },
+			delegate (PBuilding b) { return 120; });
+		StandIn.Step();
+		Assert.Equal(0.25f, progress.GetComponent<UISlider>().value, 2);
+		Assert.Equal("1m 30s", Text(progress, "label"));
+		pools.HideProgress(barrack);
+		StandIn.Run(0.5f);
+		Assert.False(progress.gameObject.activeSelf);
+
+		MonoBehaviour pressed = null;
+		FloatingNotification note = pools.ShowNotification("!", barrack, delegate (MonoBehaviour mb) { pressed = mb; });
+		Assert.Equal("!", note.GetComponentInChildren<UILabel>().text);
+		note.OnClick();
+		Assert.Same(barrack, pressed);
+		StandIn.Run(0.5f);
+		pools.HideNotification(barrack);
+		StandIn.Run(0.5f);
+		Assert.False(note.gameObject.activeSelf);
+		Assert.Same(note, pools.ShowNotification("?", barrack, null));
+	}
+
+	// A healthbar shows the damage dealer's health and goes back once faded; the pointer turns and
+	// the construction menu over a building being placed pays for it.
+	[Fact]
+	public void HealthbarPointerAndConstructionMenu()
+	{
+		Start(gold: 1000);
+		DamageDealer dd = new GameObject("Swordman").AddComponent<DamageDealer>();
+		dd.dataID = (int)ID.Swordman;
+		dd.Deserialize();
+		dd.Damage(dd.HP / 4);
+		Healthbar bar = Assert.Single(Elements<Healthbar>());
+		Assert.Equal(0.75f, bar.GetComponent<UISlider>().value, 2);
+		Assert.Equal(1f, bar.GetComponent<UIPanel>().alpha);
+		StandIn.Run(2.2f);
+		Assert.False(bar.gameObject.activeSelf);
+
+		FloatingPointer pointer = FloatingGUI.instance.ShowPointer(dd);
+		pointer.TurnLeft();
+		Assert.Equal(90f, pointer.sprite.transform.localEulerAngles.z, 1);
+
+		// A barrack's first level costs 200 gold and 200 wood.
+		PPlayer.resources[ResourceType.Wood] = 200;
+		Barrack site = NewBarrack(0);
+		GUIManager.instance.currentBuilding = site;
+		FloatingConstructionMenu menu = FloatingGUI.instance.ShowConstructionMenu(site);
+		Click(menu.yButton);
+		Assert.Equal(800, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Wood]);
+		Assert.True(site.pData.upgradeTimestamp > 0);
+		Assert.False(menu.gameObject.activeSelf);
+		Assert.True(Assert.Single(Elements<FloatingProgress>()).gameObject.activeSelf);
+	}
+
+	//----------------------------------
+	// J27 UNIT LIST
+	//----------------------------------
+
+	// J27: the unit list grows to 10 from its first item; a click on the first three reports its
+	// unit type, others report nothing.
+	[Fact]
+	public void UnitListReportsTheClickedType()
+	{
+		Start();
+		LSTUnits list = GUIManager.instance.GetComponentInChildren<LSTUnits>(true);
+		list.gameObject.SetActive(true);
+		Assert.Equal(10, list.numItems);
+
+		List<UnitType> picked = new List<UnitType>();
+		list.unitSelected = picked.Add;
+		list.onItemClick(list.Items[1]);
+		list.onItemClick(list.Items[0]);
+		list.onItemClick(list.Items[2]);
+		list.onItemClick(list.Items[5]);
+		list.onItemClick(null);
+		Assert.Equal(new List<UnitType> { UnitType.Crossbowman, UnitType.Swordman, UnitType.Ironclad }, picked);
+		Assert.Equal(-1, list.getIndex(null));
+
+		list.numItems = 3;
+		Assert.Equal(3, list.Items.Count);
 	}
 }

@@ -5,8 +5,18 @@ using Xunit;
 
 // Island tools (J24), copy of an object (J26) and tap forwarding (J28), on objects built as an
 // island scene would hold them.
-public class IslandTests
+public class IslandTests : System.IDisposable
 {
+	// Nothing these tests set up (the Static asset, definitions, profile items) stays behind for
+	// a later test's boot.
+	public void Dispose()
+	{
+		StandIn.Reset();
+		Static.instance = null;
+		Item.RemoveAll();
+		PItem.RemoveAll();
+	}
+
 	static void Fresh()
 	{
 		StandIn.Reset();
@@ -649,6 +659,52 @@ public class IslandTests
 		StandIn.Step();
 		Assert.Equal(1, barrack.transform.childCount);
 		Assert.Equal(1, Named(barrack.transform, "Swordman2(Clone)"));
+
+		// Once started, the barrack follows the units its queue pops.
+		pb.queue.Add(new PUnitStack { id = 62, amount = 1 });
+		pb.finishTimestamp = 1;
+		pb.QueueScan();
+		Assert.Equal(2, barrack.transform.childCount);
+		Assert.Equal(1, Named(barrack.transform, "Crossbow1(Clone)"));
+	}
+
+	[Fact]
+	public void DamageLowersHPAndShowsItOnTheHealthbar()
+	{
+		Fresh();
+		Transform barPrefab = null;
+		StandIn.Prefab("Healthbar", go => {
+			go.AddComponent<UIPanel>();
+			go.AddComponent<UISlider>();
+			go.AddComponent<Healthbar>();
+			barPrefab = go.transform;
+		});
+		Object.Instantiate(StandIn.Prefab("FloatingGUI", go => StandIn.SetField(go.AddComponent<FloatingGUI>(), "healthbarPrefab", barPrefab)));
+		UnitData towerDef = Define<UnitData>((int)ID.ArrowTower);
+		towerDef.maxHP = new[] { 100, 200 };
+		BattleBuilding tower = new GameObject("Tower").AddComponent<BattleBuilding>();
+		tower.dataID = (int)ID.ArrowTower;
+		tower.level = 2;
+		tower.Deserialize();
+		Assert.Equal(200, tower.HP);
+
+		tower.Damage(50);
+		Healthbar bar = Object.FindObjectOfType<Healthbar>();
+		Assert.Equal(150, tower.HP);
+		Assert.Equal(0.75f, bar.GetComponent<UISlider>().value, 3);
+		tower.Damage(100);
+		Assert.Equal(0.25f, bar.GetComponent<UISlider>().value, 3);
+		Assert.Single(Object.FindObjectsOfType<Healthbar>());
+
+		// Brought to 0 the unit leaves the battle; the bar stays at its 1 percent least.
+		tower.Damage(80);
+		Assert.Equal(-30, tower.HP);
+		Assert.Equal(0.01f, bar.GetComponent<UISlider>().value, 3);
+		StandIn.Step();
+		Assert.True(tower == null);
+		// Further hits on a fallen unit change nothing.
+		tower.Damage(10);
+		Assert.Equal(-30, tower.HP);
 	}
 
 	static int Named(Transform parent, string name)

@@ -10,8 +10,16 @@ using Object = UnityEngine.Object;
 /// The profile (PItem types, both save models, DataLoader), prices, upgrade rules, the bag, the
 /// registries and Player's defaults (J2, J3 local part, J4, J8, J10, J13, J14, J30).
 /// </summary>
-public class ProfileTests
+public class ProfileTests : IDisposable
 {
+	/// <summary>
+	/// The story's Static is a prefab asset, which a reset keeps; later tests must not find it.
+	/// </summary>
+	public void Dispose()
+	{
+		Static.instance = null;
+	}
+
 	/// <summary>
 	/// A fresh engine with its own PlayerPrefs folder, and empty game registries.
 	/// </summary>

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -14,9 +12,8 @@ public class SceneTests
 	{
 		Boot.Start();
 		StandIn.Run(4);
-		// A new profile (firstInit) has no unlock stamps yet.
-		if (PPlayer.scenariosUnlock == null)
-			PPlayer.scenariosUnlock = new Dictionary<string, double>();
+		// A new profile (firstInit) leaves the unlock stamps unset.
+		PPlayer.scenariosUnlock = new Dictionary<string, double>();
 	}
 
 	static T Find<T>() where T : Object

@@ -14,7 +14,6 @@ public class ServerClientTests
 	{
 		string server = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "server");
 		Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
-		StandIn.RegisterScene("NewCity", () => new GameObject("City"));
 		Boot.Start();
 		udid = Static.GetUniqueID();
 	}
@@ -24,10 +23,10 @@ public class ServerClientTests
 	{
 		StartGame();
 		PPlayer.name = "Tester";
-		StandIn.Run(58);
+		StandIn.Run(58, 0.5f);
 		Assert.Null(GameServer.GetPlayer(udid));
 
-		StandIn.Run(3);
+		StandIn.Run(3, 0.5f);
 		PlayerRecord record = GameServer.GetPlayer(udid);
 		Assert.Equal("Tester", record.name);
 		Assert.NotEmpty(Convert.FromBase64String(record.profile));
@@ -35,9 +34,9 @@ public class ServerClientTests
 		// The server keeps the PvP rating; the next upload brings it back with the self info.
 		record.elo = 640;
 		GameServer.SavePlayer(record);
-		StandIn.Run(290, 0.1f);
+		StandIn.Run(290, 0.5f);
 		Assert.NotEqual(640, PPlayer.resources[ResourceType.RatingPvP]);
-		StandIn.Run(12, 0.1f);
+		StandIn.Run(12, 0.5f);
 		Assert.Equal(640, PPlayer.resources[ResourceType.RatingPvP]);
 
 		PPlayer.name = "Quitter";
@@ -50,6 +49,8 @@ public class ServerClientTests
 	{
 		StartGame();
 		StandIn.Run(1);
+		// The profile as a later start reads it back (a new profile gets its stamp table from a save).
+		Serializer.DeserializePlayer(Serializer.SerializePlayer());
 		// Islands 1..22 (slots 0..21), each linked to the player's own island.
 		IslandIcon[] islands = new IslandIcon[23];
 		for (int i = 0; i < islands.Length; i++)
@@ -76,7 +77,6 @@ public class ServerClientTests
 		Assert.Null(PPlayer.pvpEnemies[0]);
 
 		StandIn.Step();
-		for (int k = 0; k < 5 && PPlayer.pvpEnemies[0] == null; k++) { Console.WriteLine("DBG step " + k + " static=" + (Static.instance != null) + " arrows=" + Player.arrows.Count + " opp=" + (GameServer.FindOpponent(udid, 656, null) == null)); StandIn.Step(); }
 		// Slots 0, 1, 2 ask for Elo 656, 699, 738: the nearest roster players not yet on the map.
 		Assert.Equal("Astrid", PPlayer.pvpEnemies[0].name);
 		Assert.Equal(580, PPlayer.pvpEnemies[0].elo);
@@ -89,7 +89,7 @@ public class ServerClientTests
 	[Fact]
 	public void LostDefenceSendsTheLoweredRatingToTheServer()
 	{
-		DefenseSManager manager = null;
+		StartGame();
 		BattleBuilding tower = null;
 		GameObject attacker = StandIn.Prefab("Attacker", g => g.AddComponent<Attacker>());
 		StandIn.RegisterScene("Defense", () =>
@@ -104,11 +104,9 @@ public class ServerClientTests
 			generator.spawnPoint = new GameObject("Portal").transform;
 			generator.defendObject = tower.transform;
 			managers.AddComponent<DefenseUManager>();
-			manager = managers.AddComponent<DefenseSManager>();
-			manager.playerTeam = UnitTeam.Defenders;
+			managers.AddComponent<DefenseSManager>().playerTeam = UnitTeam.Defenders;
 			managers.SetActive(true);
 		});
-		StartGame();
 		StandIn.Run(1);
 		PPlayer.tutorialComplete[TutorialLines.defTutor] = true;
 		PPlayer.resources[ResourceType.RatingTD] = 300;
@@ -116,7 +114,8 @@ public class ServerClientTests
 		StandIn.Run(3);
 		GUIManager.instance.AttackConfirm();
 
-		tower.Damage(tower.HP);
+		// The tower falls: the battle is lost on the next frame.
+		tower.HP = 0;
 		StandIn.Step();
 		// A loss at rating 300 costs 1 + 300 / 100 points.
 		Assert.Equal(296, PPlayer.resources[ResourceType.RatingTD]);

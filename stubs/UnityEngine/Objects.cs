@@ -182,6 +182,14 @@ namespace UnityEngine
 				foreach (DictionaryEntry e in (IDictionary)v) nd[CopyValue(e.Key, map)] = CopyValue(e.Value, map);
 				return nd;
 			}
+			// A [Serializable] plain class is part of the component's data: the copy gets its own.
+			if (v.GetType().IsClass && v.GetType().IsSerializable && !(v is string)) {
+				if (map.TryGetValue(v, out m)) return m;
+				object nv = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
+				map[v] = nv;
+				CopyFields(v, nv, typeof(object), map);
+				return nv;
+			}
 			return v;
 		}
 	}

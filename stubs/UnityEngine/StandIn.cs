@@ -459,7 +459,7 @@ namespace UnityEngine
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method) {
 			if (routine == null) return null;
 			if (owner.m_Destroyed || owner.m_Asset || !owner.gameObject.activeInHierarchy) {
-				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
+				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
 			Coroutine co = new Coroutine { m_Owner = owner, m_Method = method };
