@@ -1,0 +1,60 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+	// J1: the boot scene keeps one Static with its GUI and pools, at 60 frames a second; a second
+	// Static (a scene loaded again) destroys itself, and the first city load reaches Static.
+	[Fact]
+	public void BootSpawnsTheGuiOnceAndKeepsOneStatic()
+	{
+		Static stat = Boot.Start();
+		Assert.Equal(60, Application.targetFrameRate);
+		Assert.NotNull(stat.transform.Find("GUI").GetComponent<GUIManager>());
+		Assert.NotNull(stat.transform.Find("Pools").GetComponent<FloatingGUI>());
+
+		StandIn.Run(3);
+		Assert.Equal("NewCity", Application.loadedLevelName);
+		Assert.Equal("NewCity", stat.Player.lastExploreScene);
+		GameObject copy = (GameObject)Object.Instantiate(stat.gameObject);
+		StandIn.Step();
+		Assert.False(copy);
+		Assert.Same(stat, Static.instance);
+		Assert.Single(Object.FindObjectsOfType(typeof(GUIManager)));
+	}
+
+	// J25: sounds play only with SFX on, at half volume off screen; music follows its switch and
+	// the scene kind.
+	[Fact]
+	public void SoundsAndMusicFollowTheirSwitches()
+	{
+		Static stat = Boot.Start();
+		AudioController.played.Clear();
+		SoundManager.SetSFX(false);
+		SoundManager.Play("Hit", Vector3.zero);
+		Assert.Empty(AudioController.played);
+
+		Assert.True(SoundManager.ToggleSFX());
+		SoundManager.Play("Hit", stat.MainCamera.transform.position + new Vector3(0, 0, -1000));
+		Assert.Equal(0.5f, AudioController.played.Last().volume);
+
+		SoundManager.SetMusic(true);
+		Assert.Equal("Explore", AudioController.currentMusic);
+		SoundManager.CheckMusic(true);
+		Assert.Equal("Battle", AudioController.currentMusic);
+		Assert.False(SoundManager.ToggleMusic());
+		Assert.Null(AudioController.currentMusic);
+		Assert.Equal(0, AudioController.GetCategoryVolume("Music"));
+	}
+
+	// J29: the device id is stable and the network is reported.
+	[Fact]
+	public void DeviceIdIsStable()
+	{
+		string id = Static.GetUniqueID();
+		Assert.False(string.IsNullOrEmpty(id));
+		Assert.Equal(id, Static.GetUniqueID());
+		Assert.Equal(iPhoneSettings.internetReachability == iPhoneNetworkReachability.ReachableViaWiFiNetwork, Player.NetworkIsAvailable());
+	}
+}
