@@ -51,9 +51,7 @@ public static class BootScene
 		StandIn.SetField(screen, "mainSlider", NewChild<UISlider>(loading, "MainBar"));
 		StandIn.SetField(screen, "secondSlider", NewChild<UISlider>(loading, "SecondBar"));
 		StandIn.SetField(screen, "particles", NewChild<ParticleSystem>(loading, "Particles"));
-		UIPanel panel = NewChild<UIPanel>(loading, "Panel");
-		panel.alpha = 1;
-		StandIn.SetField(screen, "panel", panel);
+		StandIn.SetField(screen, "panel", NewChild<UIPanel>(loading, "Panel"));
 
 		root.SetActive(true);
 		loading.SetActive(true);

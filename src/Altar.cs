@@ -1,18 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// An altar of an explore map. A tap lights an unlit altar; tapped is raised with its ID just
-/// before its state turns on.
+/// An altar of an explore map. A tap raises tapped with its ID; the border clouds around it wait
+/// until its state is on.
 /// </summary>
 public class Altar : MonoBehaviour {
 	public int ID;
-	public AltarState state = AltarState.off;
+	public AltarState state;
 	
 	public event System.Action<int> tapped;
 	
 	void OnTap (Vector3 point) {
-		if(state != AltarState.off) return;
 		if(tapped != null) tapped(ID);
-		state = AltarState.on;
 	}
 }

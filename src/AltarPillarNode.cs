@@ -10,12 +10,8 @@ public class AltarPillarNode : MonoBehaviour
 	[SerializeField]
 	private Sprite onSprite, offSprite;
 
-	[HideInInspector]
-	public bool off;
-
 	public void Set(bool off)
 	{
-		this.off = off;
 		sprite.sprite2D = off ? offSprite : onSprite;
 	}
 }

@@ -24,8 +24,6 @@ public class Barrack : CityBuilding {
 	
 	void Start () {
 		Production.onUnitPop += UnitPopped;
-		// The barrack may be tied to its profile entry only later; it is repopulated then.
-		if(pData != null) Repopulate();
 	}
 	
 	void OnDestroy () {

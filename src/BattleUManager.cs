@@ -11,7 +11,7 @@ public class BattleUManager : UnitManager {
 	public List<DamageDealer> GetEnemies (UnitTeam team) {
 		List<DamageDealer> result = new List<DamageDealer>();
 		foreach(DamageDealer unit in FindObjectsOfType(typeof(DamageDealer))) {
-			if(unit.HP > 0 && unit.gameObject.activeInHierarchy && unit.team == team) result.Add(unit);
+			if(unit.HP > 0 && unit.team == team) result.Add(unit);
 		}
 		return result;
 	}

@@ -3,9 +3,8 @@ using System.Collections;
 
 /// <summary>
 /// The clouds that cover the screen while a scene changes. AnimClose draws them together and raises
-/// OnAnimEnd once the screen is covered; AnimOpen draws them apart again. The clouds are the
-/// CloudsTransition found among the live objects (the GUI's), or one made on first use that survives
-/// scene loads.
+/// OnAnimEnd once the screen is covered; AnimOpen draws them apart again. The clouds are made on
+/// first use and survive scene loads.
 /// </summary>
 public class CloudsTransition : MonoBehaviour {
 	public static event System.Action OnAnimEnd;
@@ -21,13 +20,9 @@ public class CloudsTransition : MonoBehaviour {
 	static CloudsTransition clouds {
 		get {
 			if(instance == null) {
-				Object [] found = FindObjectsOfType(typeof(CloudsTransition));
-				if(found.Length > 0) instance = found[0] as CloudsTransition;
-				else {
-					GameObject go = new GameObject("Clouds");
-					DontDestroyOnLoad(go);
-					instance = go.AddComponent<CloudsTransition>();
-				}
+				GameObject go = new GameObject("Clouds");
+				DontDestroyOnLoad(go);
+				instance = go.AddComponent<CloudsTransition>();
 			}
 			return instance;
 		}

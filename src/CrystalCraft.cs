@@ -87,8 +87,7 @@ public static class CrystalCraft
 			PPlayer.tbag.packCrystal(art, 0);
 			energyLevel = 0;
 		}
-		if (GUIArtshopWindow.instance != null)
-			GUIArtshopWindow.instance.RefreshLabels();
+		GUIArtshopWindow.instance.RefreshLabels();
 	}
 
 	/// <summary>
@@ -157,7 +156,7 @@ public static class CrystalCraft
 	static void Pay(EnumDictionary price, PopupGUI.EventHandler paid)
 	{
 		int[] missing = new int[10];
-		int gems = 0;
+		float gemPrice = 0;
 		bool lacking = false;
 		foreach (var pair in price)
 		{
@@ -168,7 +167,7 @@ public static class CrystalCraft
 				continue;
 			lacking = true;
 			missing[(int)type - 1] = pair.Value - have;
-			gems += Mathf.CeilToInt(GamePricing.resPrice(type, pair.Value - have));
+			gemPrice += GamePricing.resPrice(type, pair.Value - have);
 		}
 		if (!lacking)
 		{
@@ -182,6 +181,7 @@ public static class CrystalCraft
 			PopupGUI.instance.ShowShopTransition();
 			return;
 		}
+		int gems = Mathf.CeilToInt(gemPrice);
 		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
 		{
 			int haveGems;

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A unit that fights for a team and can be hurt: HP counts down from data.maxHP[idx].
 /// </summary>
@@ -22,13 +20,8 @@ public class DamageDealer : Unit {
 		HP = data.maxHP[idx];
 	}
 	
-	/// <summary>
-	/// Lowers HP and shows it on the unit's healthbar; a unit brought to 0 leaves the battle.
-	/// </summary>
 	public void Damage (int value) {
-		if(HP <= 0) return;
 		HP -= value;
 		FloatingGUI.instance.RetriveHealthbar(this).Refresh();
-		if(HP <= 0) Destroy(gameObject);
 	}
 }

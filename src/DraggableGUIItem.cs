@@ -12,7 +12,7 @@ public class DraggableGUIItem : GUIItem
 	[HideInInspector]
 	public int index;
 
-	protected EventHandler onDragStart, onDragEnd, onDrop;
+	private EventHandler onDragStart, onDragEnd, onDrop;
 
 	public void Set(int index, EventHandler dragStartFunc, EventHandler dragEndFunc, EventHandler dropFunc)
 	{

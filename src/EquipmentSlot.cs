@@ -11,18 +11,14 @@ public class EquipmentSlot : InventorySlot
 	[SerializeField]
 	private UILabel lockLabel; // the unlock level, a child of lockObject
 
-	[HideInInspector]
-	public bool locked;
-
 	/// <summary>
 	/// gradeOrLevel is the crystal's grade, or for an empty locked slot the level that opens it
 	/// (0 for none).
 	/// </summary>
 	public void Set(Sprite sprite, int gradeOrLevel, Bag bag, bool unlocked, EventHandler clickFunc)
 	{
-		locked = !unlocked;
-		Set(sprite, sprite != null ? gradeOrLevel : 0, bag, clickFunc);
-		NGUITools.SetActive(lockObject, locked);
-		lockLabel.text = (locked && sprite == null && gradeOrLevel > 0) ? string.Format(Localization.Get("gui_hero_slotunlock"), gradeOrLevel) : string.Empty;
+		Set(sprite, gradeOrLevel, bag, clickFunc);
+		NGUITools.SetActive(lockObject, !unlocked);
+		lockLabel.text = (sprite == null && gradeOrLevel > 0) ? string.Format(Localization.Get("gui_hero_slotunlock"), gradeOrLevel) : string.Empty;
 	}
 }

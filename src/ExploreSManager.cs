@@ -19,15 +19,4 @@ public class ExploreSManager : SceneManager {
 	public static string getScenID (Vector2 map) {
 		return getScenID((int) map.x, (int) map.y);
 	}
-
-	void Start () {
-		// The level's state lives in the profile from the first visit on, so battles fought here can
-		// mark it (Player.ApplyVictory).
-		string id = getScenID(currentEpisode, currentLevel);
-		if(!PPlayer.savedScenarios.ContainsKey(id)) {
-			PExploreScenario scenario = new PExploreScenario();
-			scenario.sceneName = Application.loadedLevelName;
-			PPlayer.savedScenarios[id] = scenario;
-		}
-	}
 }

@@ -34,12 +34,9 @@ public class FloatingGUI : MonoBehaviour
 			instance = null;
 	}
 
-	//----------------------------------
-	// POOLS
-	//----------------------------------
-
 	/// <summary>
-	/// The element bound to key, or a free one of the group (a new copy when all are in use).
+	/// The element bound to key, or a free one of the group (a new copy when all are in use) bound
+	/// to key and following it.
 	/// </summary>
 	private T Take<T>(FloatingGroup group, MonoBehaviour key) where T : FloatingElement
 	{
@@ -47,7 +44,7 @@ public class FloatingGUI : MonoBehaviour
 		if (key != null && group.binds.TryGetValue(key, out element))
 			return (T)element;
 
-		element = group.list.Find(delegate (FloatingElement e) { return !e.gameObject.activeInHierarchy; });
+		element = group.list.Find(delegate (FloatingElement e) { return !e.gameObject.activeSelf; });
 		if (element == null)
 		{
 			Transform t = Instantiate(group.prefab) as Transform;
@@ -58,14 +55,20 @@ public class FloatingGUI : MonoBehaviour
 		}
 		NGUITools.SetActive(element.gameObject, true);
 		if (key != null)
+		{
 			group.binds[key] = element;
+			element.SetTarget(key.transform);
+		}
 		return (T)element;
 	}
 
+	/// <summary>
+	/// The element bound to key goes back to the group.
+	/// </summary>
 	private void Give(FloatingGroup group, MonoBehaviour key)
 	{
 		FloatingElement element;
-		if (key != null && group.binds.TryGetValue(key, out element))
+		if (group.binds.TryGetValue(key, out element))
 		{
 			group.binds.Remove(key);
 			NGUITools.SetActive(element.gameObject, false);
@@ -79,44 +82,23 @@ public class FloatingGUI : MonoBehaviour
 		return element as T;
 	}
 
-	//----------------------------------
-	// NUMBERS
-	//----------------------------------
-
 	/// <summary>
 	/// A number rising and fading over a world position.
 	/// </summary>
 	public void ShowNumber(int number, Color color, Vector3 position)
 	{
-		FloatingNumber n = Take<FloatingNumber>(numbers, null);
-		n.SetNumber(number, color, position, PoolNumber);
-	}
-
-	private void PoolNumber(FloatingElement element)
-	{
-		NGUITools.SetActive(element.gameObject, false);
-	}
-
-	//----------------------------------
-	// WARNINGS
-	//----------------------------------
-
-	public FloatingWarning ShowWarning(string key, MonoBehaviour mb)
-	{
-		FloatingWarning w = Take<FloatingWarning>(warnings, mb);
-		w.SetTarget(mb.transform);
-		w.Set(key, mb);
-		return w;
+		Take<FloatingNumber>(numbers, null).SetNumber(number, color, position,
+			delegate (FloatingElement e) { NGUITools.SetActive(e.gameObject, false); });
 	}
 
 	/// <summary>
-	/// Fades the object's warning out; it comes back through PoolWarning.
+	/// A warning over mb; its Deactivate fades it out and gives it back through PoolWarning.
 	/// </summary>
-	public void HideWarning(MonoBehaviour mb)
+	public FloatingWarning ShowWarning(string key, MonoBehaviour mb)
 	{
-		FloatingWarning w = Bound<FloatingWarning>(warnings, mb);
-		if (w != null)
-			w.Deactivate();
+		FloatingWarning w = Take<FloatingWarning>(warnings, mb);
+		w.Set(key, mb);
+		return w;
 	}
 
 	public void PoolWarning(FloatingWarning warning, MonoBehaviour mb)
@@ -124,47 +106,36 @@ public class FloatingGUI : MonoBehaviour
 		Give(warnings, mb);
 	}
 
-	//----------------------------------
-	// HEALTHBARS
-	//----------------------------------
-
 	/// <summary>
-	/// The damage dealer's healthbar, taken from the pool when it has none. A bar whose fade has
-	/// ended (Healthbar asks once faded) goes back to the pool instead.
+	/// The damage dealer's healthbar, taken from the pool when it has none. Once faded (Healthbar
+	/// asks then) the bar goes back to the pool.
 	/// </summary>
 	public Healthbar RetriveHealthbar(DamageDealer dd)
 	{
 		Healthbar h = Bound<Healthbar>(healthbars, dd);
-		if (h != null && h.GetComponent<UIPanel>().alpha < 0.01f)
-		{
-			Give(healthbars, dd);
-			return h;
-		}
 		if (h == null)
 		{
 			h = Take<Healthbar>(healthbars, dd);
 			h.SetDamageDealer(dd);
-			h.SetTarget(dd.transform);
+		}
+		else if (h.GetComponent<UIPanel>().alpha < 0.01f)
+		{
+			Give(healthbars, dd);
 		}
 		return h;
 	}
 
-	//----------------------------------
-	// BUILDING PROGRESS BARS
-	//----------------------------------
-
+	/// <summary>
+	/// A progress bar over the building; its Hide fades it out and gives it back.
+	/// </summary>
 	public FloatingProgress ShowProgress(CityBuilding building, FloatingProgress.ProgressEventHandler getProgressFunc, FloatingProgress.ProgressEventHandler getFinishFunc)
 	{
 		FloatingProgress p = Take<FloatingProgress>(progresses, building);
-		p.onDeactivate = PoolProgress;
-		p.SetTarget(building.transform);
+		p.onDeactivate = delegate (MonoBehaviour mb) { Give(progresses, mb); };
 		p.SetBuilding(building, getProgressFunc, getFinishFunc);
 		return p;
 	}
 
-	/// <summary>
-	/// Fades the building's bar out; it comes back through its onDeactivate.
-	/// </summary>
 	public void HideProgress(CityBuilding building)
 	{
 		FloatingProgress p = Bound<FloatingProgress>(progresses, building);
@@ -172,71 +143,32 @@ public class FloatingGUI : MonoBehaviour
 			p.Hide();
 	}
 
-	private void PoolProgress(MonoBehaviour mb)
-	{
-		Give(progresses, mb);
-	}
-
-	//----------------------------------
-	// BUILDING TITLES
-	//----------------------------------
-
+	/// <summary>
+	/// The building's title; its Hide fades it out and gives it back.
+	/// </summary>
 	public FloatingBuildingTitle ShowTitle(CityBuilding building)
 	{
 		FloatingBuildingTitle t = Take<FloatingBuildingTitle>(titles, building);
-		t.onDeactivate = PoolTitle;
-		t.SetTarget(building.transform);
+		t.onDeactivate = delegate (MonoBehaviour mb) { Give(titles, mb); };
 		t.SetBuilding(building);
 		return t;
 	}
 
-	public void HideTitle(CityBuilding building)
-	{
-		FloatingBuildingTitle t = Bound<FloatingBuildingTitle>(titles, building);
-		if (t != null)
-			t.Hide();
-	}
-
-	private void PoolTitle(MonoBehaviour mb)
-	{
-		Give(titles, mb);
-	}
-
-	//----------------------------------
-	// NOTIFICATIONS
-	//----------------------------------
-
+	/// <summary>
+	/// A notification over mb; its Deactivate fades it out and gives it back.
+	/// </summary>
 	public FloatingNotification ShowNotification(string text, MonoBehaviour mb, FloatingNotification.EventHandler onPress)
 	{
 		FloatingNotification n = Take<FloatingNotification>(notifications, mb);
 		n.onPress = onPress;
-		n.onDeactivate = PoolNotification;
-		n.SetTarget(mb.transform);
+		n.onDeactivate = delegate (MonoBehaviour b) { Give(notifications, b); };
 		n.SetNotification(text, mb);
 		return n;
 	}
 
-	public void HideNotification(MonoBehaviour mb)
-	{
-		FloatingNotification n = Bound<FloatingNotification>(notifications, mb);
-		if (n != null)
-			n.Deactivate();
-	}
-
-	private void PoolNotification(MonoBehaviour mb)
-	{
-		Give(notifications, mb);
-	}
-
-	//----------------------------------
-	// POINTER AND CONSTRUCTION MENU
-	//----------------------------------
-
 	public FloatingPointer ShowPointer(MonoBehaviour mb)
 	{
-		FloatingPointer p = Take<FloatingPointer>(pointers, mb);
-		p.SetTarget(mb.transform);
-		return p;
+		return Take<FloatingPointer>(pointers, mb);
 	}
 
 	public void HidePointer(MonoBehaviour mb)
@@ -249,9 +181,7 @@ public class FloatingGUI : MonoBehaviour
 	/// </summary>
 	public FloatingConstructionMenu ShowConstructionMenu(CityBuilding building)
 	{
-		FloatingConstructionMenu m = Take<FloatingConstructionMenu>(constructionMenus, building);
-		m.SetTarget(building.transform);
-		return m;
+		return Take<FloatingConstructionMenu>(constructionMenus, building);
 	}
 
 	public void HideConstructionMenu(CityBuilding building)

@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public class GUIInfoWindow : Window
 {
-	public delegate void EventHandler();
-
 	public static GUIInfoWindow instance;
 
 	/// <summary>
@@ -17,9 +15,9 @@ public class GUIInfoWindow : Window
 	public Sprite[] statsIcons;
 
 	/// <summary>
-	/// Called when the window is left by its return button.
+	/// The scroll's return button calls it (it opens the window this one was opened from).
 	/// </summary>
-	public EventHandler returnFunc;
+	public ScrollMenu.EventHandler returnFunc;
 
 	[SerializeField]
 	private UI2DSprite unitIcon;
@@ -44,30 +42,12 @@ public class GUIInfoWindow : Window
 	{
 		unit = cityMeleeData;
 		Show();
-	}
-
-	public override void Show()
-	{
-		base.Show();
-		GUIManager.scrollMenu.Show(false, true, returnFunc != null, true, null, null, Hide, Close);
+		GUIManager.scrollMenu.Show(false, true, returnFunc != null, true, null, null, Hide, returnFunc);
 		RefreshLabels();
-	}
-
-	/// <summary>
-	/// Leaves the window for the one that opened it.
-	/// </summary>
-	public void Close()
-	{
-		Hide();
-		if (returnFunc != null)
-			returnFunc();
 	}
 
 	public override void RefreshLabels()
 	{
-		if (unit == null)
-			return;
-
 		MeleeData m = unit.data as MeleeData;
 		int lv = PPlayer.getLevel(unit.ID);
 		int mlv = m.maxHP.Length;
@@ -76,7 +56,7 @@ public class GUIInfoWindow : Window
 
 		GUIManager.scrollMenu.titleLabel.localize.key = ((ID)unit.ID).ToString();
 		GUIManager.scrollMenu.titleLabel.Localize();
-		unitIcon.sprite2D = m.mainImage != null ? m.mainImage : unit.activIcon;
+		unitIcon.sprite2D = m.mainImage;
 
 		statsList.RefreshList(2);
 		(statsList[0] as StatProgress).Set(statsIcons[5], "gui_unitinfo_defense", m.maxHP[lv - 1], m.maxHP[next - 1], m.maxHP[mlv - 1], "{0} [5EC5EA]+ {1}[-]", true);

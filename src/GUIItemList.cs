@@ -8,7 +8,7 @@ using UnityEngine;
 public class GUIItemList : GUIList
 {
 	[SerializeField]
-	private UIGrid grid; // lays the items out; may be left empty
+	private UIGrid grid; // lays the items out
 
 	private bool ready;
 	private int count;
@@ -21,9 +21,9 @@ public class GUIItemList : GUIList
 	/// <summary>
 	/// The shown items.
 	/// </summary>
-	public List<GUIItem> list
+	public List<GUIListItem> list
 	{
-		get { return Items.GetRange(0, count).ConvertAll(delegate (GUIListItem i) { return (GUIItem)i; }); }
+		get { return Items.GetRange(0, count); }
 	}
 
 	public GUIItem this[int i]
@@ -39,9 +39,6 @@ public class GUIItemList : GUIList
 		if (ready)
 			return;
 		ready = true;
-		// A list built in code has no serialized list yet.
-		if (Items == null)
-			Items = new List<GUIListItem>();
 		base.Awake();
 		count = Items.Count;
 		Place();
@@ -76,7 +73,6 @@ public class GUIItemList : GUIList
 			}
 			NGUITools.SetActive(Items[i].gameObject, i < count);
 		}
-		if (grid)
-			grid.Reposition();
+		grid.Reposition();
 	}
 }

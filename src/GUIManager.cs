@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// The GUI's root (in the GUI prefab): selection of city buildings and their windows, the
-/// resource bars, the map, bank, combat and PvP panels, and the static helpers the GUI files
+/// resource bars, the map, bank and combat panels, the PvP labels, and the static helpers the GUI files
 /// share.
 /// </summary>
 public class GUIManager : MonoBehaviour
@@ -63,7 +63,7 @@ public class GUIManager : MonoBehaviour
 	private ResourceBar[] resourceBars; // index i shows ResourceType i+1; null where a resource has no bar
 
 	[SerializeField]
-	private GameObject episodeMapPanel, bankPanel, combatPanel, pvpPanel;
+	private GameObject episodeMapPanel, bankPanel, combatPanel;
 
 	[SerializeField]
 	private GameObject attackButton; // on the combat panel; its click calls AttackConfirm
@@ -85,35 +85,21 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public EventHandler onAttackConfirm;
 
-	private Window[] windows;
-
 	private List<CityBuilding> constructions = new List<CityBuilding>(); // buildings whose progress bar shows
 
 	private void Awake()
 	{
 		instance = this;
 		guiCamera = uiCamera;
-		// The windows start active (so their Awake runs) and close themselves in Start.
-		windows = GetComponentsInChildren<Window>();
 		// Hidden before any scene's Start can show one.
 		NGUITools.SetActive(episodeMapPanel, false);
 		NGUITools.SetActive(bankPanel, false);
 		NGUITools.SetActive(combatPanel, false);
-		NGUITools.SetActive(pvpPanel, false);
 	}
 
 	private void Start()
 	{
-		for (int i = 0; i < resourceBars.Length; i++)
-		{
-			if (resourceBars[i] != null)
-			{
-				int amount = ResourceAmount((ResourceType)(i + 1));
-				resourceBars[i].SetLimit(ResourceLimit((ResourceType)(i + 1), amount));
-				resourceBars[i].InstantSet(amount);
-			}
-		}
-		RefreshResources();
+		RefreshResources(true);
 	}
 
 	private void OnEnable()
@@ -128,15 +114,15 @@ public class GUIManager : MonoBehaviour
 
 	private void OnTick()
 	{
-		RefreshResources();
+		RefreshResources(false);
 		// Production's tick has raised the level of finished constructions and cleared their stamp.
 		for (int i = constructions.Count - 1; i >= 0; i--)
 		{
 			CityBuilding b = constructions[i];
+			// A building gone with its scene gives its bar back too.
 			if (!b || b.pData.upgradeTimestamp <= 0)
 			{
-				if (b)
-					FloatingGUI.instance.HideProgress(b);
+				FloatingGUI.instance.HideProgress(b);
 				constructions.RemoveAt(i);
 			}
 		}
@@ -160,7 +146,7 @@ public class GUIManager : MonoBehaviour
 	{
 		for (int i = 0; i < icons.Length; i++)
 		{
-			bool show = i < amounts.Length && (amounts[i] != 0 || (flags != null && flags[i]));
+			bool show = amounts[i] != 0 || (flags != null && flags[i]);
 			if (show)
 			{
 				icons[i].sprite2D = instance.resourcesSprites[i];
@@ -226,7 +212,7 @@ public class GUIManager : MonoBehaviour
 			Static.instance.MainCamera.Focus(unit.transform.position);
 
 		CityBuilding building = unit as CityBuilding;
-		if (building == null || building.pData == null || building.pData.level == 0)
+		if (building == null || building.pData.level == 0)
 			return;
 
 		if (unit is Barrack)
@@ -238,38 +224,24 @@ public class GUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Closes every open window but the given one.
-	/// </summary>
-	public void HideWindows(Window except)
-	{
-		foreach (Window w in windows)
-		{
-			if (w != except && w.gameObject.activeInHierarchy)
-				w.Hide();
-		}
-	}
-
-	/// <summary>
 	/// Refreshes the resource bars and the labels of the open windows.
 	/// </summary>
 	public void RefreshBuildingMenu()
 	{
-		RefreshResources();
-		foreach (Window w in windows)
-		{
-			if (w.gameObject.activeInHierarchy)
-				w.RefreshLabels();
-		}
+		RefreshResources(false);
+		foreach (Window w in GetComponentsInChildren<Window>())
+			w.RefreshLabels();
 	}
 
 	//----------------------------------
 	// RESOURCES
 	//----------------------------------
 
-	private void RefreshResources()
+	/// <summary>
+	/// Each bar tweens to what PPlayer.resources holds, or is set at once.
+	/// </summary>
+	private void RefreshResources(bool instant)
 	{
-		if (PPlayer.resources == null)
-			return;
 		for (int i = 0; i < resourceBars.Length; i++)
 		{
 			if (resourceBars[i] == null)
@@ -277,7 +249,9 @@ public class GUIManager : MonoBehaviour
 			ResourceType type = (ResourceType)(i + 1);
 			int amount = ResourceAmount(type);
 			resourceBars[i].SetLimit(ResourceLimit(type, amount));
-			if (resourceBars[i].value != amount)
+			if (instant)
+				resourceBars[i].InstantSet(amount);
+			else if (resourceBars[i].value != amount)
 				resourceBars[i].value = amount;
 		}
 	}
@@ -289,20 +263,16 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public void SpawnResourceParticles(Vector3 pos, int amount, ResourceType type, bool fromScreen)
 	{
-		int i = (int)type - 1;
-		if (i < 0 || i >= resourceBars.Length || resourceBars[i] == null)
-			return;
-		int total = ResourceAmount(type);
-		resourceBars[i].SetLimit(ResourceLimit(type, total));
-		resourceBars[i].value = total;
-		resourceBars[i].IconPump();
+		RefreshResources(false);
+		ResourceBar bar = resourceBars[(int)type - 1];
+		if (bar != null)
+			bar.IconPump();
 	}
 
 	private static int ResourceAmount(ResourceType type)
 	{
-		int amount = 0;
-		if (PPlayer.resources != null)
-			PPlayer.resources.TryGetValue(type, out amount);
+		int amount;
+		PPlayer.resources.TryGetValue(type, out amount);
 		return amount;
 	}
 
@@ -315,9 +285,8 @@ public class GUIManager : MonoBehaviour
 		int limit = 0;
 		foreach (PStore store in PItem.GetAll<PStore>())
 		{
-			StorageData data = store.data as StorageData;
-			if (store.type == type && store.level > 0 && data != null)
-				limit += data.capacity[store.level - 1];
+			if (store.type == type && store.level > 0)
+				limit += (store.data as StorageData).capacity[store.level - 1];
 		}
 		return limit > 0 ? limit : Mathf.Max(amount, 1);
 	}
@@ -331,19 +300,9 @@ public class GUIManager : MonoBehaviour
 		NGUITools.SetActive(episodeMapPanel, true);
 	}
 
-	public void HideEpisodeMap()
-	{
-		NGUITools.SetActive(episodeMapPanel, false);
-	}
-
 	public void ShowBankMenu()
 	{
 		NGUITools.SetActive(bankPanel, true);
-	}
-
-	public void HideBankMenu()
-	{
-		NGUITools.SetActive(bankPanel, false);
 	}
 
 	/// <summary>
@@ -366,14 +325,6 @@ public class GUIManager : MonoBehaviour
 			onAttackConfirm();
 	}
 
-	public void ShowPVPMenu(bool show)
-	{
-		inPVPMenu = show;
-		NGUITools.SetActive(pvpPanel, show);
-		if (show)
-			RefreshPVPLabels();
-	}
-
 	/// <summary>
 	/// Label i tells slot i of PPlayer.pvpEnemies: empty, an opponent with his rating, or a lost
 	/// island (negative rating).
@@ -382,7 +333,7 @@ public class GUIManager : MonoBehaviour
 	{
 		for (int i = 0; i < pvpLabels.Length; i++)
 		{
-			PvpInfo enemy = (PPlayer.pvpEnemies != null && i < PPlayer.pvpEnemies.Length) ? PPlayer.pvpEnemies[i] : null;
+			PvpInfo enemy = PPlayer.pvpEnemies[i];
 			if (enemy == null)
 				pvpLabels[i].text = Localization.Get("gui_pvp_empty");
 			else if (enemy.elo < 0)
@@ -397,17 +348,16 @@ public class GUIManager : MonoBehaviour
 	//----------------------------------
 
 	/// <summary>
-	/// Pays the first price of the building being placed (currentBuilding at level 0) and starts
-	/// its construction; a shortage is offered for gems.
+	/// Pays the price of the building being placed (currentBuilding at level 0) and starts its
+	/// construction; a shortage is offered for gems, too few gems lead to the bank.
 	/// </summary>
 	public void ConfirmConstruction()
 	{
 		CityBuilding building = currentBuilding as CityBuilding;
 		CityBuildingData data = building.pData.data as CityBuildingData;
 		EnumDictionary price = data.price[building.pData.level];
-
 		int[] missing = new int[10];
-		bool short_ = false;
+		float gemPrice = 0;
 		foreach (var pair in price)
 		{
 			ResourceType type = (ResourceType)pair.Key;
@@ -415,53 +365,34 @@ public class GUIManager : MonoBehaviour
 			if (lack > 0)
 			{
 				missing[(int)type - 1] = lack;
-				short_ = true;
+				gemPrice += GamePricing.resPrice(type, lack);
 			}
 		}
-
-		if (!short_)
+		if (gemPrice == 0)
 		{
-			Production.AddToPlayer(NegativePrice(price, missing));
-			StartConstruction(building, data);
+			StartConstruction(building, data, price);
 			return;
 		}
 
-		float gemPrice = 0;
-		for (int i = 0; i < missing.Length; i++)
-			gemPrice += GamePricing.resPrice((ResourceType)(i + 1), missing[i]);
 		int gems = Mathf.CeilToInt(gemPrice);
 		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
 		{
-			if (ResourceAmount(ResourceType.Gem) >= gems)
-			{
-				// What the player holds is taken, the missing rest is bought with the gems.
-				Production.AddToPlayer(NegativePrice(price, missing));
-				Production.AddToPlayer(ResourceType.Gem, -gems);
-				StartConstruction(building, data);
-			}
-			else
+			if (ResourceAmount(ResourceType.Gem) < gems)
 			{
 				PopupGUI.instance.ShowShopTransition();
+				return;
 			}
+			// The gems buy the missing part; what the player holds pays the rest.
+			Production.AddToPlayer(ResourceType.Gem, -gems);
+			Production.AddToPlayer(missing);
+			StartConstruction(building, data, price);
 		}, null);
 	}
 
-	/// <summary>
-	/// The price less the missing part, negated (index i is ResourceType i+1).
-	/// </summary>
-	private static int[] NegativePrice(EnumDictionary price, int[] missing)
+	private void StartConstruction(CityBuilding building, CityBuildingData data, EnumDictionary price)
 	{
-		int[] pay = new int[10];
 		foreach (var pair in price)
-		{
-			int i = (int)(ResourceType)pair.Key - 1;
-			pay[i] = -(pair.Value - missing[i]);
-		}
-		return pay;
-	}
-
-	private void StartConstruction(CityBuilding building, CityBuildingData data)
-	{
+			Production.AddToPlayer((ResourceType)pair.Key, -pair.Value);
 		PBuilding pData = building.pData;
 		float time = data.buildingTime[pData.level];
 		// Production's tick raises the level once the stamp is reached.

@@ -78,30 +78,22 @@ public static partial class GUIView
 
 	static void BuildPanels(GameObject root, GUIManager manager)
 	{
-		GameObject map = Child(root, "EpisodeMap");
-		map.AddComponent<UIPanel>();
-		Button(map, "Close", manager, "HideEpisodeMap");
-		Set(manager, "episodeMapPanel", map);
+		Set(manager, "episodeMapPanel", Add<UIPanel>(root, "EpisodeMap").gameObject);
 
-		GameObject bank = Child(root, "Bank");
-		bank.AddComponent<UIPanel>();
-		Label(bank, "Title", "gui_bank_title");
-		Button(bank, "Close", manager, "HideBankMenu");
-		Set(manager, "bankPanel", bank);
+		UIPanel bank = Add<UIPanel>(root, "Bank");
+		Label(bank.gameObject, "Title", "gui_bank_title");
+		Set(manager, "bankPanel", bank.gameObject);
 
-		GameObject combat = Child(root, "Combat");
-		combat.AddComponent<UIPanel>();
-		UIButton attack = Button(combat, "Attack", manager, "AttackConfirm");
+		UIPanel combat = Add<UIPanel>(root, "Combat");
+		UIButton attack = Button(combat.gameObject, "Attack", manager, "AttackConfirm");
 		Label(attack.gameObject, "Label", "gui_combat_attack");
-		Set(manager, "combatPanel", combat);
+		Set(manager, "combatPanel", combat.gameObject);
 		Set(manager, "attackButton", attack.gameObject);
 
 		GameObject pvp = Child(root, "PvP");
-		pvp.AddComponent<UIPanel>();
 		UILabel[] labels = new UILabel[pvpSlots];
 		for (int i = 0; i < pvpSlots; i++)
 			labels[i] = Label(pvp, "Island" + i);
-		Set(manager, "pvpPanel", pvp);
 		Set(manager, "pvpLabels", labels);
 	}
 
@@ -118,12 +110,7 @@ public static partial class GUIView
 		Clips(paper.gameObject, 0.5f, "ScrollOpen");
 		Set(menu, "fadePanel", fade);
 		Set(menu, "scrollPanel", paper);
-		Set(menu, "prevButton", Button(paper.gameObject, "Prev", menu, "PrevButton"));
-		Set(menu, "nextButton", Button(paper.gameObject, "Next", menu, "NextButton"));
-		Set(menu, "closeButton", Button(paper.gameObject, "Close", menu, "CloseButton"));
-		Set(menu, "returnButton", Button(paper.gameObject, "Return", menu, "ReturnButton"));
-		// The title is shown and hidden through the banner it sits on.
-		menu.titleLabel = Label(Picture(paper.gameObject, "Banner").gameObject, "Title");
+		menu.titleLabel = MenuParts(menu, paper.gameObject);
 	}
 
 	static void BuildPaperMenu(GameObject root)
@@ -133,11 +120,18 @@ public static partial class GUIView
 		UIPanel paper = Add<UIPanel>(menu.gameObject, "Paper");
 		Set(menu, "fadePanel", fade);
 		Set(menu, "paperPanel", paper);
-		Set(menu, "prevButton", Button(paper.gameObject, "Prev", menu, "PrevButton"));
-		Set(menu, "nextButton", Button(paper.gameObject, "Next", menu, "NextButton"));
-		Set(menu, "closeButton", Button(paper.gameObject, "Close", menu, "CloseButton"));
-		Set(menu, "returnButton", Button(paper.gameObject, "Return", menu, "ReturnButton"));
-		menu.titleLabel = Label(Picture(paper.gameObject, "Banner").gameObject, "Title");
+		menu.titleLabel = MenuParts(menu, paper.gameObject);
+	}
+
+	/// <summary>
+	/// The menu's prev, next, close and return buttons (a click calls its PrevButton, NextButton,
+	/// ...) and its title, shown and hidden through the banner it sits on.
+	/// </summary>
+	static UILabel MenuParts(MonoBehaviour menu, GameObject paper)
+	{
+		foreach (string name in new string[] { "Prev", "Next", "Close", "Return" })
+			Set(menu, name.ToLower() + "Button", Button(paper, name, menu, name + "Button"));
+		return Label(Picture(paper, "Banner").gameObject, "Title");
 	}
 
 	//----------------------------------
@@ -157,12 +151,8 @@ public static partial class GUIView
 		for (int i = 0; i < messageSlots; i++)
 		{
 			UILabel label = Label(grid.gameObject, "Message" + i);
-			TweenAlpha alpha = Tween<TweenAlpha>(label.gameObject, 0.33f);
-			alpha.from = 0;
-			alpha.to = 1;
-			TweenScale scale = Tween<TweenScale>(label.gameObject, 0.33f);
-			scale.from = Vector3.one * 0.5f;
-			scale.to = Vector3.one;
+			Fade(label.gameObject, 0.33f);
+			Grow(label.gameObject, 0.33f, Vector3.one * 0.5f);
 		}
 	}
 
@@ -177,26 +167,18 @@ public static partial class GUIView
 
 		UI2DSprite fade = Picture(go, "Fade");
 		fade.color = new Color(0, 0, 0, 0);
-		TweenAlpha fadeAlpha = Tween<TweenAlpha>(fade.gameObject, 0.2f);
-		fadeAlpha.from = 0;
-		fadeAlpha.to = 0.6f;
 		Set(popup, "fadeGameObject", fade.gameObject);
-		Set(popup, "fadeAlphaTweener", fadeAlpha);
+		Set(popup, "fadeAlphaTweener", Fade(fade.gameObject, 0.2f, 0.6f));
 
 		// The window the panels open in; it is fully shown when its alpha is 1.
 		UIPanel window = Add<UIPanel>(go, "Window");
 		window.alpha = 0;
 		window.transform.localScale = Vector3.zero;
-		TweenScale scale = Tween<TweenScale>(window.gameObject, 0.2f);
-		scale.from = Vector3.zero;
-		scale.to = Vector3.one;
+		TweenScale scale = Grow(window.gameObject, 0.2f, Vector3.zero);
 		// The scale tween ending at 0 (played in reverse) hides the panels.
 		Call(scale.onFinished, popup, "PopupScaleTweenerCallback", new EventDelegate.Parameter(scale, "tweenFactor"));
-		TweenAlpha alpha = Tween<TweenAlpha>(window.gameObject, 0.2f);
-		alpha.from = 0;
-		alpha.to = 1;
 		Set(popup, "popupScaleTweener", scale);
-		Set(popup, "popupAlphaTweener", alpha);
+		Set(popup, "popupAlphaTweener", Fade(window.gameObject, 0.2f));
 
 		BuildResourceShortage(window.gameObject, popup);
 		BuildSettings(window.gameObject, popup);
@@ -208,10 +190,7 @@ public static partial class GUIView
 
 	static void BuildResourceShortage(GameObject window, PopupGUI popup)
 	{
-		GameObject panel = Child(window, "ResourceShortage");
-		Set(popup, "resourceShortageGameObject", panel);
-		Set(popup, "resourceShortageTitleLabel", Label(panel, "Title"));
-		Set(popup, "resourceShortageDescriptionLabel", Label(panel, "Description"));
+		GameObject panel = PopupPanel(window, popup, "resourceShortage");
 		// The grid's parent is shown for the resource variants and hidden for the time-only ones.
 		GameObject frame = Child(panel, "Missing");
 		UI2DSprite[] icons;
@@ -267,10 +246,7 @@ public static partial class GUIView
 
 	static void BuildInputRequest(GameObject window, PopupGUI popup)
 	{
-		GameObject panel = Child(window, "InputRequest");
-		Set(popup, "inputRequestGameObject", panel);
-		Set(popup, "inputRequestTitleLabel", Label(panel, "Title"));
-		Set(popup, "inputRequestDescriptionLabel", Label(panel, "Description"));
+		GameObject panel = PopupPanel(window, popup, "inputRequest");
 		// The typed text is the label of the input field; the button confirms what it holds.
 		UILabel input = Label(Picture(panel, "Input").gameObject, "Text");
 		Set(popup, "inputRequestLabel", input);
@@ -280,11 +256,8 @@ public static partial class GUIView
 
 	static void BuildUnitRange(GameObject window, PopupGUI popup)
 	{
-		GameObject panel = Child(window, "UnitRange");
-		Set(popup, "unitRangeGameObject", panel);
+		GameObject panel = PopupPanel(window, popup, "unitRange");
 		Set(popup, "unitRangeTopSprite", Picture(panel, "Top"));
-		Set(popup, "unitRangeTitleLabel", Label(panel, "Title"));
-		Set(popup, "unitRangeDescriptionLabel", Label(panel, "Description"));
 		Set(popup, "unitRangeUnitIcon", UnitIconItem<UnitIcon>(panel, "Unit"));
 		Button(panel, "Minus", popup, "UnitRangeMinus");
 		Button(panel, "Plus", popup, "UnitRangePlus");
@@ -301,10 +274,7 @@ public static partial class GUIView
 
 	static void BuildUpgrade(GameObject window, PopupGUI popup)
 	{
-		GameObject panel = Child(window, "Upgrade");
-		Set(popup, "upgradeGameObject", panel);
-		Set(popup, "upgradeTitleLabel", Label(panel, "Title"));
-		Set(popup, "upgradeDescriptionLabel", Label(panel, "Description"));
+		GameObject panel = PopupPanel(window, popup, "upgrade");
 		Set(popup, "upgradeBigIcon", Picture(panel, "BigIcon"));
 		UI2DSprite icon = Picture(panel, "Icon");
 		Set(popup, "upgradeIcon", icon);
@@ -312,6 +282,19 @@ public static partial class GUIView
 		Set(popup, "upgradeStat", StatProgressItem(panel, "Stat"));
 		Set(popup, "upgradeButtonLabel", Label(Button(panel, "Upgrade", popup, "Confirm").gameObject, "Label"));
 		Button(panel, "Close", popup, "Cancel");
+	}
+
+	/// <summary>
+	/// A panel of the popup with its title and description labels, in the popup's fields
+	/// prefix + "GameObject", "TitleLabel" and "DescriptionLabel".
+	/// </summary>
+	static GameObject PopupPanel(GameObject window, PopupGUI popup, string prefix)
+	{
+		GameObject panel = Child(window, prefix);
+		Set(popup, prefix + "GameObject", panel);
+		Set(popup, prefix + "TitleLabel", Label(panel, "Title"));
+		Set(popup, prefix + "DescriptionLabel", Label(panel, "Description"));
+		return panel;
 	}
 
 	//----------------------------------
@@ -397,14 +380,38 @@ public static partial class GUIView
 	}
 
 	/// <summary>
-	/// A tweener that waits until the code plays it.
+	/// A tweener that waits until the code plays it (the one go already holds, or a new one).
 	/// </summary>
 	static T Tween<T>(GameObject go, float duration) where T : UITweener
 	{
-		T tween = go.AddComponent<T>();
+		T tween = go.GetComponent<T>();
+		if (tween == null)
+			tween = go.AddComponent<T>();
 		tween.duration = duration;
 		tween.enabled = false;
 		return tween;
+	}
+
+	/// <summary>
+	/// Fades in from alpha 0 when played.
+	/// </summary>
+	static TweenAlpha Fade(GameObject go, float duration, float to = 1)
+	{
+		TweenAlpha fade = Tween<TweenAlpha>(go, duration);
+		fade.from = 0;
+		fade.to = to;
+		return fade;
+	}
+
+	/// <summary>
+	/// Grows from the given scale to 1 when played.
+	/// </summary>
+	static TweenScale Grow(GameObject go, float duration, Vector3 from)
+	{
+		TweenScale grow = Tween<TweenScale>(go, duration);
+		grow.from = from;
+		grow.to = Vector3.one;
+		return grow;
 	}
 
 	/// <summary>

@@ -47,9 +47,7 @@ public static partial class GUIView
 		return StandIn.Prefab("FloatingWarning", delegate (GameObject root)
 		{
 			root.AddComponent<UIPanel>().alpha = 0;
-			TweenAlpha fade = Tween<TweenAlpha>(root, 0.3f);
-			fade.from = 0;
-			fade.to = 1;
+			Fade(root, 0.3f);
 			FloatingWarning warning = root.AddComponent<FloatingWarning>();
 			Set(warning, "label", Label(root, "Text"));
 		}).transform;
@@ -71,9 +69,8 @@ public static partial class GUIView
 		{
 			root.AddComponent<UIPanel>().alpha = 0;
 			FloatingProgress progress = root.AddComponent<FloatingProgress>();
-			TweenAlpha fade = FadeIn(root);
 			// The end of a fade out gives the bar back.
-			Call(fade.onFinished, progress, "TweenerCallback");
+			Call(Fade(root, 0.3f).onFinished, progress, "TweenerCallback");
 			root.GetComponent<UISlider>().foregroundWidget = Picture(root, "Foreground", Art());
 			// 0 building, 1 upgrading.
 			Set(progress, "colors", new Color[] { new Color(0.3f, 0.9f, 0.3f), new Color(0.3f, 0.7f, 1f) });
@@ -88,8 +85,7 @@ public static partial class GUIView
 		{
 			FloatingBuildingTitle title = root.AddComponent<FloatingBuildingTitle>();
 			root.GetComponent<UIPanel>().alpha = 0;
-			TweenAlpha fade = FadeIn(root);
-			Call(fade.onFinished, title, "TweenerCallback");
+			Call(Fade(root, 0.3f).onFinished, title, "TweenerCallback");
 			Set(title, "titleLabel", Label(root, "Title"));
 			Set(title, "levelLabel", Label(root, "Level", "gui_building_level"));
 		}).transform;
@@ -128,18 +124,5 @@ public static partial class GUIView
 			menu.yButton = Button(root, "Confirm", menu, "Confirm").GetComponent<UI2DSprite>();
 			Button(root, "Cancel", menu, "Cancel");
 		}).transform;
-	}
-
-	/// <summary>
-	/// The element's TweenAlpha (added with it) set to fade it in over 0.3 s when played.
-	/// </summary>
-	static TweenAlpha FadeIn(GameObject root)
-	{
-		TweenAlpha fade = root.GetComponent<TweenAlpha>();
-		fade.duration = 0.3f;
-		fade.from = 0;
-		fade.to = 1;
-		fade.enabled = false;
-		return fade;
 	}
 }

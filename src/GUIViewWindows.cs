@@ -47,11 +47,8 @@ public static partial class GUIView
 		Set(window, "banners", new UI2DSprite[] { Picture(go, "BannerLeft"), Picture(go, "BannerRight") });
 
 		UI2DSprite icon = Picture(go, "Icon");
-		TweenScale iconTween = Tween<TweenScale>(icon.gameObject, 0.3f);
-		iconTween.from = Vector3.one * 0.8f;
-		iconTween.to = Vector3.one;
 		Set(window, "heroIcon", icon);
-		Set(window, "iconTweener", iconTween);
+		Set(window, "iconTweener", Grow(icon.gameObject, 0.3f, Vector3.one * 0.8f));
 		Set(window, "levelLabel", Label(go, "Level"));
 
 		Set(window, "statsList", ItemList(go, "Stats", StatProgressItem));
@@ -164,6 +161,7 @@ public static partial class GUIView
 	static GUIItemList ItemList<T>(GameObject parent, string name, Func<GameObject, string, T> first) where T : GUIItem
 	{
 		GUIItemList list = Add<GUIItemList>(parent, name);
+		list.Items = new List<GUIListItem>();
 		UIGrid grid = list.gameObject.AddComponent<UIGrid>();
 		Set(list, "grid", grid);
 		first(list.gameObject, "Item");
@@ -175,11 +173,8 @@ public static partial class GUIView
 		T item = Add<T>(parent, name);
 		GameObject go = item.gameObject;
 		UI2DSprite icon = Picture(go, "Icon");
-		TweenScale pump = Tween<TweenScale>(icon.gameObject, 0.2f);
-		pump.from = Vector3.one * 1.2f;
-		pump.to = Vector3.one;
 		Set(item, "icon", icon);
-		Set(item, "pumpTweener", pump);
+		Set(item, "pumpTweener", Grow(icon.gameObject, 0.2f, Vector3.one * 1.2f));
 		Set(item, "amountLabel", Label(go, "Amount"));
 		Set(item, "infoButton", Button(go, "Info", item, "Info").gameObject);
 		Set(item, "dismissButton", Button(go, "Dismiss", item, "Dismiss").gameObject);

@@ -13,7 +13,7 @@ public class InventorySlot : DraggableGUIItem
 	[HideInInspector]
 	public Bag bag;
 
-	protected EventHandler onClick;
+	private EventHandler onClick;
 
 	public void Set(Sprite sprite, int grade, Bag bag, EventHandler clickFunc)
 	{

@@ -13,4 +13,11 @@ public class PArt : PData
     public int level;
     [ProtoMember(3)]
     public int grade; 
+
+    // Bags hold their crystals by value, so the copy read from the item list leaves the registry.
+    public override void OnLoad()
+    {
+        base.OnLoad();
+        Remove();
+    }
 }

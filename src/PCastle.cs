@@ -9,12 +9,10 @@ using ProtoBuf;
 	this.level = level;
     }
 
-    /// <summary>
-    /// Loading skips every constructor, so the castle joins the PItem registry here.
-    /// </summary>
+    // Loading skips the constructor, so the castle registers here.
     public override void OnLoad()
     {
 	base.OnLoad();
-	if (!PItem.GetAll().Contains(this)) PItem.GetAll().Add(this);
+	PItem.GetAll().Add(this);
     }
 }

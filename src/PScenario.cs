@@ -9,6 +9,13 @@ using UnityEngine;
 public class PScenario : PData
 {
     [ProtoMember(1)] public string sceneName;
+
+    // PPlayer's map holds scenarios by value, so the copy read from the item list leaves the registry.
+    public override void OnLoad()
+    {
+        base.OnLoad();
+        Remove();
+    }
 }
 
 [ProtoContract]

@@ -6,8 +6,6 @@ using UnityEngine;
 /// </summary>
 public class PaperMenu : MonoBehaviour
 {
-	public delegate void EventHandler();
-
 	public static PaperMenu instance;
 
 	[SerializeField]
@@ -21,7 +19,7 @@ public class PaperMenu : MonoBehaviour
 
 	public UILabel titleLabel; // its parent widget is shown or hidden with the title
 
-	public EventHandler onPrevButton, onNextButton, onCloseButton, onReturnButton;
+	private ScrollMenu.EventHandler onPrevButton, onNextButton, onCloseButton, onReturnButton;
 
 	private void Awake()
 	{
@@ -35,7 +33,8 @@ public class PaperMenu : MonoBehaviour
 	}
 
 	public void Show(bool showPrevNextButtons, bool showCloseButton, bool showReturnButton, bool showTitle,
-					 EventHandler prevFunc = null, EventHandler nextFunc = null, EventHandler closeFunc = null, EventHandler returnFunc = null)
+					 ScrollMenu.EventHandler prevFunc = null, ScrollMenu.EventHandler nextFunc = null,
+					 ScrollMenu.EventHandler closeFunc = null, ScrollMenu.EventHandler returnFunc = null)
 	{
 		// The scroll menu is hidden first so the two menus are never open together.
 		GUIManager.scrollMenu.HideInstant();
@@ -62,26 +61,28 @@ public class PaperMenu : MonoBehaviour
 
 	public void PrevButton()
 	{
-		if (onPrevButton != null)
-			onPrevButton();
+		Call(onPrevButton);
 	}
 
 	public void NextButton()
 	{
-		if (onNextButton != null)
-			onNextButton();
+		Call(onNextButton);
 	}
 
 	public void ReturnButton()
 	{
-		if (onReturnButton != null)
-			onReturnButton();
+		Call(onReturnButton);
 	}
 
 	public void CloseButton()
 	{
-		if (onCloseButton != null)
-			onCloseButton();
+		Call(onCloseButton);
 		HideInstant();
+	}
+
+	private static void Call(ScrollMenu.EventHandler handler)
+	{
+		if (handler != null)
+			handler();
 	}
 }

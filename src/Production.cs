@@ -9,8 +9,6 @@ using UnityEngine;
 /// </summary>
 public class Production : MonoBehaviour
 {
-	public delegate void UnitPopHandler(PBarrack barrack, CityMeleeData unit);
-
 	public static Production instance;
 
 	/// <summary>
@@ -20,7 +18,7 @@ public class Production : MonoBehaviour
 	/// <summary>
 	/// Raised for every unit that leaves a barrack's training queue.
 	/// </summary>
-	public static event UnitPopHandler onUnitPop;
+	public static event Action<PBarrack, CityMeleeData> onUnitPop;
 
 	const float tickTime = 1f;
 	float sinceTick;
@@ -42,8 +40,8 @@ public class Production : MonoBehaviour
 	{
 		get
 		{
-			List<PCastle> castles = PItem.GetAll<PCastle>();
-			return castles.Count > 0 ? castles[0].level : 0;
+			PCastle castle = First<PCastle>();
+			return castle != null ? castle.level : 0;
 		}
 	}
 
@@ -63,20 +61,18 @@ public class Production : MonoBehaviour
 
 	public static PMageTower mageTower
 	{
-		get
-		{
-			List<PMageTower> towers = PItem.GetAll<PMageTower>();
-			return towers.Count > 0 ? towers[0] : null;
-		}
+		get { return First<PMageTower>(); }
 	}
 
 	public static PLab labs
 	{
-		get
-		{
-			List<PLab> list = PItem.GetAll<PLab>();
-			return list.Count > 0 ? list[0] : null;
-		}
+		get { return First<PLab>(); }
+	}
+
+	static T First<T>() where T : PItem
+	{
+		List<T> all = PItem.GetAll<T>();
+		return all.Count > 0 ? all[0] : null;
 	}
 
 	/// <summary>
@@ -95,7 +91,6 @@ public class Production : MonoBehaviour
 	void Awake()
 	{
 		instance = this;
-		DontDestroyOnLoad(gameObject);
 	}
 
 	void OnDestroy()
@@ -135,9 +130,7 @@ public class Production : MonoBehaviour
 	#region Resources
 	public static void AddToPlayer(ResourceType type, int amount)
 	{
-		int have;
-		PPlayer.resources.TryGetValue(type, out have);
-		PPlayer.resources[type] = have + amount;
+		PPlayer.resources[type] = Have(type) + amount;
 	}
 
 	/// <summary>
@@ -225,18 +218,23 @@ public class Production : MonoBehaviour
 
 	public static void QueueScan(PLab lab)
 	{
-		if (lab.queuedUpgrade.Key == ID.None || lab.finishTimestamp > currentTimestamp)
-			return;
-		PPlayer.setLevel((int)lab.queuedUpgrade.Key, lab.queuedUpgrade.Value);
-		lab.queuedUpgrade = new KeyValuePair<ID, int>(ID.None, 0);
+		FinishUpgrade(ref lab.queuedUpgrade, lab.finishTimestamp);
 	}
 
 	public static void QueueScan(PMageTower tower)
 	{
-		if (tower.queuedUpgrade.Key == ID.None || tower.finishTimestamp > currentTimestamp)
+		FinishUpgrade(ref tower.queuedUpgrade, tower.finishTimestamp);
+	}
+
+	/// <summary>
+	/// A lab or mage tower upgrade whose time has come sets the grade and frees the building.
+	/// </summary>
+	static void FinishUpgrade(ref KeyValuePair<ID, int> queued, double finishTimestamp)
+	{
+		if (queued.Key == ID.None || finishTimestamp > currentTimestamp)
 			return;
-		PPlayer.setLevel((int)tower.queuedUpgrade.Key, tower.queuedUpgrade.Value);
-		tower.queuedUpgrade = new KeyValuePair<ID, int>(ID.None, 0);
+		PPlayer.setLevel((int)queued.Key, queued.Value);
+		queued = new KeyValuePair<ID, int>(ID.None, 0);
 	}
 
 	/// <summary>
@@ -304,7 +302,7 @@ public class Production : MonoBehaviour
 	/// </summary>
 	public void PayForUnits(PopupGUI.RangeEventHandler confirm, PopupGUI.EventHandler cancel, int maxAmount, CityMeleeData ut, int newAmount)
 	{
-		int price = ut.hirePrice[PPlayer.getLevel(ut.ID) - 1];
+		int price = HirePrice(ut);
 		if (Have(ResourceType.Gold) >= price)
 		{
 			AddToPlayer(ResourceType.Gold, -price);
@@ -313,18 +311,10 @@ public class Production : MonoBehaviour
 		}
 		PopupGUI.instance.ShowUnitHireRange(ut, delegate (int amount)
 		{
-			int gems = UnitGemPrice(ut, amount);
-			if (Have(ResourceType.Gem) >= gems)
-			{
-				AddToPlayer(ResourceType.Gem, -gems);
+			if (PayGems(UnitGemPrice(ut, amount)))
 				confirm(amount);
-			}
-			else
-			{
-				if (cancel != null)
-					cancel();
-				PopupGUI.instance.ShowShopTransition();
-			}
+			else if (cancel != null)
+				cancel();
 		}, maxAmount, UnitGemPrice(ut, newAmount), newAmount, GUIBarrackWindow.instance.OrderUnitRefresh);
 	}
 
@@ -333,8 +323,13 @@ public class Production : MonoBehaviour
 	/// </summary>
 	static int UnitGemPrice(CityMeleeData ut, int amount)
 	{
-		int gold = ut.hirePrice[PPlayer.getLevel(ut.ID) - 1] * amount;
+		int gold = HirePrice(ut) * amount;
 		return Mathf.CeilToInt(GamePricing.resPrice(ResourceType.Gold, gold) + GamePricing.speedUpPrice(ut.hireTime * amount));
+	}
+
+	static int HirePrice(CityMeleeData ut)
+	{
+		return ut.hirePrice[PPlayer.getLevel(ut.ID) - 1];
 	}
 
 	/// <summary>
@@ -437,17 +432,24 @@ public class Production : MonoBehaviour
 		int gems = GetTimeGemPrice(time);
 		PopupGUI.instance.ShowTimeShortage(gems, delegate ()
 		{
-			if (Have(ResourceType.Gem) >= gems)
-			{
-				AddToPlayer(ResourceType.Gem, -gems);
+			if (PayGems(gems))
 				confirm();
-			}
-			else
-			{
-				if (cancel != null)
-					cancel();
-				PopupGUI.instance.ShowShopTransition();
-			}
+			else if (cancel != null)
+				cancel();
 		}, cancel, prevProduction);
+	}
+
+	/// <summary>
+	/// Takes the gems, or leads to the bank when there are too few.
+	/// </summary>
+	static bool PayGems(int gems)
+	{
+		if (Have(ResourceType.Gem) < gems)
+		{
+			PopupGUI.instance.ShowShopTransition();
+			return false;
+		}
+		AddToPlayer(ResourceType.Gem, -gems);
+		return true;
 	}
 }

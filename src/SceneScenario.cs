@@ -20,8 +20,6 @@ public class SceneScenario : MonoBehaviour {
 		if(subscene) subscene.SetActive(true);
 		yield return new WaitForSeconds(duration);
 		if(subscene) subscene.SetActive(false);
-
-		if(Static.instance.sScenario == this) Static.instance.sScenario = null;
 		if(subsceneEnd != null) subsceneEnd();
 	}
 }

@@ -19,11 +19,9 @@ public class UnitIcon : GUIItem
 	protected UITweener pumpTweener; // a TweenScale on the icon from about 1.2 back to 1
 
 	[HideInInspector]
-	public int index;
-	[HideInInspector]
 	public CityMeleeData ut;
-	[HideInInspector]
-	public bool unlocked;
+
+	private bool unlocked;
 
 	private EventHandler onClick, onInfo, onDismiss;
 
@@ -36,7 +34,6 @@ public class UnitIcon : GUIItem
 	public virtual void SetUnitIcon(int index, int amount, Sprite sprite, CityMeleeData ut, EventHandler clickFunc, EventHandler infoFunc,
 									bool showInfo, bool unlocked, string format, bool pump = false, EventHandler dismissFunc = null)
 	{
-		this.index = index;
 		this.ut = ut;
 		this.unlocked = unlocked;
 		onClick = clickFunc;

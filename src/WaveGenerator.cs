@@ -7,22 +7,19 @@ using System.Collections.Generic;
 /// getReward pays once it has fallen; winRate and looseRate are the TD rating a battle wins or loses.
 /// </summary>
 public class WaveGenerator : MonoBehaviour {
-	// The attacker body every unit of a wave is made from (its kind and level are set on spawn).
+	// The attacker body every unit of a wave is made from (its kind is set on spawn).
 	public GameObject attackerPrefab;
 	// Where the waves come in, and what they go for.
 	public Transform spawnPoint;
 	public Transform defendObject;
-	public float spacing = 1.5f;
 
 	public int wavesCount = 3;
-	public int firstWaveSize = 3;
-	public int waveGrowth = 2;
-	// Loot of one attacker of the first wave; each later wave carries one share more.
+	public int waveSize = 3;
+	// Loot each attacker carries.
+	public ResourceType lootType = ResourceType.Gold;
 	public int lootPerUnit = 10;
-	// Rating at stake: a win brings rateBase less one point per rateStep of rating (at least 1), a
-	// loss costs one point plus one per rateStep (at most rateBase).
-	public int rateBase = 20;
-	public int rateStep = 100;
+
+	public int winRate = 20, looseRate = 10;
 
 	/// <summary>
 	/// Waves still to hold, the current one included; nothing is left to cover once it is 0.
@@ -33,12 +30,6 @@ public class WaveGenerator : MonoBehaviour {
 	int wave = -1;
 	List<UnitData> nextWave = new List<UnitData>();
 	List<Attacker> spawned = new List<Attacker>();
-
-	static readonly ResourceType [] lootTypes = { ResourceType.Wood, ResourceType.Stone, ResourceType.Iron, ResourceType.Gold };
-
-	void Awake () {
-		spaceToCover = wavesCount;
-	}
 
 	public bool initialWave {
 		get { return wave <= 0; }
@@ -52,46 +43,29 @@ public class WaveGenerator : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Rating a win brings and a loss costs, fixed from the rating when the wave is picked.
-	/// </summary>
-	[System.NonSerialized]
-	public int winRate, looseRate;
-
-	/// <summary>
-	/// Picks the next wave: firstWaveSize units of random hireable kinds, waveGrowth more per wave.
+	/// Picks the next wave: waveSize units of random hireable kinds.
 	/// </summary>
 	public void preGenerate () {
 		++wave;
 		spaceToCover = wavesCount - wave;
-
-		int rating = PPlayer.resources[ResourceType.RatingTD];
-		winRate = Mathf.Max(1, rateBase - rating / rateStep);
-		looseRate = Mathf.Min(rateBase, 1 + rating / rateStep);
-
 		List<CityMeleeData> kinds = Item.GetAll<CityMeleeData>();
-		nextWave.Clear();
-		int size = firstWaveSize + wave * waveGrowth;
-		for(int i = 0; i < size; ++i) nextWave.Add(kinds[Random.Range(0, kinds.Count)].data);
+		for(int i = 0; i < waveSize; ++i) nextWave.Add(kinds[Random.Range(0, kinds.Count)].data);
 	}
 
 	/// <summary>
-	/// Spawns the picked wave in rows of five at the spawn point, under the unit manager. Later waves
-	/// come at higher levels (up to each kind's last) and carry more loot.
+	/// Spawns the picked wave in a row at the spawn point, under the unit manager.
 	/// </summary>
 	public void generateMap () {
-		Transform units = Static.instance.uManager.transform;
 		for(int i = 0; i < nextWave.Count; ++i) {
-			Vector3 pos = spawnPoint.position + new Vector3(i % 5, 0, i / 5) * spacing;
-			GameObject go = (GameObject) Instantiate(attackerPrefab, pos, Quaternion.identity);
-			go.transform.parent = units;
+			GameObject go = (GameObject) Instantiate(attackerPrefab, spawnPoint.position + Vector3.right * i, Quaternion.identity);
+			go.transform.parent = Static.instance.uManager.transform;
 
 			Attacker attacker = go.GetComponent<Attacker>();
 			attacker.dataID = nextWave[i].ID;
-			attacker.level = Mathf.Min(wave + 1, nextWave[i].getMaxLevel());
 			attacker.team = UnitTeam.Attackers;
 			attacker.defendObject = defendObject;
-			attacker.resourceType = lootTypes[Random.Range(0, lootTypes.Length)];
-			attacker.amount = lootPerUnit * (wave + 1);
+			attacker.resourceType = lootType;
+			attacker.amount = lootPerUnit;
 			attacker.Deserialize();
 			spawned.Add(attacker);
 		}

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the GUI windows. A window is its own GameObject: it starts active so its Awake runs,
-/// closes itself in Start unless already shown, and opening one closes the others.
+/// Base of the GUI windows. A window is its own GameObject under the GUI's root: it starts active
+/// so its Awake runs, closes itself in Start unless already shown, and opening one closes the
+/// others.
 /// </summary>
 public class Window : MonoBehaviour
 {
@@ -25,13 +26,15 @@ public class Window : MonoBehaviour
 	public virtual void Show()
 	{
 		shown = true;
-		GUIManager.instance.HideWindows(this);
+		// Only the open windows are active.
+		foreach (Window w in GUIManager.instance.GetComponentsInChildren<Window>())
+			if (w != this)
+				w.Hide();
 		NGUITools.SetActive(gameObject, true);
 	}
 
 	public virtual void Hide()
 	{
-		shown = false;
 		NGUITools.SetActive(gameObject, false);
 	}
 

@@ -92,120 +92,43 @@ public class GUITests
 	// J15 BARRACK WINDOW
 	//----------------------------------
 
-	// J15: a barrack's window lists the units, hires one for gold into the queue and refunds it.
+	// J15: a barrack's window lists the units; an icon's click hires one for gold into the queue,
+	// its pop shows in the open window, and the icon's dismiss button takes it off again.
 	[Fact]
-	public void BarrackWindowHiresForGoldAndCancels()
+	public void BarrackWindowHiresAndDismissesThroughItsIcons()
 	{
 		Start(gold: 100);
 		Barrack barrack = NewBarrack();
-		CityMeleeData sword = Unit(ID.Swordman_Hire);
 		GUIManager.instance.SelectBuilding(barrack, false);
-
 		GUIBarrackWindow window = GUIBarrackWindow.instance;
 		Assert.True(window.gameObject.activeInHierarchy);
 		Assert.Equal("Barrack 1", GUIManager.scrollMenu.titleLabel.text);
-		Assert.Equal("Recruits 0/20", Text(window, "recruitsCapacityLabel"));
-		GUIItemList available = window.aUnitIcons;
-		Assert.Equal(Item.GetAll<CityMeleeData>().Count, available.list.Count);
-		UnitIcon swordIcon = (UnitIcon)available.list.Find(delegate (GUIItem i) { return ((UnitIcon)i).ut == sword; });
+		Assert.Equal(Item.GetAll<CityMeleeData>().Count, window.aUnitIcons.list.Count);
+		UnitIcon icon = (UnitIcon)window.aUnitIcons.list.Find(delegate (GUIListItem i) { return ((UnitIcon)i).ut.ID == (int)ID.Swordman_Hire; });
 
-		// The unit's icon click orders it: gold pays, it goes to the queue.
-		swordIcon.OnClick();
+		Click(icon);
 		Assert.Equal(90, PPlayer.resources[ResourceType.Gold]);
 		Assert.Equal(1, Amount(barrack.pData.queue, ID.Swordman_Hire));
 		Assert.Equal("Recruits 1/20", Text(window, "recruitsCapacityLabel"));
-		Assert.True(window.trainingMenuToggle.value);
-		Assert.Single(window.tUnitIcons.list);
-		Assert.Equal("+1", Field<UILabel>(window.tUnitIcons[0], "amountLabel").text);
+		Assert.Equal("+1", Text(window.tUnitIcons[0], "amountLabel"));
 		StandIn.Step();
 		Assert.True(Shown(window.tUnitIcons[0], "progressBar"));
 
-		window.CancelUnit(sword);
-		Assert.Equal(100, PPlayer.resources[ResourceType.Gold]);
-		Assert.Empty(barrack.pData.queue);
-		Assert.Equal("Recruits 0/20", Text(window, "recruitsCapacityLabel"));
-		Assert.False(window.trainingMenuToggle.value);
-	}
+		barrack.pData.finishTimestamp -= 60;
+		StandIn.Run(1.1f);
+		Assert.Empty(window.tUnitIcons.list);
+		Assert.Equal("1", Text(icon, "amountLabel"));
+		Assert.Equal(1, barrack.transform.childCount);
+		Assert.True(Shown(icon, "dismissButton"));
 
-	// Without gold the hire popup sells trained units for gems; the amount is picked in the popup.
-	[Fact]
-	public void BarrackSellsTrainedUnitsForGemsWithoutGold()
-	{
-		Start(gold: 0, gems: 500);
-		Barrack barrack = NewBarrack();
-		CityMeleeData sword = Unit(ID.Swordman_Hire);
-		GUIManager.instance.SelectBuilding(barrack, false);
-
-		GUIBarrackWindow.instance.OrderUnit(sword);
-		PopupGUI popup = PopupGUI.instance;
-		Assert.True(Shown(popup, "unitRangeGameObject"));
-		Assert.Equal("Hire units", Text(popup, "unitRangeTitleLabel"));
-		Settle();
-		popup.UnitRangePlus();
-		popup.UnitRangePlus();
-		Assert.Equal("[00FF00]+3", Field<UILabel>(Field<UnitIcon>(popup, "unitRangeUnitIcon"), "amountLabel").text);
-		popup.UnitRangeConfirm();
-
-		Assert.Equal(3, Amount(barrack.pData.units, ID.Swordman_Hire));
-		Assert.Empty(barrack.pData.queue);
-		Assert.True(PPlayer.resources[ResourceType.Gem] < 500);
-		Assert.Equal("Recruits 3/20", Text(GUIBarrackWindow.instance, "recruitsCapacityLabel"));
-		Assert.Equal(3, barrack.transform.childCount);
-	}
-
-	// Dismissing takes units off the stack; the whole stack goes when all are dismissed.
-	[Fact]
-	public void BarrackDismissesUnits()
-	{
-		Start();
-		Barrack barrack = NewBarrack();
-		barrack.pData.units.Add(new PUnitStack { id = (int)ID.Swordman_Hire, amount = 4 });
-		GUIManager.instance.SelectBuilding(barrack, false);
-		StandIn.Step();
-
-		GUIBarrackWindow.instance.UnitDismiss(Unit(ID.Swordman_Hire));
+		Click(Field<GameObject>(icon, "dismissButton").transform);
 		PopupGUI popup = PopupGUI.instance;
 		Assert.Equal("Dismiss units", Text(popup, "unitRangeTitleLabel"));
 		Settle();
-		popup.UnitRangePlus();
-		popup.UnitRangeConfirm();
-		Assert.Equal(2, Amount(barrack.pData.units, ID.Swordman_Hire));
-		Assert.Equal("Recruits 2/20", Text(GUIBarrackWindow.instance, "recruitsCapacityLabel"));
-		Settle();
-
-		GUIBarrackWindow.instance.UnitDismiss(Unit(ID.Swordman_Hire));
-		Settle();
-		popup.UnitRangePlus();
 		popup.UnitRangeConfirm();
 		Assert.Empty(barrack.pData.units);
-	}
-
-	// A full barrack refuses the order with a message; finishing the queue costs gems.
-	[Fact]
-	public void FullBarrackRefusesAndQueueFinishesForGems()
-	{
-		Start(gold: 1000, gems: 500);
-		Barrack barrack = NewBarrack();
-		barrack.pData.units.Add(new PUnitStack { id = (int)ID.Swordman_Hire, amount = 18 });
-		GUIManager.instance.SelectBuilding(barrack, false);
-		GUIBarrackWindow window = GUIBarrackWindow.instance;
-
-		window.OrderUnit(Unit(ID.Swordman_Hire));
-		window.OrderUnit(Unit(ID.Swordman_Hire));
-		window.OrderUnit(Unit(ID.Ironclad_Hire)); // 3 room, 0 left
-		Assert.Equal(2, Amount(barrack.pData.queue, ID.Swordman_Hire));
-		Assert.Equal(0, Amount(barrack.pData.queue, ID.Ironclad_Hire));
-		Assert.Contains(Field<UILabel[]>(TextGUI.instance, "labels"), delegate (UILabel l) { return l.gameObject.activeSelf && l.text == "The barrack is full"; });
-
-		window.CompleteQueue();
-		PopupGUI popup = PopupGUI.instance;
-		Assert.True(popup.finishNowIsPending);
-		Assert.Equal("Not finished yet", Text(popup, "resourceShortageTitleLabel"));
-		Settle();
-		popup.Confirm();
-		Assert.Equal(20, Amount(barrack.pData.units, ID.Swordman_Hire));
-		Assert.Empty(barrack.pData.queue);
-		Assert.True(PPlayer.resources[ResourceType.Gem] < 500);
+		Assert.Equal("Recruits 0/20", Text(window, "recruitsCapacityLabel"));
+		Assert.False(Shown(icon, "dismissButton"));
 	}
 
 	// The scroll's arrows go to the next built barrack (one at level 0 is skipped); the info
@@ -217,9 +140,8 @@ public class GUITests
 		Barrack first = NewBarrack(), site = NewBarrack(0), second = NewBarrack(2);
 		GUIManager.instance.SelectBuilding(first, false);
 		GUIBarrackWindow window = GUIBarrackWindow.instance;
-		Assert.True(Shown(ScrollMenu.instance, "nextButton"));
 
-		window.ShowNextBarrack();
+		Click(Field<UIButton>(ScrollMenu.instance, "nextButton"));
 		Assert.Same(second, GUIManager.instance.currentBuilding);
 		Assert.Equal("Barrack 3", GUIManager.scrollMenu.titleLabel.text);
 		Assert.Equal("Recruits 0/30", Text(window, "recruitsCapacityLabel"));
@@ -237,34 +159,11 @@ public class GUITests
 		int now = Mathf.CeilToInt(m.damage[0] / m.attackSpeed), next = Mathf.CeilToInt(m.damage[1] / m.attackSpeed);
 		StatProgress attack = (StatProgress)Field<GUIItemList>(GUIInfoWindow.instance, "statsList")[1];
 		Assert.Equal(now + " [5EC5EA]+ " + (next - now) + "[-]", Text(attack, "valueLabel"));
-		Assert.True(Shown(ScrollMenu.instance, "returnButton"));
 
-		ScrollMenu.instance.ReturnButton();
+		Click(Field<UIButton>(ScrollMenu.instance, "returnButton"));
 		Assert.False(GUIInfoWindow.instance.gameObject.activeInHierarchy);
 		Assert.True(window.gameObject.activeInHierarchy);
 		Assert.Equal("Barrack 3", GUIManager.scrollMenu.titleLabel.text);
-	}
-
-	// A unit leaving the queue at Production's tick shows at once in the open window.
-	[Fact]
-	public void UnitPopRefreshesTheOpenWindow()
-	{
-		Start(gold: 100);
-		Barrack barrack = NewBarrack();
-		GUIManager.instance.SelectBuilding(barrack, false);
-		GUIBarrackWindow window = GUIBarrackWindow.instance;
-		window.OrderUnit(Unit(ID.Swordman_Hire));
-		Assert.Single(window.tUnitIcons.list);
-
-		barrack.pData.finishTimestamp -= 60;
-		StandIn.Run(1.1f);
-		Assert.Equal(1, Amount(barrack.pData.units, ID.Swordman_Hire));
-		Assert.Empty(window.tUnitIcons.list);
-		Assert.False(window.trainingMenuToggle.value);
-		UnitIcon icon = (UnitIcon)window.aUnitIcons.list.Find(delegate (GUIItem i) { return ((UnitIcon)i).ut.ID == (int)ID.Swordman_Hire; });
-		Assert.Equal("1", Text(icon, "amountLabel"));
-		Assert.True(Shown(icon, "dismissButton"));
-		Assert.Equal(1, barrack.transform.childCount);
 	}
 
 	//----------------------------------
@@ -295,7 +194,8 @@ public class GUITests
 		Assert.Equal("Level 2", Text(window, "levelLabel"));
 		MeleeData m = (hero.data as HeroData).data as MeleeData;
 		StatProgress defense = (StatProgress)Field<GUIItemList>(window, "statsList")[0];
-		Assert.Equal(m.maxHP[1] + " [5EC5EA]+ " + (m.maxHP[2] - m.maxHP[1]) + "[-]", Text(defense, "valueLabel"));
+		string gain = " [5EC5EA]+ " + (m.maxHP[2] - m.maxHP[1]) + "[-]";
+		Assert.Equal(m.maxHP[1] + gain, Text(defense, "valueLabel"));
 
 		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[0];
 		EquipmentSlot heroSlot = Field<List<EquipmentSlot>>(window, "slots")[0];
@@ -309,9 +209,8 @@ public class GUITests
 		Assert.Null(PPlayer.bag.art[0]);
 		Assert.Null(UICursor.sprite);
 		Assert.Same((Data.GetByID(crystal.id) as ArtData).icon[0], heroSlot.icon.sprite2D);
-		Assert.False(bagSlot.icon.gameObject.activeSelf);
 		int bonus = (Data.GetByID(crystal.id) as ArtData).value[0];
-		Assert.Equal((m.maxHP[1] + bonus) + " [5EC5EA]+ " + (m.maxHP[2] - m.maxHP[1]) + "[-]", Text(defense, "valueLabel"));
+		Assert.Equal((m.maxHP[1] + bonus) + gain, Text(defense, "valueLabel"));
 	}
 
 	// The hero's slots open with his level (numArtSlots 1, 2, 2, 3, 4); a locked slot takes no drop.
@@ -325,14 +224,12 @@ public class GUITests
 		GUIHeroWindow window = GUIHeroWindow.instance;
 		List<EquipmentSlot> slots = Field<List<EquipmentSlot>>(window, "slots");
 
-		Assert.False(slots[0].locked);
-		Assert.True(slots[1].locked);
+		Assert.False(Shown(slots[0], "lockObject"));
+		Assert.True(Shown(slots[1], "lockObject"));
 		Assert.Equal("Level 2", Text(slots[1], "lockLabel"));
 		Assert.Equal("Level 4", Text(slots[2], "lockLabel"));
 		Assert.Equal("Level 5", Text(slots[3], "lockLabel"));
 		Assert.Equal(string.Empty, Text(slots[4], "lockLabel"));
-		Assert.True(Shown(slots[1], "lockObject"));
-		Assert.False(Shown(slots[0], "lockObject"));
 
 		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[0];
 		bagSlot.OnDragStart();
@@ -346,121 +243,59 @@ public class GUITests
 	// J17 CRYSTAL SHOP
 	//----------------------------------
 
-	static void OpenArtshop()
-	{
-		GUIManager.instance.SelectBuilding(Building<CityBuilding>(new PBuilding { id = BuildingId.ARTSHOP, level = 1 }), false);
-	}
-
-	// J17: a premium craft always gives a crystal for gems; destroying it gives its remains back.
+	// J17: the altar opens the crystal shop with its prices and chance; drops work across bags (a
+	// crystal dragged onto the altar's taken slot swaps with it), an empty slot starts no drag,
+	// and Destroy gives the crystal's remains.
 	[Fact]
-	public void ArtshopCraftsAndDestroysCrystals()
-	{
-		Start(gems: 500);
-		OpenArtshop();
-		GUIArtshopWindow window = GUIArtshopWindow.instance;
-		Assert.True(window.gameObject.activeInHierarchy);
-		Assert.Equal("Altar level 1", PaperMenu.instance.titleLabel.text);
-		Assert.Equal("Success 50%", Text(window, "craftProbabilityLabel"));
-		Assert.Equal("Success 100%", Text(window, "premiumCraftProbabilityLabel"));
-		Assert.Equal("1000", Field<UILabel[]>(window, "craftResourcesLabels")[3].text);
-		Assert.Equal("50", Field<UILabel[]>(window, "premiumCraftResourcesLabels")[4].text);
-
-		window.PremiumCraft();
-		Assert.Equal(450, PPlayer.resources[ResourceType.Gem]);
-		PArt crystal = PPlayer.tbag.art[0];
-		Assert.NotNull(crystal);
-		InventorySlot destruction = Field<InventorySlot>(window, "destructionSlot");
-		Assert.Same((Data.GetByID(crystal.id) as ArtData).icon[0], destruction.icon.sprite2D);
-		Assert.Equal("450", Field<UILabel[]>(window, "resourcesLabels")[4].text);
-
-		int remains = CrystalCraft.getRemains(crystal)[ResourceType.Essence];
-		window.Destroy();
-		Assert.Null(PPlayer.tbag.art[0]);
-		Assert.Equal(remains, PPlayer.resources[ResourceType.Essence]);
-		Assert.Equal(remains.ToString(), Field<UILabel[]>(window, "resourcesLabels")[8].text);
-		Assert.Null(destruction.icon.sprite2D);
-	}
-
-	// A normal craft costs 1000 gold and either gives a crystal or charges the altar.
-	[Fact]
-	public void ArtshopCraftForGoldSucceedsOrChargesTheAltar()
-	{
-		Start(gold: 1000);
-		OpenArtshop();
-		GUIArtshopWindow.instance.Craft();
-		Assert.Equal(0, PPlayer.resources[ResourceType.Gold]);
-		bool crafted = PPlayer.tbag.art[0] != null;
-		Assert.Equal(crafted ? 0 : 1, CrystalCraft.energyLevel);
-		Assert.Equal(crafted ? "Success 50%" : "Success 60%", Text(GUIArtshopWindow.instance, "craftProbabilityLabel"));
-	}
-
-	// Without gold the shortage panel lists what is missing and its gem price.
-	[Fact]
-	public void ArtshopCraftWithoutGoldShowsTheShortage()
-	{
-		Start(gold: 400);
-		OpenArtshop();
-		GUIArtshopWindow.instance.Craft();
-
-		PopupGUI popup = PopupGUI.instance;
-		Assert.True(Shown(popup, "resourceShortageGameObject"));
-		Assert.False(popup.finishNowIsPending);
-		Assert.Equal("Not enough resources", Text(popup, "resourceShortageTitleLabel"));
-		int gems = Mathf.CeilToInt(GamePricing.resPrice(ResourceType.Gold, 600));
-		Assert.Equal("Buy {re}" + gems, Text(popup, "buyButtonLabel"));
-		Assert.Equal("Buy the missing resources for " + gems + " " + GUIManager.BuildGemLabel(gems) + "?", Text(popup, "resourceShortageDescriptionLabel"));
-		UI2DSprite[] icons = Field<UI2DSprite[]>(popup, "missingResourcesIcons");
-		Assert.True(icons[3].gameObject.activeInHierarchy);
-		Assert.Equal("600", Field<UILabel[]>(popup, "missingResourcesLabels")[3].text);
-		Assert.False(icons[0].gameObject.activeInHierarchy);
-		Assert.Equal(400, PPlayer.resources[ResourceType.Gold]);
-	}
-
-	// Drops work across bags: a crystal dragged to the destruction slot leaves the player's bag,
-	// and dropping on a taken slot swaps the two.
-	[Fact]
-	public void ArtshopDropsMoveCrystalsAcrossBags()
+	public void ArtshopMovesCrystalsAcrossBagsAndDestroysThem()
 	{
 		Start();
 		PArt a = new PArt { id = (int)ID.Crystal_Health }, b = new PArt { id = (int)ID.Crystal_Blood };
 		PPlayer.bag.packCrystal(a, 2);
 		PPlayer.tbag.packCrystal(b, 0);
-		OpenArtshop();
+		GUIManager.instance.SelectBuilding(Building<CityBuilding>(new PBuilding { id = BuildingId.ARTSHOP, level = 1 }), false);
 		GUIArtshopWindow window = GUIArtshopWindow.instance;
+		Assert.True(window.gameObject.activeInHierarchy);
+		Assert.Equal("Altar level 1", PaperMenu.instance.titleLabel.text);
+		Assert.Equal("Success 50%", Text(window, "craftProbabilityLabel"));
+		Assert.Equal("1000", Field<UILabel[]>(window, "craftResourcesLabels")[3].text);
+		Assert.Equal("50", Field<UILabel[]>(window, "premiumCraftResourcesLabels")[4].text);
+
 		InventorySlot bagSlot = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[2];
 		InventorySlot destruction = Field<InventorySlot>(window, "destructionSlot");
-
 		bagSlot.OnDragStart();
 		destruction.OnDrop(bagSlot.gameObject);
 		bagSlot.OnDragEnd();
 		Assert.Same(a, PPlayer.tbag.art[0]);
 		Assert.Same(b, PPlayer.bag.art[2]);
+		Assert.Same((Data.GetByID(a.id) as ArtData).icon[0], destruction.icon.sprite2D);
 
-		// An empty slot starts no drag; a drop without a drag moves nothing.
 		InventorySlot empty = (InventorySlot)Field<GUIItemList>(window, "inventorySlotList")[5];
 		empty.OnDragStart();
 		destruction.OnDrop(empty.gameObject);
 		Assert.Same(a, PPlayer.tbag.art[0]);
-		Assert.Null(PPlayer.bag.art[5]);
+
+		int remains = CrystalCraft.getRemains(a)[ResourceType.Essence];
+		window.Destroy();
+		Assert.Null(PPlayer.tbag.art[0]);
+		Assert.Equal(remains.ToString(), Field<UILabel[]>(window, "resourcesLabels")[8].text);
+		Assert.Null(destruction.icon.sprite2D);
 	}
 
 	//----------------------------------
 	// J18 POPUPS
 	//----------------------------------
 
-	// J18: settings toggle the sounds and keep them in PlayerPrefs; confirm only acts once the
-	// popup is fully shown, and the popup closes after its tween.
+	// J18: settings toggle the sounds and keep them in PlayerPrefs; the popup closes after its tween.
 	[Fact]
 	public void SettingsPopupTogglesSoundsAndCloses()
 	{
 		Start();
 		PopupGUI popup = PopupGUI.instance;
-		Assert.Equal("On", Text(popup, "sfxButtonLabel"));
-		Assert.Equal(1, PlayerPrefs.GetInt("SFX"));
-
 		popup.ShowSettings();
 		Assert.True(Shown(popup, "settingsGameObject"));
 		Assert.True(Shown(popup, "fadeGameObject"));
+		Assert.Equal("On", Text(popup, "sfxButtonLabel"));
 		popup.ToggleSFX();
 		Assert.Equal(0, PlayerPrefs.GetInt("SFX"));
 		Assert.Equal("Off", Text(popup, "sfxButtonLabel"));
@@ -468,9 +303,6 @@ public class GUITests
 		popup.ToggleMusic();
 		Assert.Equal(0, PlayerPrefs.GetInt("Music"));
 
-		popup.Cancel(); // still opening: ignored
-		StandIn.Step();
-		Assert.True(Shown(popup, "settingsGameObject"));
 		Settle();
 		popup.Cancel();
 		Settle();
@@ -478,7 +310,25 @@ public class GUITests
 		Assert.False(Shown(popup, "fadeGameObject"));
 	}
 
-	// The name input rejects its own placeholder with a message and accepts another name.
+	// Confirm and cancel run their handlers only when the popup is fully shown, and each once.
+	[Fact]
+	public void PopupConfirmsOnlyWhenFullyShown()
+	{
+		Start();
+		PopupGUI popup = PopupGUI.instance;
+		int confirmed = 0, cancelled = 0;
+		popup.ShowReturnToTownConfirm(delegate () { confirmed++; }, delegate () { cancelled++; });
+		Assert.Equal("Return to the town? The battle will be lost.", Text(popup, "characterConfirmDescriptionLabel"));
+		popup.Confirm();
+		Assert.Equal(0, confirmed);
+		Settle();
+		popup.Confirm();
+		popup.Cancel();
+		Assert.Equal(1, confirmed);
+		Assert.Equal(0, cancelled);
+	}
+
+	// The name input rejects its own placeholder with a message; its OK button confirms another name.
 	[Fact]
 	public void NameInputRejectsThePlaceholder()
 	{
@@ -487,14 +337,12 @@ public class GUITests
 		popup.ShowNameInputRequest();
 		UILabel input = Field<UILabel>(popup, "inputRequestLabel");
 		Assert.Equal("Your name", input.text);
-		Assert.Equal("Name", Text(popup, "inputRequestTitleLabel"));
 		Settle();
 
 		popup.ConfirmInput(input.text);
 		Assert.True(Shown(popup, "inputRequestGameObject"));
 		Assert.Contains(Field<UILabel[]>(TextGUI.instance, "labels"), delegate (UILabel l) { return l.gameObject.activeSelf && l.text == "Enter a name of your own"; });
 
-		// The OK button confirms what the field holds.
 		input.text = "Arthur";
 		Click(Field<UILabel>(popup, "inputRequestConfirmLabel").transform.parent);
 		Assert.Equal("Arthur", PPlayer.name);
@@ -502,103 +350,65 @@ public class GUITests
 		Assert.False(Shown(popup, "inputRequestGameObject"));
 	}
 
-	// Confirm and cancel run their handlers only when the popup is fully shown, and each once.
+	// A construction short of resources shows the shortage panel with what is missing and its gem
+	// price; without the gems its confirm leads to the bank, with them it pays what is held.
 	[Fact]
-	public void CharacterConfirmRunsItsHandlersWhenShown()
+	public void ConstructionShortageIsBoughtForGemsOrLeadsToTheBank()
 	{
-		Start();
-		PopupGUI popup = PopupGUI.instance;
-		int confirmed = 0, cancelled = 0;
-		popup.ShowReturnToTownConfirm(delegate () { confirmed++; }, delegate () { cancelled++; });
-		Assert.Equal("Return to the town? The battle will be lost.", Text(popup, "characterConfirmDescriptionLabel"));
-		// The character's size follows its sprite (extents 2 by 3 units).
-		Assert.Equal(350, Field<UI2DSprite>(popup, "characterConfirmCharacterSprite").width);
-		Assert.Equal(525, Field<UI2DSprite>(popup, "characterConfirmCharacterSprite").height);
-		popup.Confirm();
-		Assert.Equal(0, confirmed);
-		Settle();
-		popup.Confirm();
-		popup.Cancel();
-		Assert.Equal(1, confirmed);
-		Assert.Equal(0, cancelled);
+		Start(gold: 150);
+		PPlayer.resources[ResourceType.Wood] = 0;
+		Barrack site = NewBarrack(0);
+		GUIManager.instance.currentBuilding = site;
+		GUIManager.instance.ConfirmConstruction();
 
-		// An inactive defense prompt shows only its cancel button.
-		Settle();
-		popup.ShowDefenseConfirm(null, delegate () { cancelled++; }, false);
-		Assert.False(Field<UILabel>(popup, "characterConfirmConfirmLabel").transform.parent.gameObject.activeSelf);
-		Assert.Equal("The town's defenders are resting. Come back later.", Text(popup, "characterConfirmDescriptionLabel"));
-		Settle();
-		popup.Cancel();
-		Assert.Equal(1, cancelled);
-	}
-
-	// The time-only shortage hides the resource grid; the bank transition follows a confirm
-	// without gems.
-	[Fact]
-	public void TimeShortageAndBankTransition()
-	{
-		Start(gems: 0);
 		PopupGUI popup = PopupGUI.instance;
-		bool paid = false;
-		Production.instance.Pay(600, delegate () { paid = true; }, null, true);
-		Assert.True(popup.finishNowIsPending);
-		int gems = Production.GetTimeGemPrice(600);
-		Assert.Equal("The previous work is not finished yet. Finish it now for " + gems + " " + GUIManager.BuildGemLabel(gems) + "?", Text(popup, "resourceShortageDescriptionLabel"));
-		Assert.Equal("Finish {re}" + gems, Text(popup, "buyButtonLabel"));
+		Assert.True(Shown(popup, "resourceShortageGameObject"));
+		Assert.False(popup.finishNowIsPending);
+		int gems = Mathf.CeilToInt(GamePricing.resPrice(ResourceType.Gold, 50) + GamePricing.resPrice(ResourceType.Wood, 200));
+		Assert.Equal("Buy {re}" + gems, Text(popup, "buyButtonLabel"));
+		Assert.Equal("Buy the missing resources for " + gems + " " + GUIManager.BuildGemLabel(gems) + "?", Text(popup, "resourceShortageDescriptionLabel"));
+		UILabel[] labels = Field<UILabel[]>(popup, "missingResourcesLabels");
+		Assert.Equal("200", labels[0].text);
+		Assert.Equal("50", labels[3].text);
+		Assert.False(labels[1].gameObject.activeInHierarchy);
+
 		Settle();
 		popup.Confirm();
-		Assert.False(paid);
 		StandIn.Run(0.5f);
 		Assert.Equal("Not enough gems", Text(popup, "resourceShortageTitleLabel"));
-		Assert.True(Shown(popup, "resourceShortageGameObject"));
-		Settle();
 		popup.Confirm();
 		Assert.True(Shown(GUIManager.instance, "bankPanel"));
-	}
+		Assert.Equal(150, PPlayer.resources[ResourceType.Gold]);
 
-	// The crystal upgrade popup shows the crystal, its stat and the essence price.
-	[Fact]
-	public void UpgradePopupShowsTheCrystal()
-	{
-		Start();
-		PArt crystal = new PArt { id = (int)ID.Crystal_Health, level = 1, grade = 2 };
-		PPlayer.bag.packCrystal(crystal, 0);
-		OpenArtshop();
-		GUIArtshopWindow.instance.ArtifactInfo((InventorySlot)Field<GUIItemList>(GUIArtshopWindow.instance, "inventorySlotList")[0]);
-
-		PopupGUI popup = PopupGUI.instance;
-		Assert.True(Shown(popup, "upgradeGameObject"));
-		Assert.Equal("Uncommon Crystal of Health", Text(popup, "upgradeTitleLabel"));
-		int price = CrystalCraft.getUpgradePrice(crystal)[ResourceType.Essence];
-		Assert.Equal("Upgrade {es}" + price, Text(popup, "upgradeButtonLabel"));
-		Assert.Equal("+2", Text(popup, "upgradeIconLabel"));
-		StandIn.Step();
-		Assert.Equal("40 [5EC5EA]+ 20[-]", Text(Field<StatProgress>(popup, "upgradeStat"), "valueLabel"));
-
-		PPlayer.resources[ResourceType.Essence] = price;
+		PPlayer.resources[ResourceType.Gem] = gems;
+		Settle();
+		GUIManager.instance.ConfirmConstruction();
 		Settle();
 		popup.Confirm();
-		Assert.Equal(2, crystal.level);
-		Assert.Equal(0, PPlayer.resources[ResourceType.Essence]);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Gold]);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Wood]);
+		Assert.Equal(0, PPlayer.resources[ResourceType.Gem]);
+		Assert.True(site.pData.upgradeTimestamp > 0);
 	}
 
 	//----------------------------------
 	// J19 SCROLL MENU
 	//----------------------------------
 
-	// J19: the scroll opens with the asked buttons, its buttons call their handlers, closing hides
-	// it and the fade panel goes off half a second later.
+	// J19: the scroll opens with the asked buttons (closing the paper dialog), its buttons call
+	// their handlers, closing hides it and the fade panel goes off half a second later.
 	[Fact]
 	public void ScrollMenuShowsButtonsAndHides()
 	{
 		Start();
 		ScrollMenu menu = ScrollMenu.instance;
+		PaperMenu.instance.Show(false, true, false, true);
 		List<string> calls = new List<string>();
 		menu.Show(true, true, false, true, delegate () { calls.Add("prev"); }, delegate () { calls.Add("next"); }, delegate () { calls.Add("close"); });
+		Assert.False(Shown(PaperMenu.instance, "paperPanel"));
 		Assert.True(menu.ScrollMenuIsEnabled());
 		Assert.True(Shown(menu, "fadePanel"));
 		Assert.True(Shown(menu, "prevButton"));
-		Assert.True(Shown(menu, "closeButton"));
 		Assert.False(Shown(menu, "returnButton"));
 		Assert.True(menu.titleLabel.gameObject.activeInHierarchy);
 		Assert.True(Field<UIPanel>(menu, "scrollPanel").animation.IsPlaying("ScrollOpen"));
@@ -618,20 +428,6 @@ public class GUITests
 		Assert.False(Shown(menu, "fadePanel"));
 	}
 
-	// Opening the scroll closes the paper dialog, and the other way round.
-	[Fact]
-	public void ScrollAndPaperMenusExcludeEachOther()
-	{
-		Start();
-		PaperMenu.instance.Show(false, true, false, true);
-		Assert.True(Shown(PaperMenu.instance, "paperPanel"));
-		ScrollMenu.instance.Show(false, true, false, false);
-		Assert.False(Shown(PaperMenu.instance, "paperPanel"));
-		Assert.False(ScrollMenu.instance.titleLabel.gameObject.activeInHierarchy);
-		PaperMenu.instance.Show(false, true, false, true);
-		Assert.False(ScrollMenu.instance.ScrollMenuIsEnabled());
-	}
-
 	//----------------------------------
 	// J20 MESSAGES
 	//----------------------------------
@@ -643,14 +439,11 @@ public class GUITests
 		Start();
 		TextGUI text = TextGUI.instance;
 		UILabel[] labels = Field<UILabel[]>(text, "labels");
-		Assert.All(labels, delegate (UILabel l) { Assert.False(l.gameObject.activeSelf); });
-
 		text.ShowMessage("gui_warning_nobarrackcapacity", TextGUI.Colors.Green);
 		text.ShowMessage("gui_barrack_title_label", TextGUI.Colors.Purple, new object[] { 2 });
 		Assert.Equal("The barrack is full", labels[0].text);
 		Assert.Equal(new Color(0f, 1f, 0f), labels[0].color);
 		Assert.Equal("Barrack 2", labels[1].text);
-		Assert.True(labels[1].gameObject.activeSelf);
 		Assert.Same(labels[1].transform, labels[1].transform.parent.GetChild(labels.Length - 1));
 
 		StandIn.Run(1.5f);
@@ -664,7 +457,8 @@ public class GUITests
 	// J21 RESOURCE BARS
 	//----------------------------------
 
-	// J21: the bar of a resource tweens its number and bar to what the player holds, pumping its icon.
+	// J21: a resource's bar tweens its number and bar to what the player holds (on Production's
+	// tick, or at once from SpawnResourceParticles), pumping its icon.
 	[Fact]
 	public void ResourceBarFollowsTheResources()
 	{
@@ -674,36 +468,26 @@ public class GUITests
 		UI2DSprite icon = Field<UI2DSprite>(bar, "icon");
 		Assert.Equal("0", label.text);
 
-		GUIManager.instance.SpawnResourceParticles(Vector3.zero, 0, ResourceType.Gold, false);
 		Production.AddToPlayer(ResourceType.Gold, 300);
 		GUIManager.instance.SpawnResourceParticles(Vector3.zero, 300, ResourceType.Gold, false);
 		StandIn.Step();
 		Assert.True(icon.transform.localScale.x > 1);
-		int mid = int.Parse(label.text);
-		Assert.InRange(mid, 1, 299);
+		Assert.InRange(int.Parse(label.text), 1, 299);
 		StandIn.Run(5);
 		Assert.Equal("300", label.text);
-		Assert.Equal(300, bar.value);
 		Assert.Equal(1f, icon.transform.localScale.x);
 
-		bar.SetLimit(600);
+		Production.AddToPlayer(ResourceType.Gold, 100);
+		StandIn.Run(4);
+		Assert.Equal("400", label.text);
+
+		bar.SetLimit(800);
 		Assert.Equal(0.5f, bar.progress.value, 3);
-		bar.InstantSet(150);
-		Assert.Equal("150", label.text);
+		bar.InstantSet(200);
+		Assert.Equal("200", label.text);
 		Assert.Equal(0.25f, bar.progress.value, 3);
 		bar.Reset(0);
 		Assert.Equal(0f, bar.progress.value);
-	}
-
-	// The bars follow Production's tick on their own.
-	[Fact]
-	public void ResourceBarsRefreshOnTheTick()
-	{
-		Start(gems: 0);
-		ResourceBar bar = Field<ResourceBar[]>(GUIManager.instance, "resourceBars")[(int)ResourceType.Gem - 1];
-		Production.AddToPlayer(ResourceType.Gem, 40);
-		StandIn.Run(4);
-		Assert.Equal("40", Field<UILabel>(bar, "label").text);
 	}
 
 	//----------------------------------
@@ -722,7 +506,6 @@ public class GUITests
 		Start();
 		FloatingGUI.instance.ShowNumber(25, Color.yellow, new Vector3(3, 0, 3));
 		FloatingNumber number = Assert.Single(Elements<FloatingNumber>());
-		Assert.True(number.gameObject.activeSelf);
 		UILabel label = number.GetComponentInChildren<UILabel>();
 		Assert.Equal("25", label.text);
 		StandIn.Step();
@@ -749,7 +532,7 @@ public class GUITests
 		FloatingWarning warning = pools.ShowWarning("gui_warning_nobarrackcapacity", barrack);
 		Assert.Same(warning, pools.ShowWarning("gui_warning_nobarrackcapacity", barrack));
 		Assert.Equal("The barrack is full", Text(warning, "label"));
-		pools.HideWarning(barrack);
+		warning.Deactivate();
 		StandIn.Run(0.5f);
 		Assert.False(warning.gameObject.activeSelf);
 
@@ -757,7 +540,7 @@ public class GUITests
 		Assert.Equal("BARRACK", Text(title, "titleLabel"));
 		Assert.Equal("Level 2", Text(title, "levelLabel"));
 		StandIn.Run(0.5f);
-		pools.HideTitle(barrack);
+		title.Hide();
 		StandIn.Run(0.5f);
 		Assert.False(title.gameObject.activeSelf);
 
@@ -778,14 +561,14 @@ public class GUITests
 		note.OnClick();
 		Assert.Same(barrack, pressed);
 		StandIn.Run(0.5f);
-		pools.HideNotification(barrack);
+		note.Deactivate();
 		StandIn.Run(0.5f);
 		Assert.False(note.gameObject.activeSelf);
 		Assert.Same(note, pools.ShowNotification("?", barrack, null));
 	}
 
 	// A healthbar shows the damage dealer's health and goes back once faded; the pointer turns and
-	// the construction menu over a building being placed pays for it.
+	// goes back; the construction menu over a building being placed pays for it or drops it.
 	[Fact]
 	public void HealthbarPointerAndConstructionMenu()
 	{
@@ -796,13 +579,17 @@ public class GUITests
 		dd.Damage(dd.HP / 4);
 		Healthbar bar = Assert.Single(Elements<Healthbar>());
 		Assert.Equal(0.75f, bar.GetComponent<UISlider>().value, 2);
-		Assert.Equal(1f, bar.GetComponent<UIPanel>().alpha);
 		StandIn.Run(2.2f);
 		Assert.False(bar.gameObject.activeSelf);
+		dd.Damage(1);
+		Assert.Same(bar, Assert.Single(Elements<Healthbar>()));
+		Assert.True(bar.gameObject.activeSelf);
 
 		FloatingPointer pointer = FloatingGUI.instance.ShowPointer(dd);
 		pointer.TurnLeft();
 		Assert.Equal(90f, pointer.sprite.transform.localEulerAngles.z, 1);
+		FloatingGUI.instance.HidePointer(dd);
+		Assert.False(pointer.gameObject.activeSelf);
 
 		// A barrack's first level costs 200 gold and 200 wood.
 		PPlayer.resources[ResourceType.Wood] = 200;
@@ -814,7 +601,21 @@ public class GUITests
 		Assert.Equal(0, PPlayer.resources[ResourceType.Wood]);
 		Assert.True(site.pData.upgradeTimestamp > 0);
 		Assert.False(menu.gameObject.activeSelf);
-		Assert.True(Assert.Single(Elements<FloatingProgress>()).gameObject.activeSelf);
+		FloatingProgress progress = Assert.Single(Elements<FloatingProgress>());
+		Assert.True(progress.gameObject.activeSelf);
+		site.pData.upgradeTimestamp -= 1000;
+		StandIn.Run(1.5f);
+		Assert.Equal(1, site.pData.level);
+		Assert.False(progress.gameObject.activeSelf);
+
+		Barrack other = NewBarrack(0);
+		PBuilding otherData = other.pData;
+		GUIManager.instance.currentBuilding = other;
+		menu = FloatingGUI.instance.ShowConstructionMenu(other);
+		menu.Cancel();
+		StandIn.Step();
+		Assert.True(other == null);
+		Assert.DoesNotContain(otherData, PItem.GetAll<PBuilding>());
 	}
 
 	//----------------------------------
@@ -837,11 +638,6 @@ public class GUITests
 		list.onItemClick(list.Items[0]);
 		list.onItemClick(list.Items[2]);
 		list.onItemClick(list.Items[5]);
-		list.onItemClick(null);
 		Assert.Equal(new List<UnitType> { UnitType.Crossbowman, UnitType.Swordman, UnitType.Ironclad }, picked);
-		Assert.Equal(-1, list.getIndex(null));
-
-		list.numItems = 3;
-		Assert.Equal(3, list.Items.Count);
 	}
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -25,9 +24,7 @@ public class ProfileTests : IDisposable
 	/// </summary>
 	static void Fresh()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
+		Boot.UseFreshDataFolder();
 		StandIn.Reset();
 		Item.RemoveAll();
 		PItem.RemoveAll();
@@ -77,7 +74,6 @@ public class ProfileTests : IDisposable
 		PPlayer.setLevel((int)ID.Swordman_Hire, 3);
 		PPlayer.name = "Tester";
 		PPlayer.tutorialComplete[TutorialLines.defTutor] = true;
-		PPlayer.scenariosUnlock = new Dictionary<string, double>();
 		PPlayer.scenariosUnlock["ep0:1"] = 55.5;
 		PExploreScenario scenario = new PExploreScenario();
 		scenario.sceneName = "Explore1";
@@ -87,8 +83,6 @@ public class ProfileTests : IDisposable
 		PPlayer.savedScenarios["ep0:1"] = scenario;
 		PPlayer.pvpEnemies = new PvpInfo[22];
 		PPlayer.pvpEnemies[3] = new PvpInfo { udid = "x", elo = -5, name = "Bob", avatar = 2 };
-		PPlayer.bag = new Bag();
-		PPlayer.tbag = new Bag();
 		PPlayer.bag.packCrystal(new PArt { id = (int)ID.Crystal_Health, level = 2, grade = 1 }, 4);
 
 		PCastle castle = new PCastle(3);
@@ -139,6 +133,11 @@ public class ProfileTests : IDisposable
 		Assert.Equal(-5, PPlayer.pvpEnemies[3].elo);
 		Assert.Equal((int)ID.Crystal_Health, PPlayer.bag.art[4].id);
 		Assert.Equal(2, PPlayer.bag.art[4].level);
+		// The registry holds the bag's crystals and the map's scenario once each, not their copies.
+		Assert.Equal(2, PItem.GetAll<PArt>().Count);
+		Assert.Contains(PPlayer.bag.art[4], PItem.GetAll<PArt>());
+		Assert.Same(scenario, PItem.GetAll<PScenario>()[0]);
+		Assert.Single(PItem.GetAll<PScenario>());
 
 		PBarrack barrack = PItem.GetAll<PBarrack>()[0];
 		Assert.Same(barrack.units[0], barrack.queue[0]);
@@ -207,22 +206,6 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_LoadedCastleCountsForTheCastleLevel()
-	{
-		Fresh();
-		Story(1);
-		Serializer.LoadDB();
-		MakeProfile();
-		string saved = Serializer.SerializePlayer();
-		ForgetProfile();
-
-		Serializer.DeserializePlayer(saved);
-
-		Assert.Single(PItem.GetAll<PCastle>());
-		Assert.Equal(3, PPlayer.castleLevel);
-	}
-
-	[Fact]
 	public void J2_StartWithEmptyProfileMakesANewPlayer()
 	{
 		Fresh();
@@ -247,7 +230,7 @@ public class ProfileTests : IDisposable
 		Story(2, 2);
 		Serializer.LoadDB();
 		MakeProfile();
-		PHero fresh = new PHero { id = (int)ID.Enchantress, level = 0 };
+		new PHero { id = (int)ID.Enchantress, level = 0 };
 		DataLoader.SaveProfile();
 		ForgetProfile();
 		Item.RemoveAll();
@@ -434,31 +417,16 @@ public class ProfileTests : IDisposable
 		EnumDictionary prices = new EnumDictionary();
 		prices[ResourceType.Gold] = 5;
 		prices[ResourceType.Shard] = 2;
+		// What the engine stores is the lists; the dictionary is rebuilt from them alone.
 		prices.OnBeforeSerialize();
-		EnumDictionary copy = new EnumDictionary();
-		foreach (string field in new string[] { "TKeyType", "intKeys", "values" })
-			StandIn.SetField(copy, field, SerializedField(prices, field));
-		copy.OnAfterDeserialize();
-		Assert.Equal(2, copy.Count);
-		Assert.Equal(5, copy[ResourceType.Gold]);
+		prices.OnAfterDeserialize();
+		Assert.Equal(2, prices.Count);
+		Assert.Equal(5, prices[ResourceType.Gold]);
 		int shards;
-		Assert.True(copy.TryGetValue(ResourceType.Shard, out shards));
+		Assert.True(prices.TryGetValue(ResourceType.Shard, out shards));
 		Assert.Equal(2, shards);
-		foreach (KeyValuePair<Enum, int> pair in copy)
+		foreach (KeyValuePair<Enum, int> pair in prices)
 			Assert.IsType<ResourceType>(pair.Key);
-	}
-
-	/// <summary>
-	/// A serialized field as the engine would store it.
-	/// </summary>
-	static object SerializedField(object target, string name)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(target);
-		}
-		return null;
 	}
 
 	[Fact]

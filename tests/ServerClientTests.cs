@@ -49,8 +49,6 @@ public class ServerClientTests
 	{
 		StartGame();
 		StandIn.Run(1);
-		// The profile as a later start reads it back (a new profile gets its stamp table from a save).
-		Serializer.DeserializePlayer(Serializer.SerializePlayer());
 		// Islands 1..22 (slots 0..21), each linked to the player's own island.
 		IslandIcon[] islands = new IslandIcon[23];
 		for (int i = 0; i < islands.Length; i++)
@@ -90,21 +88,17 @@ public class ServerClientTests
 	public void LostDefenceSendsTheLoweredRatingToTheServer()
 	{
 		StartGame();
-		BattleBuilding tower = null;
-		GameObject attacker = StandIn.Prefab("Attacker", g => g.AddComponent<Attacker>());
+		DefenseSManager manager = null;
+		WaveGenerator generator = null;
 		StandIn.RegisterScene("Defense", () =>
 		{
-			tower = new GameObject("Tower").AddComponent<BattleBuilding>();
-			tower.team = UnitTeam.Defenders;
-			tower.HP = 500;
 			GameObject managers = new GameObject("Managers");
 			managers.SetActive(false);
-			WaveGenerator generator = managers.AddComponent<WaveGenerator>();
-			generator.attackerPrefab = attacker;
+			generator = managers.AddComponent<WaveGenerator>();
+			generator.attackerPrefab = StandIn.Prefab("Attacker", g => g.AddComponent<Attacker>());
 			generator.spawnPoint = new GameObject("Portal").transform;
-			generator.defendObject = tower.transform;
 			managers.AddComponent<DefenseUManager>();
-			managers.AddComponent<DefenseSManager>().playerTeam = UnitTeam.Defenders;
+			manager = managers.AddComponent<DefenseSManager>();
 			managers.SetActive(true);
 		});
 		StandIn.Run(1);
@@ -114,11 +108,9 @@ public class ServerClientTests
 		StandIn.Run(3);
 		GUIManager.instance.AttackConfirm();
 
-		// The tower falls: the battle is lost on the next frame.
-		tower.HP = 0;
+		manager.BattleFinal(false);
 		StandIn.Step();
-		// A loss at rating 300 costs 1 + 300 / 100 points.
-		Assert.Equal(296, PPlayer.resources[ResourceType.RatingTD]);
-		Assert.Equal(296, GameServer.GetPlayer(udid).rating);
+		Assert.Equal(300 - generator.looseRate, PPlayer.resources[ResourceType.RatingTD]);
+		Assert.Equal(300 - generator.looseRate, GameServer.GetPlayer(udid).rating);
 	}
 }

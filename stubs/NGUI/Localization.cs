@@ -155,7 +155,7 @@ public static class Localization
 		foreach (Object o in Object.FindObjectsOfType(typeof(MonoBehaviour)))
 		{
 			GameObject go = ((MonoBehaviour)o).gameObject;
-			if (done.Add(go)) go.SendMessage("OnLocalize", SendMessageOptions.DontRequireReceiver);
+			if (done.Add(go)) go.SendMessage("OnLocalize", null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

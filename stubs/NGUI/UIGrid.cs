@@ -12,13 +12,10 @@ public class UIGrid : MonoBehaviour
 	public Arrangement arrangement = Arrangement.Horizontal;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	/// <summary>
-	/// Cells per row (Horizontal) or column (Vertical); 0 keeps every child on one line.
-	/// </summary>
-	public int maxPerLine = 0;
 
 	/// <summary>
-	/// Places the active children in sibling order: along x for Horizontal, down y for Vertical.
+	/// Places the active children in sibling order on one line: along x for Horizontal, down y
+	/// for Vertical.
 	/// </summary>
 	public void Reposition()
 	{
@@ -28,18 +25,16 @@ public class UIGrid : MonoBehaviour
 			Transform child = transform.GetChild(i);
 			if (!child.gameObject.activeInHierarchy) continue;
 
-			int line = maxPerLine > 0 ? index / maxPerLine : 0;
-			int cell = maxPerLine > 0 ? index % maxPerLine : index;
 			Vector3 pos = child.localPosition;
 			if (arrangement == Arrangement.Horizontal)
 			{
-				pos.x = cellWidth * cell;
-				pos.y = -cellHeight * line;
+				pos.x = cellWidth * index;
+				pos.y = 0f;
 			}
 			else
 			{
-				pos.x = cellWidth * line;
-				pos.y = -cellHeight * cell;
+				pos.x = 0f;
+				pos.y = -cellHeight * index;
 			}
 			child.localPosition = pos;
 			index++;

@@ -5,11 +5,6 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	/// <summary>
-	/// The tweener whose onFinished list is running.
-	/// </summary>
-	public static UITweener current;
-
 	public float duration = 1f;
 
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -21,12 +16,11 @@ public abstract class UITweener : MonoBehaviour
 	float mDirection = 1f;
 
 	/// <summary>
-	/// How far the tween is from its start (0) to its end (1).
+	/// How far the tween is from its start (0) to its end (1); a finish callback may read it.
 	/// </summary>
 	public float tweenFactor
 	{
 		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
 	}
 
 	void Update()
@@ -38,10 +32,7 @@ public abstract class UITweener : MonoBehaviour
 			mFactor = Mathf.Clamp01(mFactor);
 			Sample(mFactor);
 			enabled = false;
-			UITweener before = current;
-			current = this;
 			EventDelegate.Execute(onFinished);
-			current = before;
 		}
 		else
 		{
@@ -59,7 +50,7 @@ public abstract class UITweener : MonoBehaviour
 		Play(false);
 	}
 
-	public void Play(bool forward)
+	void Play(bool forward)
 	{
 		mDirection = forward ? 1f : -1f;
 		enabled = true;
@@ -75,7 +66,7 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor);
 	}
 
-	public void Sample(float factor)
+	void Sample(float factor)
 	{
 		OnUpdate(Mathf.Clamp01(factor));
 	}

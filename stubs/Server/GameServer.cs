@@ -32,10 +32,6 @@ namespace ClientServerCommunication
 		/// The last uploaded profile (base64 save string).
 		/// </summary>
 		public string profile;
-		/// <summary>
-		/// When the profile was last uploaded (UTC, ISO 8601).
-		/// </summary>
-		public string savedAt;
 	}
 
 	public static class GameServer
@@ -92,7 +88,6 @@ namespace ClientServerCommunication
 			PlayerRecord record = GetOrCreate(udid);
 			record.profile = profile;
 			record.name = name;
-			record.savedAt = DateTime.UtcNow.ToString("o");
 			SavePlayer(record);
 		}
 

@@ -12,35 +12,21 @@ namespace UnityEngine
 	{
 		public bool orthographic = true;
 		public float orthographicSize = 5;
-		public float fieldOfView = 60;
-		public float aspect = (float)Screen.width / Screen.height;
-		public float nearClipPlane = 0.3f, farClipPlane = 1000;
-		public float depth;
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
+		// A 1280x720 screen.
+		public float aspect = 16f / 9;
 
 		// The enabled camera tagged "MainCamera", else the first enabled camera.
 		public static Camera main {
 			get {
 				Camera first = null;
-				foreach (Camera c in allCameras) {
+				foreach (Camera c in FindObjectsOfType<Camera>()) {
+					if (!c.enabled) continue;
 					if (c.CompareTag("MainCamera")) return c;
 					if (first == null) first = c;
 				}
 				return first;
 			}
 		}
-
-		public static Camera[] allCameras {
-			get {
-				List<Camera> l = new List<Camera>();
-				foreach (Camera c in FindObjectsOfType<Camera>()) if (c.enabled) l.Add(c);
-				return l.ToArray();
-			}
-		}
-
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 
 		public Vector3 WorldToViewportPoint(Vector3 position) {
 			Vector3 p = Quaternion.Inverse(transform.rotation) * (position - transform.position);
@@ -49,13 +35,6 @@ namespace UnityEngine
 		public Vector3 ViewportToWorldPoint(Vector3 position) {
 			Vector3 p = new Vector3((position.x - 0.5f) * 2 * orthographicSize * aspect, (position.y - 0.5f) * 2 * orthographicSize, position.z);
 			return transform.position + transform.rotation * p;
-		}
-		public Vector3 WorldToScreenPoint(Vector3 position) {
-			Vector3 v = WorldToViewportPoint(position);
-			return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-		}
-		public Vector3 ScreenToWorldPoint(Vector3 position) {
-			return ViewportToWorldPoint(new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z));
 		}
 	}
 
@@ -67,30 +46,16 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-
-		public override Bounds bounds {
-			get {
-				if (sprite == null) return base.bounds;
-				Bounds b = sprite.bounds;
-				return new Bounds(transform.TransformPoint(b.center), Abs(Vector3.Scale(transform.lossyScale, b.size)));
-			}
-		}
-		static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 	}
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
@@ -112,30 +77,21 @@ namespace UnityEngine
 		}
 	}
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
-	public enum AnimationCullingType { AlwaysAnimate, BasedOnRenderers, BasedOnClipBounds, BasedOnUserBounds }
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
+	public enum AnimationCullingType { AlwaysAnimate }
 
 	public class AnimationClip : Object
 	{
 		// Seconds; a clip plays until its time passes the length.
 		public float length = 1;
-		public float frameRate = 60;
-		public WrapMode wrapMode;
-		public bool legacy = true;
 	}
 
 	public class AnimationState
 	{
-		internal Animation m_Animation;
 		public AnimationClip clip;
 		public string name;
 		public float speed = 1;
 		public float time;
-		public float weight = 1;
-		public int layer;
 		public bool enabled;
-		public WrapMode wrapMode;
 
 		internal AnimationState Copy() { return (AnimationState)MemberwiseClone(); }
 
@@ -147,7 +103,7 @@ namespace UnityEngine
 	}
 
 	// Legacy animation: a playing state advances its time by deltaTime * speed after Update and stops when it
-	// passes its clip's end (the start when playing backwards), unless it loops.
+	// passes its clip's end (the start when playing backwards).
 	public class Animation : Behaviour, IEnumerable
 	{
 		List<AnimationState> m_States = new List<AnimationState>();
@@ -155,7 +111,6 @@ namespace UnityEngine
 		public bool playAutomatically = true;
 		public bool animatePhysics;
 		public AnimationCullingType cullingType;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name] {
 			get { foreach (AnimationState s in m_States) if (s.name == name) return s; return null; }
@@ -163,34 +118,23 @@ namespace UnityEngine
 
 		public bool isPlaying { get { foreach (AnimationState s in m_States) if (s.enabled) return true; return false; } }
 		public bool IsPlaying(string name) { AnimationState s = this[name]; return s != null && s.enabled; }
-		public int GetClipCount() { return m_States.Count; }
-		public AnimationClip GetClip(string name) { AnimationState s = this[name]; return s != null ? s.clip : null; }
 
 		public void AddClip(AnimationClip clip, string newName) {
-			RemoveClip(newName);
-			m_States.Add(new AnimationState { m_Animation = this, clip = clip, name = newName, wrapMode = clip.wrapMode });
+			m_States.RemoveAll(s => s.name == newName);
+			m_States.Add(new AnimationState { clip = clip, name = newName });
 			if (this.clip == null) this.clip = clip;
 		}
 		public void RemoveClip(AnimationClip clip) { m_States.RemoveAll(s => s.clip == clip); }
-		public void RemoveClip(string clipName) { m_States.RemoveAll(s => s.name == clipName); }
 
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(PlayMode mode) { return Play(); }
-		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
-		public bool Play(string animation, PlayMode mode) {
+		// Every state is on layer 0, so playing one stops the others.
+		public bool Play(string animation) {
 			AnimationState state = this[animation];
 			if (state == null) { Debug.Log("The animation state " + animation + " could not be played because it couldn't be found!"); return false; }
-			foreach (AnimationState s in m_States) if (s != state && (mode == PlayMode.StopAll || s.layer == state.layer)) Halt(s);
+			foreach (AnimationState s in m_States) if (s != state) Halt(s);
 			state.enabled = true;
 			return true;
 		}
-		public void CrossFade(string animation) { Play(animation); }
-
-		public void Stop() { foreach (AnimationState s in m_States) Halt(s); }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) Halt(s); }
-		public void Rewind() { foreach (AnimationState s in m_States) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 
 		static void Halt(AnimationState s) { s.enabled = false; s.time = 0; }
 
@@ -205,20 +149,13 @@ namespace UnityEngine
 			foreach (AnimationState s in m_States) {
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong) { if (s.length > 0) s.time = Mathf.Repeat(s.time, s.length); continue; }
-				if (mode == WrapMode.ClampForever) { s.time = Mathf.Clamp(s.time, 0, s.length); continue; }
 				if (s.speed >= 0 ? s.time >= s.length : s.time <= 0) Halt(s);
 			}
 		}
 
 		internal override void OnCloned() {
 			List<AnimationState> states = new List<AnimationState>();
-			foreach (AnimationState s in m_States) {
-				AnimationState c = s.Copy();
-				c.m_Animation = this;
-				states.Add(c);
-			}
+			foreach (AnimationState s in m_States) states.Add(s.Copy());
 			m_States = states;
 		}
 	}
@@ -226,7 +163,6 @@ namespace UnityEngine
 	public struct Keyframe
 	{
 		public float time, value, inTangent, outTangent;
-		public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0; }
 		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
@@ -236,21 +172,7 @@ namespace UnityEngine
 	{
 		Keyframe[] m_Keys;
 
-		public AnimationCurve(params Keyframe[] keys) { m_Keys = keys ?? new Keyframe[0]; }
-		public AnimationCurve() : this(new Keyframe[0]) { }
-
-		public Keyframe[] keys {
-			get { return (Keyframe[])m_Keys.Clone(); }
-			set { m_Keys = value ?? new Keyframe[0]; Array.Sort(m_Keys, (a, b) => a.time.CompareTo(b.time)); }
-		}
-		public int length { get { return m_Keys.Length; } }
-		public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-		public int AddKey(float time, float value) {
-			List<Keyframe> l = new List<Keyframe>(m_Keys) { new Keyframe(time, value) };
-			keys = l.ToArray();
-			return Array.FindIndex(m_Keys, k => k.time == time);
-		}
+		public AnimationCurve(params Keyframe[] keys) { m_Keys = keys; }
 
 		public float Evaluate(float time) {
 			if (m_Keys.Length == 0) return 0;
@@ -270,24 +192,15 @@ namespace UnityEngine
 			float s = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0;
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0, s), new Keyframe(timeEnd, valueEnd, s, 0));
 		}
-		public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) {
-			return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-		}
 	}
 
 	public class ParticleSystem : Component
 	{
-		bool? m_Playing;
-		public bool playOnAwake = true;
-		public bool loop = true;
-		public int particleCount;
+		bool m_Stopped;
 
-		public bool isPlaying { get { return m_Playing ?? playOnAwake; } }
-		public bool isStopped { get { return !isPlaying; } }
-		public void Play() { m_Playing = true; }
-		public void Stop() { m_Playing = false; }
-		public void Clear() { particleCount = 0; }
-		public void Emit(int count) { particleCount += count; }
+		// Plays from the start until stopped.
+		public bool isPlaying { get { return !m_Stopped; } }
+		public void Stop() { m_Stopped = true; }
 	}
 
 	public sealed class Shader : Object

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string className;
 
@@ -36,8 +36,6 @@ namespace UnityEngine
 			throw new AndroidJavaException("java.lang.NoSuchMethodError: " + className + "." + methodName);
 		}
 
-		public void Dispose() { }
-
 		// 16 hex digits from this machine's id (/etc/machine-id), else from its host name.
 		static string MachineId() {
 			string source = null;
@@ -59,7 +57,7 @@ namespace UnityEngine
 		public AndroidJavaException(string message) : base(message) { }
 	}
 
-	public enum iPhoneNetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaWiFiNetwork }
+	public enum iPhoneNetworkReachability { NotReachable, ReachableViaWiFiNetwork }
 
 	public static class iPhoneSettings
 	{

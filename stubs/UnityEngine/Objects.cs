@@ -22,10 +22,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 	public interface ISerializationCallbackReceiver
@@ -45,7 +43,6 @@ namespace UnityEngine
 		internal bool m_Destroyed, m_Asset = StandIn.s_Building > 0, m_Dying;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return m_InstanceID; }
 
 		static bool IsNull(Object o) { return (object)o == null || o.m_Destroyed; }
 		public static implicit operator bool(Object exists) { return !IsNull(exists); }
@@ -58,7 +55,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return m_InstanceID; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-		public static Object Instantiate(Object original) { return Clone(original, false, Vector3.zero, Quaternion.identity); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, Vector3.zero, Quaternion.identity); }
 
@@ -85,7 +81,6 @@ namespace UnityEngine
 		}
 		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 		public static Object FindObjectOfType(Type type) { Object[] a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
 		// Copies a GameObject hierarchy (a Component copies its GameObject and returns the matching component) or
 		// an asset object. Every field of every component is copied; a reference into the copied hierarchy is
@@ -183,7 +178,7 @@ namespace UnityEngine
 				return nd;
 			}
 			// A [Serializable] plain class is part of the component's data: the copy gets its own.
-			if (v.GetType().IsClass && v.GetType().IsSerializable && !(v is string)) {
+			if (v.GetType().IsClass && Attribute.IsDefined(v.GetType(), typeof(SerializableAttribute)) && !(v is string)) {
 				if (map.TryGetValue(v, out m)) return m;
 				object nv = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
 				map[v] = nv;
@@ -202,15 +197,11 @@ namespace UnityEngine
 		internal string m_Tag = "Untagged";
 		internal int m_Layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			m_Transform = new Transform();
 			Attach(m_Transform);
 			StandIn.Register(this);
-		}
-		public GameObject(string name, params Type[] components) : this(name) {
-			foreach (Type t in components) AddComponent(t);
 		}
 
 		internal void Attach(Component c) {
@@ -220,7 +211,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_Transform; } }
-		public GameObject gameObject { get { return this; } }
 		public string tag { get { return m_Tag; } set { m_Tag = value; } }
 		public int layer { get { return m_Layer; } set { m_Layer = value; } }
 		public bool CompareTag(string tag) { return m_Tag == tag; }
@@ -236,8 +226,7 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType) {
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			StandIn.WakeComponent(c);
@@ -250,23 +239,13 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type) {
-			foreach (Component c in m_Components) if (c.GetType().Name == type && !c.m_Destroyed) return c;
-			return null;
-		}
 
-		public Component[] GetComponents(Type type) {
-			List<Component> l = new List<Component>();
-			foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) l.Add(c);
-			return l.ToArray();
-		}
 		public T[] GetComponents<T>() {
 			List<T> l = new List<T>();
 			foreach (Component c in m_Components) if (c is T && !c.m_Destroyed) l.Add((T)(object)c);
 			return l.ToArray();
 		}
 
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) {
 			List<T> l = new List<T>();
 			Collect(l, includeInactive, false);
@@ -277,11 +256,6 @@ namespace UnityEngine
 			List<T> l = new List<T>();
 			Collect(l, includeInactive, true);
 			return l.Count > 0 ? l[0] : default(T);
-		}
-		public T GetComponentInParent<T>() {
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				if (t.gameObject.activeInHierarchy) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-			return default(T);
 		}
 
 		void Collect<T>(List<T> l, bool includeInactive, bool first) {
@@ -295,8 +269,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool any = false;
@@ -304,34 +276,6 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.m_Destroyed) any |= StandIn.Send(c, methodName, value, true);
 			if (!any && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.m_Parent)
-				foreach (Component c in t.gameObject.m_Components.ToArray())
-					if (c is MonoBehaviour && !c.m_Destroyed) any |= StandIn.Send(c, methodName, value, true);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) {
-			bool any = false;
-			foreach (MonoBehaviour c in GetComponentsInChildren<MonoBehaviour>()) any |= StandIn.Send(c, methodName, value, true);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public static GameObject Find(string name) {
-			foreach (GameObject go in StandIn.s_Objects) if (!go.m_Destroyed && go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) {
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in StandIn.s_Objects) if (!go.m_Destroyed && go.m_Tag == tag && go.activeInHierarchy) l.Add(go);
-			return l.ToArray();
 		}
 	}
 
@@ -345,32 +289,21 @@ namespace UnityEngine
 			get { return m_GameObject != null ? m_GameObject.name : base.name; }
 			set { if (m_GameObject != null) m_GameObject.name = value; else base.name = value; }
 		}
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
+		public string tag { get { return m_GameObject.tag; } }
 		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-		public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName, null); }
 		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_GameObject.BroadcastMessage(methodName, value, options); }
 
 		// Lets a stand-in component give a copy its own inner state after Instantiate.
 		internal virtual void OnCloned() { }
@@ -384,32 +317,23 @@ namespace UnityEngine
 			get { return m_Enabled; }
 			set { if (m_Enabled != value) { m_Enabled = value; StandIn.EnabledChanged(this); } }
 		}
-		public bool isActiveAndEnabled { get { return m_Enabled && m_Awoken && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return StandIn.StartRoutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value) {
+		public Coroutine StartCoroutine(string methodName) {
 			object result;
-			if (!StandIn.Send(this, methodName, value, value != null, out result, false) || !(result is IEnumerator)) {
+			if (!StandIn.Send(this, methodName, null, false, out result, false) || !(result is IEnumerator)) {
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
 			return StandIn.StartRoutine(this, (IEnumerator)result, methodName);
 		}
 		public void StopCoroutine(string methodName) { StandIn.StopRoutines(this, r => r.m_Method == methodName); }
-		public void StopCoroutine(IEnumerator routine) { StandIn.StopRoutines(this, r => r.m_Routines.Count > 0 && r.m_Routines[0] == routine); }
-		public void StopCoroutine(Coroutine routine) { StandIn.StopRoutines(this, r => r == routine); }
 		public void StopAllCoroutines() { StandIn.StopRoutines(this, r => true); }
 
-		public void Invoke(string methodName, float time) { StandIn.s_Invokes.Add(new StandIn.Invoked { owner = this, method = methodName, at = Time.time + time, rate = -1 }); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { StandIn.s_Invokes.Add(new StandIn.Invoked { owner = this, method = methodName, at = Time.time + time, rate = repeatRate }); }
-		public void CancelInvoke() { StandIn.s_Invokes.RemoveAll(i => i.owner == (object)this); }
-		public void CancelInvoke(string methodName) { StandIn.s_Invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName); }
-		public bool IsInvoking() { return StandIn.s_Invokes.Exists(i => i.owner == (object)this); }
-		public bool IsInvoking(string methodName) { return StandIn.s_Invokes.Exists(i => i.owner == (object)this && i.method == methodName); }
 
 		public static void print(object message) { Debug.Log(message); }
 	}

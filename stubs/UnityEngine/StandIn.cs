@@ -39,8 +39,6 @@ namespace UnityEngine
 		internal bool m_Done;
 		public bool isDone { get { return m_Done; } }
 		public float progress { get { return Math.Min(1f, m_Frames * 0.1f); } }
-		public bool allowSceneActivation = true;
-		public int priority;
 	}
 
 	// The engine's own driver for the start and the tests.
@@ -435,7 +433,6 @@ namespace UnityEngine
 				if (!go.m_Destroyed && go.transform.m_Parent == null && !go.m_Keep) DestroyNow(go);
 			int level = Math.Max(0, s_SceneOrder.IndexOf(name));
 			Application.s_LoadedLevelName = name;
-			Application.s_LoadedLevel = level;
 			Action build;
 			if (s_Scenes.TryGetValue(name, out build)) {
 				List<GameObject> outer = s_Capture;
@@ -525,8 +522,7 @@ namespace UnityEngine
 		static void RunInvokes() {
 			foreach (Invoked inv in s_Invokes.ToArray()) {
 				if (!s_Invokes.Contains(inv) || Time.time < inv.at) continue;
-				if (inv.rate > 0) inv.at += inv.rate;
-				else s_Invokes.Remove(inv);
+				inv.at += inv.rate;
 				if (inv.owner.gameObject.activeInHierarchy) Send(inv.owner, inv.method);
 			}
 		}

@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal readonly List<Transform> m_Children = new List<Transform>();
 
 		public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
-		public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
 		public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 		public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { m_LocalRotation = Quaternion.Euler(value); } }
 
@@ -24,13 +23,8 @@ namespace UnityEngine
 			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
 			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		// Product of the scales up the chain (rotation between levels is not taken into account).
 		public Vector3 lossyScale { get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); } }
-
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) {
 			for (Transform t = this; t != null; t = t.m_Parent) p = t.m_LocalPosition + t.m_LocalRotation * Vector3.Scale(t.m_LocalScale, p);
@@ -43,15 +37,12 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public void Translate(Vector3 translation) { position += translation; }
-
 		// Setting parent keeps the world position, rotation and scale, as Unity does.
 		public Transform parent {
 			get { return m_Parent; }
-			set { SetParent(value, true); }
+			set { SetParent(value); }
 		}
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
-		public void SetParent(Transform newParent, bool worldPositionStays) {
+		void SetParent(Transform newParent) {
 			if (newParent == m_Parent) return;
 			for (Transform t = newParent; t != null; t = t.m_Parent) if (t == this) return;
 			Vector3 pos = position, scale = lossyScale;
@@ -61,7 +52,6 @@ namespace UnityEngine
 				m_Parent = newParent;
 				if (newParent != null) newParent.m_Children.Add(this);
 			});
-			if (!worldPositionStays) return;
 			position = pos;
 			rotation = rot;
 			Vector3 ps = m_Parent == null ? Vector3.one : m_Parent.lossyScale;
@@ -71,31 +61,18 @@ namespace UnityEngine
 		public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
 		public int childCount { get { return m_Children.Count; } }
 		public Transform GetChild(int index) { return m_Children[index]; }
-		public void DetachChildren() { foreach (Transform c in m_Children.ToArray()) c.parent = null; }
-		public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.m_Parent) if (t == parent) return true; return false; }
 
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.m_Children.IndexOf(this); }
-		public void SetSiblingIndex(int index) {
+		public void SetAsLastSibling() {
 			if (m_Parent == null) return;
-			List<Transform> l = m_Parent.m_Children;
-			l.Remove(this);
-			l.Insert(Mathf.Clamp(index, 0, l.Count), this);
+			m_Parent.m_Children.Remove(this);
+			m_Parent.m_Children.Add(this);
 		}
-		public void SetAsLastSibling() { if (m_Parent != null) SetSiblingIndex(m_Parent.m_Children.Count); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 
-		// Path of child names separated by '/'.
+		// The first child of that name.
 		public Transform Find(string name) {
-			Transform t = this;
-			foreach (string part in name.Split('/')) {
-				Transform next = null;
-				foreach (Transform c in t.m_Children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
+			foreach (Transform c in m_Children) if (c.name == name) return c;
+			return null;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
 		// Walks a snapshot, so children may be moved or destroyed while iterating.
 		public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
