@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Boot;
 
 /// <summary>
 /// The city's economy through Production's own tick and its callers, and the crystal altar
@@ -19,33 +20,6 @@ public class EconomyTests
 		Boot.Start();
 		PPlayer.resources[ResourceType.Gold] = gold;
 		PPlayer.resources[ResourceType.Gem] = gems;
-	}
-
-	static CityMeleeData Unit(ID id)
-	{
-		return Data.GetByID((int)id) as CityMeleeData;
-	}
-
-	static int Amount(List<PUnitStack> stacks, ID id)
-	{
-		PUnitStack s = stacks.Find(delegate (PUnitStack u) { return u.id == (int)id; });
-		return s != null ? s.amount : 0;
-	}
-
-	static T Field<T>(object target, string name)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null)
-				return (T)f.GetValue(target);
-		}
-		throw new MissingFieldException(target.GetType().Name, name);
-	}
-
-	static string Text(object target, string label)
-	{
-		return Field<UILabel>(target, label).text;
 	}
 
 	/// <summary>

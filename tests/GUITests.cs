@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static Boot;
 
 /// <summary>
 /// The GUI from the started game (J15 to J22, J27): the windows, popups, menus, messages, resource
@@ -26,41 +27,11 @@ public class GUITests
 		PPlayer.resources[ResourceType.Gem] = gems;
 	}
 
-	/// <summary>
-	/// A serialized (private) field of a GUI component, as the view filled it.
-	/// </summary>
-	static T Field<T>(object target, string name)
-	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null)
-				return (T)f.GetValue(target);
-		}
-		throw new MissingFieldException(target.GetType().Name, name);
-	}
-
-	static string Text(object target, string label)
-	{
-		return Field<UILabel>(target, label).text;
-	}
-
 	static bool Shown(object target, string field)
 	{
 		object o = Field<object>(target, field);
 		GameObject go = o as GameObject ?? ((Component)o).gameObject;
 		return go.activeInHierarchy;
-	}
-
-	static CityMeleeData Unit(ID id)
-	{
-		return Data.GetByID((int)id) as CityMeleeData;
-	}
-
-	static int Amount(List<PUnitStack> stacks, ID id)
-	{
-		PUnitStack s = stacks.Find(delegate (PUnitStack u) { return u.id == (int)id; });
-		return s != null ? s.amount : 0;
 	}
 
 	static T Building<T>(PBuilding pData) where T : CityBuilding
