@@ -70,7 +70,7 @@ public static class CrystalCraft
 			TextGUI.instance.ShowMessage("gui_warning_artslotfull");
 			return;
 		}
-		Pay(getPrice(premium), delegate () { Craft(premium); });
+		Production.PayPrice(getPrice(premium), delegate () { Craft(premium); });
 	}
 
 	static void Craft(bool premium)
@@ -128,7 +128,7 @@ public static class CrystalCraft
 		EnumDictionary price = getUpgradePrice(art);
 		if (price == null)
 			return;
-		Pay(price, delegate ()
+		Production.PayPrice(price, delegate ()
 		{
 			art.level++;
 			if (refresh != null)
@@ -147,55 +147,5 @@ public static class CrystalCraft
 	public static int upgradedValue(ArtData ad, PArt art)
 	{
 		return ad.value[Mathf.Min(art.level + 1, ad.value.Length - 1)];
-	}
-
-	/// <summary>
-	/// Pays the price and calls paid. Missing resources are offered for gems (the resource-shortage
-	/// popup); too few gems lead to the bank.
-	/// </summary>
-	static void Pay(EnumDictionary price, PopupGUI.EventHandler paid)
-	{
-		int[] missing = new int[10];
-		float gemPrice = 0;
-		bool lacking = false;
-		foreach (var pair in price)
-		{
-			ResourceType type = (ResourceType)pair.Key;
-			int have;
-			PPlayer.resources.TryGetValue(type, out have);
-			if (have >= pair.Value)
-				continue;
-			lacking = true;
-			missing[(int)type - 1] = pair.Value - have;
-			gemPrice += GamePricing.resPrice(type, pair.Value - have);
-		}
-		if (!lacking)
-		{
-			foreach (var pair in price)
-				Production.AddToPlayer((ResourceType)pair.Key, -pair.Value);
-			paid();
-			return;
-		}
-		if (price.ContainsKey(ResourceType.Gem))
-		{
-			PopupGUI.instance.ShowShopTransition();
-			return;
-		}
-		int gems = Mathf.CeilToInt(gemPrice);
-		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
-		{
-			int haveGems;
-			PPlayer.resources.TryGetValue(ResourceType.Gem, out haveGems);
-			if (haveGems < gems)
-			{
-				PopupGUI.instance.ShowShopTransition();
-				return;
-			}
-			Production.AddToPlayer(ResourceType.Gem, -gems);
-			Production.AddToPlayer(missing);
-			foreach (var pair in price)
-				Production.AddToPlayer((ResourceType)pair.Key, -pair.Value);
-			paid();
-		}, null);
 	}
 }

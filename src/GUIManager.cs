@@ -247,7 +247,7 @@ public class GUIManager : MonoBehaviour
 			if (resourceBars[i] == null)
 				continue;
 			ResourceType type = (ResourceType)(i + 1);
-			int amount = ResourceAmount(type);
+			int amount = Production.Have(type);
 			resourceBars[i].SetLimit(ResourceLimit(type, amount));
 			if (instant)
 				resourceBars[i].InstantSet(amount);
@@ -267,13 +267,6 @@ public class GUIManager : MonoBehaviour
 		ResourceBar bar = resourceBars[(int)type - 1];
 		if (bar != null)
 			bar.IconPump();
-	}
-
-	private static int ResourceAmount(ResourceType type)
-	{
-		int amount;
-		PPlayer.resources.TryGetValue(type, out amount);
-		return amount;
 	}
 
 	/// <summary>
@@ -355,44 +348,11 @@ public class GUIManager : MonoBehaviour
 	{
 		CityBuilding building = currentBuilding as CityBuilding;
 		CityBuildingData data = building.pData.data as CityBuildingData;
-		EnumDictionary price = data.price[building.pData.level];
-		int[] missing = new int[10];
-		float gemPrice = 0;
-		foreach (var pair in price)
-		{
-			ResourceType type = (ResourceType)pair.Key;
-			int lack = pair.Value - ResourceAmount(type);
-			if (lack > 0)
-			{
-				missing[(int)type - 1] = lack;
-				gemPrice += GamePricing.resPrice(type, lack);
-			}
-		}
-		if (gemPrice == 0)
-		{
-			StartConstruction(building, data, price);
-			return;
-		}
-
-		int gems = Mathf.CeilToInt(gemPrice);
-		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
-		{
-			if (ResourceAmount(ResourceType.Gem) < gems)
-			{
-				PopupGUI.instance.ShowShopTransition();
-				return;
-			}
-			// The gems buy the missing part; what the player holds pays the rest.
-			Production.AddToPlayer(ResourceType.Gem, -gems);
-			Production.AddToPlayer(missing);
-			StartConstruction(building, data, price);
-		}, null);
+		Production.PayPrice(data.price[building.pData.level], delegate () { StartConstruction(building, data); });
 	}
 
-	private void StartConstruction(CityBuilding building, CityBuildingData data, EnumDictionary price)
+	private void StartConstruction(CityBuilding building, CityBuildingData data)
 	{
-		foreach (var pair in price)
-			Production.AddToPlayer((ResourceType)pair.Key, -pair.Value);
 		PBuilding pData = building.pData;
 		float time = data.buildingTime[pData.level];
 		// Production's tick raises the level once the stamp is reached.

@@ -149,11 +149,62 @@ public class Production : MonoBehaviour
 			AddToPlayer((ResourceType)pair.Key, pair.Value);
 	}
 
-	static int Have(ResourceType type)
+	public static int Have(ResourceType type)
 	{
 		int have;
 		PPlayer.resources.TryGetValue(type, out have);
 		return have;
+	}
+
+	static void Pay(EnumDictionary price, PopupGUI.EventHandler paid)
+	{
+		foreach (var pair in price)
+			AddToPlayer((ResourceType)pair.Key, -pair.Value);
+		paid();
+	}
+
+	/// <summary>
+	/// Pays the price and calls paid. Missing resources are offered for gems (the resource-shortage
+	/// popup); too few gems lead to the bank.
+	/// </summary>
+	public static void PayPrice(EnumDictionary price, PopupGUI.EventHandler paid)
+	{
+		int[] missing = new int[10];
+		float gemPrice = 0;
+		bool lacking = false;
+		foreach (var pair in price)
+		{
+			ResourceType type = (ResourceType)pair.Key;
+			int have = Have(type);
+			if (have >= pair.Value)
+				continue;
+			lacking = true;
+			missing[(int)type - 1] = pair.Value - have;
+			gemPrice += GamePricing.resPrice(type, pair.Value - have);
+		}
+		if (!lacking)
+		{
+			Pay(price, paid);
+			return;
+		}
+		if (price.ContainsKey(ResourceType.Gem))
+		{
+			PopupGUI.instance.ShowShopTransition();
+			return;
+		}
+		int gems = Mathf.CeilToInt(gemPrice);
+		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
+		{
+			if (Have(ResourceType.Gem) < gems)
+			{
+				PopupGUI.instance.ShowShopTransition();
+				return;
+			}
+			// The gems buy the missing part; what the player holds pays the rest.
+			AddToPlayer(ResourceType.Gem, -gems);
+			AddToPlayer(missing);
+			Pay(price, paid);
+		}, null);
 	}
 	#endregion
 
