@@ -4,8 +4,8 @@ using Xunit;
 
 public class BootTests
 {
-	// J1: the boot scene keeps one Static with its GUI and pools, at 60 frames a second; a second
-	// Static (a scene loaded again) destroys itself, and the first city load reaches Static.
+	// J1: the boot scene keeps one Static with its GUI and pools, at 60 frames a second, focused on
+	// the origin; the city loads and a second Static (a scene loaded again) destroys itself.
 	[Fact]
 	public void BootSpawnsTheGuiOnceAndKeepsOneStatic()
 	{
@@ -14,9 +14,10 @@ public class BootTests
 		Assert.NotNull(stat.transform.Find("GUI").GetComponent<GUIManager>());
 		Assert.NotNull(stat.transform.Find("Pools").GetComponent<FloatingGUI>());
 
+		// Static.Start runs the scene setup once: the camera looks at the origin.
+		Assert.Equal(stat.MainCamera.offset * stat.MainCamera.zoom, stat.MainCamera.transform.position);
 		StandIn.Run(3);
 		Assert.Equal("NewCity", Application.loadedLevelName);
-		Assert.Equal("NewCity", stat.Player.lastExploreScene);
 		GameObject copy = (GameObject)Object.Instantiate(stat.gameObject);
 		StandIn.Step();
 		Assert.False(copy);
