@@ -156,7 +156,7 @@ public class Production : MonoBehaviour
 		return have;
 	}
 
-	static void Pay(EnumDictionary price, PopupGUI.EventHandler paid)
+	static void Spend(EnumDictionary price, PopupGUI.EventHandler paid)
 	{
 		foreach (var pair in price)
 			AddToPlayer((ResourceType)pair.Key, -pair.Value);
@@ -184,7 +184,7 @@ public class Production : MonoBehaviour
 		}
 		if (!lacking)
 		{
-			Pay(price, paid);
+			Spend(price, paid);
 			return;
 		}
 		if (price.ContainsKey(ResourceType.Gem))
@@ -195,15 +195,11 @@ public class Production : MonoBehaviour
 		int gems = Mathf.CeilToInt(gemPrice);
 		PopupGUI.instance.ShowResourceShortage(gems, missing, delegate ()
 		{
-			if (Have(ResourceType.Gem) < gems)
-			{
-				PopupGUI.instance.ShowShopTransition();
-				return;
-			}
 			// The gems buy the missing part; what the player holds pays the rest.
-			AddToPlayer(ResourceType.Gem, -gems);
+			if (!PayGems(gems))
+				return;
 			AddToPlayer(missing);
-			Pay(price, paid);
+			Spend(price, paid);
 		}, null);
 	}
 	#endregion
