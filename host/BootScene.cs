@@ -38,7 +38,7 @@ public static class BootScene
 		StandIn.SetField(stat, "poolsPrefab", GUIView.BuildPoolsPrefab());
 
 		DataLoader loader = root.AddComponent<DataLoader>();
-		loader.DefaultProfile = string.Empty;
+		loader.DefaultProfile = StartingProfile(stat);
 		loader.DefaultScene = "NewCity";
 		root.AddComponent<Production>();
 		SoundManager sound = root.AddComponent<SoundManager>();
@@ -56,6 +56,34 @@ public static class BootScene
 		root.SetActive(true);
 		loading.SetActive(true);
 		return stat;
+	}
+
+	/// <summary>
+	/// The profile a new game starts from: the player as firstInit makes him, the castle at level 1
+	/// and, at level 1, one of each building that the definitions allow at castle level 1.
+	/// </summary>
+	static string StartingProfile(Static stat)
+	{
+		// firstInit sizes the story progress from Static's story; the scene's Static wakes later.
+		Static running = Static.instance;
+		Static.instance = stat;
+		PItem.RemoveAll();
+		new PPlayer();
+		PPlayer.firstInit();
+		Static.instance = running;
+
+		new PCastle(1) { id = (int)ID.Castle };
+		new PLab { id = (int)ID.Lab, level = 1 };
+		new PBarrack { id = (int)ID.HumanCamp, level = 1 };
+		new PBuilding { id = (int)ID.Headquarters, level = 1 };
+		new PMine { id = (int)ID.Mine_Gold, level = 1, type = ResourceType.Gold };
+		new PMine { id = (int)ID.Mine_Wood, level = 1, type = ResourceType.Wood };
+		new PStore { id = (int)ID.Store_Gold, level = 1, type = ResourceType.Gold };
+		new PStore { id = (int)ID.Store_Wood, level = 1, type = ResourceType.Wood };
+
+		string profile = Serializer.SerializePlayer();
+		PItem.RemoveAll();
+		return profile;
 	}
 
 	static T NewChild<T>(GameObject parent, string name) where T : Component

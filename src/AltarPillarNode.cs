@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A node of the crystal altar's pillar, dark past the energy limit.
+/// A node of the crystal altar's pillar, lit past the energy limit.
 /// </summary>
 public class AltarPillarNode : MonoBehaviour
 {
@@ -10,8 +10,8 @@ public class AltarPillarNode : MonoBehaviour
 	[SerializeField]
 	private Sprite onSprite, offSprite;
 
-	public void Set(bool off)
+	public void Set(bool on)
 	{
-		sprite.sprite2D = off ? offSprite : onSprite;
+		sprite.sprite2D = on ? onSprite : offSprite;
 	}
 }

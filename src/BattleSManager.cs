@@ -26,6 +26,15 @@ public class BattleSManager : SceneManager {
 		StartGame();
 	}
 
+	/// <summary>
+	/// However the battle scene goes, its combat menu and attack handler go with it.
+	/// </summary>
+	void OnDestroy () {
+		if(GUIManager.instance == null) return;
+		GUIManager.instance.onAttackConfirm -= OnAttackConfirm;
+		GUIManager.instance.ShowCombatMenu(false, false, 0);
+	}
+
 	public virtual void setDefaultConditions () {
 	}
 

@@ -49,5 +49,7 @@ public class TrainingUnitIcon : UnitIcon
 		float done = total - (float)(barrack.finishTimestamp - Production.currentTimestamp);
 		progressBar.value = Mathf.Clamp(done / total, 0.01f, 1);
 		timeLabel.text = GUIManager.BuildTimeLeftLabel(done, total);
+		// The window's total wait and Finish price count down with the head.
+		GUIBarrackWindow.instance.RefreshRecruitsTotalWaitingLabel();
 	}
 }

@@ -1,6 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using Object = UnityEngine.Object;
 
 public class BootTests
 {
@@ -23,6 +26,27 @@ public class BootTests
 		Assert.False(copy);
 		Assert.Same(stat, Static.instance);
 		Assert.Single(Object.FindObjectsOfType(typeof(GUIManager)));
+	}
+
+	// J2: a fresh start loads the boot scene's DefaultProfile: the new player's city with the castle
+	// and one of each building that castle level 1 allows.
+	[Fact]
+	public void FreshStartLoadsTheStartingCity()
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { Boot.Start(); }
+		finally { Console.SetOut(console); }
+
+		Assert.DoesNotContain("Player Data is null", log.ToString());
+		Assert.Equal(1, PPlayer.castleLevel);
+		Assert.Equal(500, PPlayer.resources[ResourceType.Gem]);
+		Assert.Equal((int)ID.HumanCamp, Assert.Single(Production.barracks).id);
+		Assert.Equal(1, Production.labs.level);
+		Assert.Equal(new[] { ResourceType.Gold, ResourceType.Wood }, PItem.GetAll<PMine>().Select(m => m.type));
+		Assert.Equal(new[] { ResourceType.Gold, ResourceType.Wood }, PItem.GetAll<PStore>().Select(m => m.type));
+		Assert.Equal(9, PItem.GetAll().Count);
 	}
 
 	// J25: sounds play only with SFX on, at half volume off screen; music follows its switch and

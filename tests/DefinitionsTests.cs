@@ -26,6 +26,13 @@ public class DefinitionsTests
 			Assert.Equal(melee.maxLevel, melee.damage.Length);
 			Assert.Equal(melee.maxLevel, melee.maxHP.Length);
 		}
+		// The island enemies that UnitRoll gives loot for.
+		foreach (ID enemy in new[] { ID.GoblinMelee, ID.GoblinRanged, ID.Orc, ID.Troll, ID.Shaman })
+		{
+			MeleeData melee = Data.GetByID((int)enemy) as MeleeData;
+			Assert.Equal(melee.maxLevel, melee.damage.Length);
+			Assert.Equal(melee.maxLevel, melee.maxHP.Length);
+		}
 		foreach (HeroData hero in Item.GetAll<HeroData>())
 		{
 			MeleeData melee = hero.data as MeleeData;

@@ -108,9 +108,10 @@ public class EconomyTests
 	public void FinishedUpgradeRaisesTheLevelAtTheTick()
 	{
 		Started();
-		PCastle castle = new PCastle(1) { id = (int)ID.Castle };
+		// The starting city's castle and barrack, both at level 1.
+		PCastle castle = PItem.GetAll<PCastle>()[0];
 		castle.upgradeTimestamp = Production.currentTimestamp + 60;
-		PBarrack barrack = new PBarrack { id = (int)ID.HumanCamp, level = 1 };
+		PBarrack barrack = Production.barracks[0];
 		barrack.upgradeTimestamp = Production.currentTimestamp + 600;
 
 		Tick();
@@ -156,7 +157,8 @@ public class EconomyTests
 	public void LabAndMageTowerUpgradesApplyAtTheTick()
 	{
 		Started();
-		PLab lab = new PLab { id = (int)ID.Lab, level = 2 };
+		PLab lab = Production.labs;
+		lab.level = 2;
 		PMageTower tower = new PMageTower { id = (int)ID.MageTower, level = 2 };
 		lab.queuedUpgrade = new KeyValuePair<ID, int>(ID.Swordman_Hire, 2);
 		lab.finishTimestamp = Production.currentTimestamp + 100;
@@ -322,13 +324,22 @@ public class EconomyTests
 		Assert.Equal(382, PPlayer.resources[ResourceType.Essence]);
 	}
 
+	static int LitPillarNodes(GUIArtshopWindow window)
+	{
+		return Field<List<AltarPillarNode>>(window, "pillarNodes").FindAll(delegate (AltarPillarNode n)
+		{
+			return Field<UI2DSprite>(n, "sprite").sprite2D == Field<Sprite>(n, "onSprite");
+		}).Count;
+	}
+
 	// J17: a normal craft pays 1000 gold and may fail; a failure charges the altar, which raises
-	// the chance and is kept over a restart.
+	// the chance, lights more pillar nodes and is kept over a restart.
 	[Fact]
 	public void CraftThatFailsChargesTheAltar()
 	{
 		Started(gold: 40000);
 		GUIArtshopWindow window = OpenArtshop();
+		Assert.Equal(0, LitPillarNodes(window));
 
 		for (int i = 0; i < 40 && CrystalCraft.energyLevel == 0; i++)
 		{
@@ -344,6 +355,7 @@ public class EconomyTests
 		Assert.Null(PPlayer.tbag.art[0]);
 		Assert.Equal(3, CrystalCraft.eLimit);
 		Assert.Equal("Success 60%", Text(window, "craftProbabilityLabel"));
+		Assert.Equal(2, LitPillarNodes(window));
 
 		StandIn.Reset();
 		Assert.Equal(1, CrystalCraft.energyLevel);

@@ -41,7 +41,7 @@ public class GUITests
 		return b;
 	}
 
-	static Barrack NewBarrack(int level = 1)
+	static Barrack NewBarrack(int level)
 	{
 		return Building<Barrack>(new PBarrack { id = (int)ID.HumanCamp, level = level });
 	}
@@ -64,12 +64,12 @@ public class GUITests
 	//----------------------------------
 
 	// J15: a barrack's window lists the units; an icon's click hires one for gold into the queue,
-	// its pop shows in the open window, and the icon's dismiss button takes it off again.
+	// whose wait and Finish price show; its pop shows in the open window, and the icon's dismiss button takes it off again.
 	[Fact]
 	public void BarrackWindowHiresAndDismissesThroughItsIcons()
 	{
 		Start(gold: 100);
-		Barrack barrack = NewBarrack();
+		Barrack barrack = Building<Barrack>(Production.barracks[0]);
 		GUIManager.instance.SelectBuilding(barrack, false);
 		GUIBarrackWindow window = GUIBarrackWindow.instance;
 		Assert.True(window.gameObject.activeInHierarchy);
@@ -84,6 +84,12 @@ public class GUITests
 		Assert.Equal("+1", Text(window.tUnitIcons[0], "amountLabel"));
 		StandIn.Step();
 		Assert.True(Shown(window.tUnitIcons[0], "progressBar"));
+		// The queue's total wait and its Finish price count down while it trains.
+		Assert.Equal("10s", Text(window, "totalWaitLabel"));
+		Assert.Equal("Finish {re}1", Text(window, "recruitsFinishButtonLabel"));
+		barrack.pData.finishTimestamp -= 4;
+		StandIn.Step();
+		Assert.Equal("6s", Text(window, "totalWaitLabel"));
 
 		barrack.pData.finishTimestamp -= 60;
 		StandIn.Run(1.1f);
@@ -108,7 +114,7 @@ public class GUITests
 	public void BarrackNavigationAndUnitInfo()
 	{
 		Start();
-		Barrack first = NewBarrack(), site = NewBarrack(0), second = NewBarrack(2);
+		Barrack first = Building<Barrack>(Production.barracks[0]), site = NewBarrack(0), second = NewBarrack(2);
 		GUIManager.instance.SelectBuilding(first, false);
 		GUIBarrackWindow window = GUIBarrackWindow.instance;
 

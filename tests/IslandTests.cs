@@ -206,7 +206,6 @@ public class IslandTests : System.IDisposable
 
 	static Attacker Soldier(Transform group, int id, Vector3 localPos)
 	{
-		Define<MeleeData>(id).maxHP = new[] { 40 };
 		Attacker a = Child(group, "Unit" + id, localPos).AddComponent<Attacker>();
 		a.dataID = id;
 		return a;
@@ -217,6 +216,7 @@ public class IslandTests : System.IDisposable
 	public void RandomiseUnitsSetsUpAGuardedGroup()
 	{
 		Fresh();
+		Serializer.LoadDB();
 		GameObject group = new GameObject("Guards");
 		group.transform.position = new Vector3(1.3f, 0, 2.74f);
 		UnitRoll roll = group.AddComponent<UnitRoll>();
@@ -233,7 +233,7 @@ public class IslandTests : System.IDisposable
 		Assert.Equal(ResourceType.Gold, goblin.resourceType);
 		Assert.Equal(5, goblin.amount);
 		Assert.Equal(ResourceType.Stone, troll.resourceType);
-		Assert.Equal(40, troll.HP);
+		Assert.Equal(400, troll.HP);
 		foreach (Attacker a in new[] { goblin, troll }) {
 			Assert.Equal(UnitTeam.Attackers, a.team);
 			Assert.Same(tower.transform, a.defendObject);
@@ -248,6 +248,7 @@ public class IslandTests : System.IDisposable
 	public void GroundUnitsGroundsFloatingUnitsAndKeepsThemInPlace()
 	{
 		Fresh();
+		Serializer.LoadDB();
 		GameObject group = new GameObject("Camp");
 		UnitRoll roll = group.AddComponent<UnitRoll>();
 		Attacker shaman = Soldier(group.transform, 97, new Vector3(2, 1, 3));

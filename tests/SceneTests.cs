@@ -266,16 +266,22 @@ public class SceneTests
 		Assert.Equal(490, PPlayer.resources[ResourceType.RatingTD]);
 		Assert.Equal(-10, d.units.resourcesLoot[ResourceType.RatingTD]);
 		AssertBackInTheCity();
+		// The lowered rating reaches the game server.
+		Assert.Equal(490, ClientServerCommunication.GameServer.GetPlayer(Static.GetUniqueID()).rating);
 	}
 
 	[Fact]
 	public void DefenceRetreatBeforeAndAfterTheFirstWave()
 	{
+		// Before it: back to the city, where neither the combat menu nor its attack handler stays.
 		Defence first = StartDefence(3, 60, true, 0);
-		GUIManager.instance.AttackConfirm();
 		first.manager.Retreat();
 		AssertBackInTheCity();
 		Assert.Equal(0, PPlayer.resources[ResourceType.RatingTD]);
+		Assert.False(Boot.Field<GameObject>(GUIManager.instance, "combatPanel").activeSelf);
+		GUIManager.instance.AttackConfirm();
+		StandIn.Step();
+		Assert.Null(Find<Attacker>());
 
 		Defence d = StartDefence(3, 60, true, 0);
 		GUIManager.instance.AttackConfirm();

@@ -1,19 +1,16 @@
 using System;
-using System.IO;
 using ClientServerCommunication;
 using UnityEngine;
 using Xunit;
 
 // The game's server client (issue 7): profile upload (J3), PvP opponents (J11) and the defence
-// rating (J23), reaching the in-process server stand-in.
+// rating (J23, in SceneTests), reaching the in-process server stand-in.
 public class ServerClientTests
 {
 	static string udid;
 
 	static void StartGame()
 	{
-		string server = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"), "server");
-		Environment.SetEnvironmentVariable("GAME_SERVER_PATH", server);
 		Boot.Start();
 		udid = Static.GetUniqueID();
 	}
@@ -82,35 +79,5 @@ public class ServerClientTests
 		Assert.Equal("Freya", PPlayer.pvpEnemies[2].name);
 		Assert.Null(PPlayer.pvpEnemies[3]);
 		Assert.Equal(0, Player.arrows[1]);
-	}
-
-	[Fact]
-	public void LostDefenceSendsTheLoweredRatingToTheServer()
-	{
-		StartGame();
-		DefenseSManager manager = null;
-		WaveGenerator generator = null;
-		StandIn.RegisterScene("Defense", () =>
-		{
-			GameObject managers = new GameObject("Managers");
-			managers.SetActive(false);
-			generator = managers.AddComponent<WaveGenerator>();
-			generator.attackerPrefab = StandIn.Prefab("Attacker", g => g.AddComponent<Attacker>());
-			generator.spawnPoint = new GameObject("Portal").transform;
-			managers.AddComponent<DefenseUManager>();
-			manager = managers.AddComponent<DefenseSManager>();
-			managers.SetActive(true);
-		});
-		StandIn.Run(1);
-		PPlayer.tutorialComplete[TutorialLines.defTutor] = true;
-		PPlayer.resources[ResourceType.RatingTD] = 300;
-		Static.instance.LoadScene(new SceneParam { sceneName = "Defense" });
-		StandIn.Run(3);
-		GUIManager.instance.AttackConfirm();
-
-		manager.BattleFinal(false);
-		StandIn.Step();
-		Assert.Equal(300 - generator.looseRate, PPlayer.resources[ResourceType.RatingTD]);
-		Assert.Equal(300 - generator.looseRate, GameServer.GetPlayer(udid).rating);
 	}
 }
