@@ -64,7 +64,8 @@ public class GUITests
 	//----------------------------------
 
 	// J15: a barrack's window lists the units; an icon's click hires one for gold into the queue,
-	// whose wait and Finish price show; its pop shows in the open window, and the icon's dismiss button takes it off again.
+	// whose wait and Finish price show; its pop shows in the open window, and the icon's dismiss
+	// button takes it off again.
 	[Fact]
 	public void BarrackWindowHiresAndDismissesThroughItsIcons()
 	{
