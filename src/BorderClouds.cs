@@ -56,6 +56,9 @@ public class BorderClouds : MonoBehaviour {
 		foreach(MapEnemy enemy in enem) {
 			if(!enemy.isLooted) return; 
 		}
+		// The clouds go now: no later tap may reach them.
+		foreach(Altar alt in alts) alt.tapped -= check;
+		foreach(MapEnemy enemy in enem) enemy.tapped -= check;
 		
 		if(initDone) StartCoroutine (hideClouds());
 		else { 

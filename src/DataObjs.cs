@@ -144,7 +144,7 @@ public class CityUnitData : Data, IUnitData {
     /// <summary>
     /// Levels are limited by the linked UnitData, not by this record's own maxLevel.
     /// </summary>
-    public virtual int getMaxLevel() {
+    public override int getMaxLevel() {
         return data.getMaxLevel();
     }
 

@@ -167,11 +167,10 @@ public class GUIArtshopWindow : Window
         float targetPercentage = altarCoreLitness + 0.2f * CrystalCraft.energyLevel;
         if (targetPercentage != targetFill)
         {
-            // Stopped by name, but the coroutine is started from an IEnumerator, so this call does
-            // not stop a run already in progress.
+            // Started and stopped by name, so a run already in progress ends here.
             StopCoroutine("changePillars");
             targetFill = targetPercentage;
-            StartCoroutine(changePillars());
+            StartCoroutine("changePillars");
         }
 
         // exhibit probability chance
@@ -270,7 +269,7 @@ public class GUIArtshopWindow : Window
         EnumDictionary priceList = CrystalCraft.getUpgradePrice(artifact);
         if (priceList != null)
         {
-            priceList.TryGetValue(ResourceType.Essence, out goldUpgradePrice);
+            if (!priceList.TryGetValue(ResourceType.Essence, out goldUpgradePrice)) goldUpgradePrice = -1;
         }
         // Upgradable only below the last level in attributes.value and only when an essence price
         // exists.

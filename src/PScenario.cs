@@ -24,9 +24,9 @@ public class PExploreScenario: PScenario
     [ProtoMember(1)] public Vector3 playerPos;
     [ProtoMember(2)] public Vector3 sidekickPos;
     /// <summary>
-    /// -256 serves as the not-started value.
+    /// -256 serves as the not-started value; written even when 0, so step 0 survives the load.
     /// </summary>
-    [ProtoMember(3)] public int sceneStep = -256;
+    [ProtoMember(3, IsRequired = true)] public int sceneStep = -256;
     [ProtoMember(4)] public List<bool> enemies = new List<bool>();
     [ProtoMember(5)] public List<bool> looted = new List<bool>();
     [ProtoMember(6)] public List<AltarState> roads = new List<AltarState>();

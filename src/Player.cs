@@ -556,7 +556,7 @@ public class Player : MonoBehaviour
 		if (essence > 0)
 			result[ResourceType.Essence] = essence;
 		if (tokens > 0)
-			result[ResourceType.Gem] = tokens;
+			result[ResourceType.Token] = tokens;
 		if (shards > 0)
 			result[ResourceType.Shard] = shards;
 		return result;

@@ -7,7 +7,7 @@ public class ResourceBar : MonoBehaviour
 {
 	int currentValue;
 	int targetValue;
-	float maxValue;
+	float maxValue = 1;
 	float progressTargetValue;
 	[SerializeField]
 	UILabel label;
@@ -36,8 +36,8 @@ public class ResourceBar : MonoBehaviour
 	public void NewValue(int newValue)
 	{
 		targetValue = newValue;
-		// Dividing by a float maxValue keeps this from being integer division. Until SetLimit is
-		// called maxValue is 0, and Clamp01 of infinity gives 1.
+		// Dividing by a float maxValue keeps this from being integer division. maxValue is at least
+		// 1, so any positive value fills a bar without a limit and 0 leaves it empty.
 		progressTargetValue = Mathf.Clamp01(newValue/maxValue);
 		if (gameObject.activeInHierarchy){
 			// The string form is needed so that StopCoroutine can find the routine that was
@@ -93,7 +93,8 @@ public class ResourceBar : MonoBehaviour
 	
 	public void SetLimit(int maxValue)
 	{
-		this.maxValue = maxValue;
+		this.maxValue = Mathf.Max(maxValue, 1);
+		progressTargetValue = Mathf.Clamp01(targetValue/this.maxValue);
 		Refresh();
 	}
 

@@ -103,8 +103,14 @@ public class Static : MonoBehaviour {
 		sceneBounds = new Bounds();
 		Collider [] allCollider = FindObjectsOfType(typeof(Collider)) as Collider[];
 		
-		// Only colliders on the graph's height mask count toward the scene bounds.
-		foreach(Collider c in allCollider) if(LayersManager.IsInLayerMask (c.gameObject, nav.collision.heightMask)) sceneBounds.Encapsulate(c.bounds);
+		// Only colliders on the graph's height mask count toward the scene bounds, which start at
+		// the first of them rather than at the origin.
+		bool first = true;
+		foreach(Collider c in allCollider) if(LayersManager.IsInLayerMask (c.gameObject, nav.collision.heightMask)) {
+			if(first) sceneBounds = c.bounds;
+			else sceneBounds.Encapsulate(c.bounds);
+			first = false;
+		}
 		
 		// Explicit sizes override the measured bounds and centre the grid on the origin.
 		if(depth >= 0 && width >= 0) {
@@ -127,11 +133,12 @@ public class Static : MonoBehaviour {
 	}
 	
 	public static string GetUniqueID() {
-		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver");
-		AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure");
-		string android_idString = secure.CallStatic<string>("getString", contentResolver, "android_id");
-		return android_idString;
+		using(AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using(AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity"))
+		using(AndroidJavaObject contentResolver = currentActivity.Call<AndroidJavaObject>("getContentResolver"))
+		using(AndroidJavaClass secure = new AndroidJavaClass("android.provider.Settings$Secure")) {
+			string android_idString = secure.CallStatic<string>("getString", contentResolver, "android_id");
+			return android_idString;
+		}
 	}
 }

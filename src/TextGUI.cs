@@ -22,6 +22,7 @@ public class TextGUI : MonoBehaviour
     private UILabel[] labels;
     private TweenAlpha[] alphaTweeners;
     private TweenScale[] scaleTweeners;
+    private Coroutine[] fadeOuts;
     /// <summary>
     /// Indexed by the numeric value of Colors, so both must keep the same order: Purple, Red,
     /// Green.
@@ -51,6 +52,7 @@ public class TextGUI : MonoBehaviour
         labels = grid.GetComponentsInChildren<UILabel>();
         alphaTweeners = grid.GetComponentsInChildren<TweenAlpha>();
         scaleTweeners = grid.GetComponentsInChildren<TweenScale>();
+        fadeOuts = new Coroutine[labels.Length];
         // Called directly so all slots start hidden without waiting for a level load.
         OnLevelWasLoaded();
     }
@@ -107,9 +109,9 @@ public class TextGUI : MonoBehaviour
         alphaTweeners[cursor].PlayForward();
         scaleTweeners[cursor].PlayForward();
         grid.Reposition();
-        // A reused slot may still have an older fade-out running, which can end the new message
-        // early.
-        StartCoroutine(MessageFadeOut(cursor));
+        // A reused slot's older fade-out is stopped, so it cannot end the new message early.
+        if (fadeOuts[cursor] != null) StopCoroutine(fadeOuts[cursor]);
+        fadeOuts[cursor] = StartCoroutine(MessageFadeOut(cursor));
     }
 
     /// <summary>

@@ -80,9 +80,14 @@ public class Utils {
                             var from_anim = fromComponent as Animation;
                             var to_anim = toComponent as Animation;
                             // Clips already on the target are removed first so it ends up with
-                            // exactly the source's clip set.
+                            // exactly the source's clip set; they are gathered first, as removing
+                            // while walking the states would skip some.
+                            List<AnimationClip> oldClips = new List<AnimationClip>();
                             foreach (AnimationState state in to_anim) {
-                                to_anim.RemoveClip(state.clip);
+                                oldClips.Add(state.clip);
+                            }
+                            foreach (AnimationClip clip in oldClips) {
+                                to_anim.RemoveClip(clip);
                             }
                             foreach (AnimationState state in from_anim)
                                 to_anim.AddClip(state.clip, state.clip.name);

@@ -18,7 +18,7 @@ public class WallPlacer : MonoBehaviour {
 		// In explore scenes walls are turned into explore buildings that keep the wall ID and
 		// level.
 		if(Static.instance.sManager is ExploreSManager) {
-			if(us == null || us.data == null) {
+			if(!(us is ExploreBuilding)) {
 				ID id = ID.Wall;
 				if(us != null) {
 					if(us.data == null) us.Deserialize();

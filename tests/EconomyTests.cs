@@ -316,7 +316,7 @@ public class EconomyTests
 		Player.collectPVPBonus();
 		// Essence 27 + 84 + 271, tokens 2, 4, 7, shards of slot 20.
 		Assert.Equal(382, PPlayer.resources[ResourceType.Essence]);
-		Assert.Equal(7, PPlayer.resources[ResourceType.Gem]);
+		Assert.Equal(7, PPlayer.resources[ResourceType.Token]);
 		Assert.Equal(2, PPlayer.resources[ResourceType.Shard]);
 		Assert.False(Player.pvpBonusReady);
 

@@ -459,13 +459,32 @@ public class GUITests
 		StandIn.Run(4);
 		Assert.Equal("400", label.text);
 
-		bar.SetLimit(800);
+		// The gold store grows while the bar tweens: the tween still ends, at the new share.
+		Production.AddToPlayer(ResourceType.Gold, 100);
+		GUIManager.instance.SpawnResourceParticles(Vector3.zero, 100, ResourceType.Gold, false);
+		PStore store = PItem.GetAll<PStore>().Find(s => s.type == ResourceType.Gold);
+		store.level++;
+		GUIManager.instance.RefreshBuildingMenu();
+		StandIn.Run(5);
+		Assert.Equal("500", label.text);
+		Assert.Equal(500f / (store.data as StorageData).capacity[store.level - 1], bar.progress.value, 3);
+		Assert.Equal(1f, icon.transform.localScale.x);
+
+		bar.SetLimit(1000);
 		Assert.Equal(0.5f, bar.progress.value, 3);
 		bar.InstantSet(200);
 		Assert.Equal("200", label.text);
-		Assert.Equal(0.25f, bar.progress.value, 3);
+		Assert.Equal(0.2f, bar.progress.value, 3);
 		bar.Reset(0);
 		Assert.Equal(0f, bar.progress.value);
+
+		// No limit and nothing held: the tween ends at once on an empty bar.
+		PPlayer.resources[ResourceType.Gold] = 0;
+		bar.SetLimit(0);
+		bar.value = 0;
+		StandIn.Run(0.5f);
+		Assert.Equal(0f, bar.progress.value);
+		Assert.Equal(1f, icon.transform.localScale.x);
 	}
 
 	//----------------------------------

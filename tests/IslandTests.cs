@@ -121,6 +121,18 @@ public class IslandTests : System.IDisposable
 		Assert.Same(wallDef, building.data);
 		Assert.Equal(1, building.level);
 		Assert.Same(wallDef.sprites[2], look.sprite);
+
+		// A wall unit keeps its own ID and level.
+		WallData own = Walls(118, 3);
+		look = Wall(null, Vector3.zero, null);
+		Unit unit = look.transform.parent.gameObject.AddComponent<Unit>();
+		unit.dataID = 118;
+		unit.level = 3;
+		look.transform.parent.GetComponent<WallPlacer>().setLooks(Walls(81, 2), 0, 2);
+		building = look.transform.parent.GetComponent<ExploreBuilding>();
+		Assert.Same(own, building.data);
+		Assert.Equal(3, building.level);
+		Assert.Same(own.sprites[2 * 4 + 2], look.sprite);
 	}
 
 	static GameObject Prefab(string name)
@@ -279,9 +291,13 @@ public class IslandTests : System.IDisposable
 		orc.dataID = 3;
 		orc.amount = 7;
 		Child(source.transform, "Shadow", new Vector3(0, 0, -0.5f));
+		source.AddComponent<Animation>().AddClip(new AnimationClip { name = "walk" }, "walk");
 		GameObject target = new GameObject("Placeholder");
 		target.transform.position = new Vector3(4, 0, 4);
 		target.AddComponent<Altar>().ID = 9;
+		Animation old = target.AddComponent<Animation>();
+		old.AddClip(new AnimationClip { name = "idle" }, "idle");
+		old.AddClip(new AnimationClip { name = "run" }, "run");
 		Child(target.transform, "OldChild", Vector3.zero);
 
 		Utils.copyObjects(target, source);
@@ -291,6 +307,11 @@ public class IslandTests : System.IDisposable
 		Assert.Equal(new Vector3(1, 2, 1), target.GetComponent<BoxCollider>().size);
 		Assert.Equal(3, target.GetComponent<Attacker>().dataID);
 		Assert.Equal(7, target.GetComponent<Attacker>().amount);
+		// The target's clips give way to the source's.
+		Animation clips = target.GetComponent<Animation>();
+		Assert.NotNull(clips["walk"]);
+		Assert.Null(clips["idle"]);
+		Assert.Null(clips["run"]);
 		// Scripts the source lacks are kept.
 		Assert.Equal(9, target.GetComponent<Altar>().ID);
 		Assert.Equal(1, target.transform.childCount);

@@ -78,6 +78,7 @@ public class ProfileTests : IDisposable
 		PExploreScenario scenario = new PExploreScenario();
 		scenario.sceneName = "Explore1";
 		scenario.playerPos = new Vector3(1, 2, 3);
+		scenario.sceneStep = 0;
 		scenario.roads.Add(AltarState.on);
 		scenario.enemies.Add(true);
 		PPlayer.savedScenarios["ep0:1"] = scenario;
@@ -126,6 +127,7 @@ public class ProfileTests : IDisposable
 
 		PExploreScenario scenario = PPlayer.savedScenarios["ep0:1"] as PExploreScenario;
 		Assert.Equal(2f, scenario.playerPos.y);
+		Assert.Equal(0, scenario.sceneStep);
 		Assert.Equal(AltarState.on, scenario.roads[0]);
 		Assert.Equal(22, PPlayer.pvpEnemies.Length);
 		Assert.Null(PPlayer.pvpEnemies[0]);

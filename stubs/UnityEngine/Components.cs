@@ -138,7 +138,8 @@ namespace UnityEngine
 
 		static void Halt(AnimationState s) { s.enabled = false; s.time = 0; }
 
-		public IEnumerator GetEnumerator() { return m_States.ToArray().GetEnumerator(); }
+		// Walks the live states by index, as the engine does.
+		public IEnumerator GetEnumerator() { for (int i = 0; i < m_States.Count; i++) yield return m_States[i]; }
 
 		void Start() {
 			if (playAutomatically && clip != null) Play();

@@ -9,11 +9,14 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject
+	public class AndroidJavaObject : IDisposable
 	{
 		protected readonly string className;
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+
+		// No Java side here to release.
+		public void Dispose() { }
 
 		// The Android calls the game makes: UnityPlayer.currentActivity, Activity.getContentResolver() and
 		// Settings$Secure.getString(resolver, "android_id").

@@ -331,6 +331,7 @@ namespace UnityEngine
 			return StandIn.StartRoutine(this, (IEnumerator)result, methodName);
 		}
 		public void StopCoroutine(string methodName) { StandIn.StopRoutines(this, r => r.m_Method == methodName); }
+		public void StopCoroutine(Coroutine routine) { StandIn.StopRoutines(this, r => r == routine); }
 		public void StopAllCoroutines() { StandIn.StopRoutines(this, r => true); }
 
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { StandIn.s_Invokes.Add(new StandIn.Invoked { owner = this, method = methodName, at = Time.time + time, rate = repeatRate }); }
