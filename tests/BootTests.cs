@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 public class BootTests
 {
-	// J1: the boot scene keeps one Static with its GUI and pools, at 60 frames a second, focused on
+	// The boot scene keeps one Static with its GUI and pools, at 60 frames a second, focused on
 	// the origin; the city loads and a second Static (a scene loaded again) destroys itself.
 	[Fact]
 	public void BootSpawnsTheGuiOnceAndKeepsOneStatic()
@@ -28,7 +28,7 @@ public class BootTests
 		Assert.Single(Object.FindObjectsOfType(typeof(GUIManager)));
 	}
 
-	// J2: a fresh start loads the boot scene's DefaultProfile: the new player's city with the castle
+	// A fresh start loads the boot scene's DefaultProfile: the new player's city with the castle
 	// and one of each building that castle level 1 allows.
 	[Fact]
 	public void FreshStartLoadsTheStartingCity()
@@ -49,7 +49,7 @@ public class BootTests
 		Assert.Equal(9, PItem.GetAll().Count);
 	}
 
-	// J25: sounds play only with SFX on, at half volume off screen; music follows its switch and
+	// Sounds play only with SFX on, at half volume off screen; music follows its switch and
 	// the scene kind.
 	[Fact]
 	public void SoundsAndMusicFollowTheirSwitches()
@@ -73,7 +73,7 @@ public class BootTests
 		Assert.Equal(0, AudioController.GetCategoryVolume("Music"));
 	}
 
-	// J29: the device id is stable and the network is reported.
+	// The device id is stable and the network is reported.
 	[Fact]
 	public void DeviceIdIsStable()
 	{

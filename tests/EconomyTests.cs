@@ -6,9 +6,9 @@ using Xunit;
 using static Boot;
 
 /// <summary>
-/// The city's economy through Production's own tick and its callers, and the crystal altar
-/// (J10 joins, J12, J15, J17). Production stamps use the local clock, so a test lets time pass by
-/// moving a stamp back by that much before the next tick.
+/// The city's economy through Production's own tick and its callers, and the crystal altar.
+/// Production stamps use the local clock, so a test lets time pass by moving a stamp back by that
+/// much before the next tick.
 /// </summary>
 public class EconomyTests
 {
@@ -65,7 +65,7 @@ public class EconomyTests
 		Assert.Equal(5, ticks);
 	}
 
-	// J15: the training queue pops over time, each unit after its hire time.
+	// The training queue pops over time, each unit after its hire time.
 	[Fact]
 	public void TrainingQueuePopsUnitsAsTheirTimeComes()
 	{
@@ -197,7 +197,7 @@ public class EconomyTests
 		Assert.Equal(0, hero.respawnTimestamp);
 	}
 
-	// J15: gold pays the unit's price at the player's grade and queues it; a cancel refunds it,
+	// Gold pays the unit's price at the player's grade and queues it; a cancel refunds it,
 	// takes the last one queued of that kind and keeps the head training, unless it is the head.
 	[Fact]
 	public void BarrackBuysForGoldAndRefunds()
@@ -294,7 +294,7 @@ public class EconomyTests
 		Assert.Equal(0, barrack.finishTimestamp);
 	}
 
-	// J12: lost islands pay a daily bonus at 04:00: the first look only sets the stamp, a passed
+	// Lost islands pay a daily bonus at 04:00: the first look only sets the stamp, a passed
 	// stamp pays essence, tokens (as gems) and shards, then moves to the next 04:00.
 	[Fact]
 	public void LandBonusIsPaidOncePerDay()
@@ -332,7 +332,7 @@ public class EconomyTests
 		}).Count;
 	}
 
-	// J17: a normal craft pays 1000 gold and may fail; a failure charges the altar, which raises
+	// A normal craft pays 1000 gold and may fail; a failure charges the altar, which raises
 	// the chance, lights more pillar nodes and is kept over a restart.
 	[Fact]
 	public void CraftThatFailsChargesTheAltar()

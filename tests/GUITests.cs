@@ -6,8 +6,8 @@ using Xunit;
 using static Boot;
 
 /// <summary>
-/// The GUI from the started game (J15 to J22, J27): the windows, popups, menus, messages, resource
-/// bars, floating elements and the unit list of the spawned view, through their own methods.
+/// The GUI from the started game: the windows, popups, menus, messages, resource bars, floating
+/// elements and the unit list of the spawned view, through their own methods.
 /// </summary>
 public class GUITests
 {
@@ -60,10 +60,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J15 BARRACK WINDOW
+	// BARRACK WINDOW
 	//----------------------------------
 
-	// J15: a barrack's window lists the units; an icon's click hires one for gold into the queue,
+	// A barrack's window lists the units; an icon's click hires one for gold into the queue,
 	// whose wait and Finish price show; its pop shows in the open window, and the icon's dismiss
 	// button takes it off again.
 	[Fact]
@@ -145,7 +145,7 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J16 HERO WINDOW
+	// HERO WINDOW
 	//----------------------------------
 
 	static PHero NewHero(int level)
@@ -157,7 +157,7 @@ public class GUITests
 		return hero;
 	}
 
-	// J16: the hero camp opens its hero; a crystal dragged from the bag onto the hero adds its bonus.
+	// The hero camp opens its hero; a crystal dragged from the bag onto the hero adds its bonus.
 	[Fact]
 	public void HeroWindowEquipsACrystalFromTheBag()
 	{
@@ -218,10 +218,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J17 CRYSTAL SHOP
+	// CRYSTAL SHOP
 	//----------------------------------
 
-	// J17: the altar opens the crystal shop with its prices and chance; drops work across bags (a
+	// The altar opens the crystal shop with its prices and chance; drops work across bags (a
 	// crystal dragged onto the altar's taken slot swaps with it), an empty slot starts no drag,
 	// and Destroy gives the crystal's remains.
 	[Fact]
@@ -261,10 +261,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J18 POPUPS
+	// POPUPS
 	//----------------------------------
 
-	// J18: settings toggle the sounds and keep them in PlayerPrefs; the popup closes after its tween.
+	// Settings toggle the sounds and keep them in PlayerPrefs; the popup closes after its tween.
 	[Fact]
 	public void SettingsPopupTogglesSoundsAndCloses()
 	{
@@ -370,10 +370,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J19 SCROLL MENU
+	// SCROLL MENU
 	//----------------------------------
 
-	// J19: the scroll opens with the asked buttons (closing the paper dialog), its buttons call
+	// The scroll opens with the asked buttons (closing the paper dialog), its buttons call
 	// their handlers, closing hides it and the fade panel goes off half a second later.
 	[Fact]
 	public void ScrollMenuShowsButtonsAndHides()
@@ -407,10 +407,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J20 MESSAGES
+	// MESSAGES
 	//----------------------------------
 
-	// J20: a message is localized and coloured in the next slot and fades out after 2 s.
+	// A message is localized and coloured in the next slot and fades out after 2 s.
 	[Fact]
 	public void MessagesShowAndFadeOut()
 	{
@@ -432,10 +432,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J21 RESOURCE BARS
+	// RESOURCE BARS
 	//----------------------------------
 
-	// J21: a resource's bar tweens its number and bar to what the player holds (on Production's
+	// A resource's bar tweens its number and bar to what the player holds (on Production's
 	// tick, or at once from SpawnResourceParticles), pumping its icon.
 	[Fact]
 	public void ResourceBarFollowsTheResources()
@@ -488,7 +488,7 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J22 FLOATING ELEMENTS
+	// FLOATING ELEMENTS
 	//----------------------------------
 
 	static List<T> Elements<T>() where T : FloatingElement
@@ -496,7 +496,7 @@ public class GUITests
 		return new List<T>(FloatingGUI.instance.GetComponentsInChildren<T>(true));
 	}
 
-	// J22: a number floats up, fades and goes back to its pool, which hands it out again.
+	// A number floats up, fades and goes back to its pool, which hands it out again.
 	[Fact]
 	public void FloatingNumberFadesBackToItsPool()
 	{
@@ -616,10 +616,10 @@ public class GUITests
 	}
 
 	//----------------------------------
-	// J27 UNIT LIST
+	// UNIT LIST
 	//----------------------------------
 
-	// J27: the unit list grows to 10 from its first item; a click on the first three reports its
+	// The unit list grows to 10 from its first item; a click on the first three reports its
 	// unit type, others report nothing.
 	[Fact]
 	public void UnitListReportsTheClickedType()

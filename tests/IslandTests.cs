@@ -3,8 +3,8 @@ using System.Globalization;
 using UnityEngine;
 using Xunit;
 
-// Island tools (J24), copy of an object (J26), tap forwarding (J28) and the units' own rules, on
-// objects built as an island scene would hold them.
+// Island tools, copy of an object, tap forwarding and the units' own rules, on objects built as
+// an island scene would hold them.
 public class IslandTests : System.IDisposable
 {
 	// Nothing these tests set up (the Static asset, definitions, profile items) stays behind for
@@ -64,7 +64,6 @@ public class IslandTests : System.IDisposable
 		return Child(tile.transform, "look", Vector3.zero).AddComponent<SpriteRenderer>();
 	}
 
-	// J24
 	[Fact]
 	public void DoGridSnapsTilesAndStylesWallsByNeighbours()
 	{
@@ -223,7 +222,7 @@ public class IslandTests : System.IDisposable
 		return a;
 	}
 
-	// J24: unit roll
+	// Unit roll
 	[Fact]
 	public void RandomiseUnitsSetsUpAGuardedGroup()
 	{
@@ -279,7 +278,6 @@ public class IslandTests : System.IDisposable
 		Assert.Equal(UnitTeam.Defenders, swordman.team);
 	}
 
-	// J26
 	[Fact]
 	public void CopyObjectsGivesTheTargetTheSourcesComponentsValuesAndChildren()
 	{
@@ -321,7 +319,6 @@ public class IslandTests : System.IDisposable
 		Assert.Equal(1, source.transform.childCount);
 	}
 
-	// J28
 	[Fact]
 	public void TapsBubbleUpToTheAltar()
 	{

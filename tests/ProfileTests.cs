@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 /// <summary>
 /// The profile (PItem types, both save models, DataLoader), prices, upgrade rules, the bag, the
-/// registries and Player's defaults (J2, J3 local part, J4, J8, J10, J13, J14, J30).
+/// registries and Player's defaults.
 /// </summary>
 public class ProfileTests : IDisposable
 {
@@ -179,7 +179,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J4_ProfileRoundTripsByBothModels()
+	public void ProfileRoundTripsByBothModels()
 	{
 		Fresh();
 		Story(2, 2);
@@ -208,7 +208,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_StartWithEmptyProfileMakesANewPlayer()
+	public void StartWithEmptyProfileMakesANewPlayer()
 	{
 		Fresh();
 		Story(2, 3, 1);
@@ -226,7 +226,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_StartRestoresTheSavedProfile()
+	public void StartRestoresTheSavedProfile()
 	{
 		Fresh();
 		Story(2, 2);
@@ -246,7 +246,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J2_ProfileWithoutProgressIsResetToTheDefault()
+	public void ProfileWithoutProgressIsResetToTheDefault()
 	{
 		Fresh();
 		Story(2, 2);
@@ -269,7 +269,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J3_PauseAndQuitSaveTheProfileAndClearEmptiesIt()
+	public void PauseAndQuitSaveTheProfileAndClearEmptiesIt()
 	{
 		Fresh();
 		Story(2);
@@ -295,7 +295,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J8_Prices()
+	public void Prices()
 	{
 		Fresh();
 		Story(2, 2, 2);
@@ -321,7 +321,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J10_UpgradeAvailabilityFromTheDefinitions()
+	public void UpgradeAvailabilityFromTheDefinitions()
 	{
 		Fresh();
 		Story(2, 2);
@@ -364,7 +364,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J13_BagHoldsFifteenCrystals()
+	public void BagHoldsFifteenCrystals()
 	{
 		Fresh();
 		Bag bag = new Bag();
@@ -394,7 +394,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J14_Registries()
+	public void Registries()
 	{
 		Fresh();
 		Assert.Equal(1, Data.GetNewID());
@@ -432,7 +432,7 @@ public class ProfileTests : IDisposable
 	}
 
 	[Fact]
-	public void J30_PlayerDefaults()
+	public void PlayerDefaults()
 	{
 		Fresh();
 		PPlayer.resources = new Dictionary<ResourceType, int>();

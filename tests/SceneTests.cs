@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-// Loading screen (J5), scene change (J6), navigation grid (J7), story progress (J9) and the defence
-// battle (J23). Scenes are not written: each test registers the objects its scene holds.
+// Loading screen, scene change, navigation grid, story progress and the defence battle. Scenes are
+// not written: each test registers the objects its scene holds.
 public class SceneTests
 {
 	// The started game, once its loading screen is done.
@@ -19,7 +19,6 @@ public class SceneTests
 		return (T)Object.FindObjectOfType(typeof(T));
 	}
 
-	// J5
 	[Fact]
 	public void LoadingScreenLoadsTheInitialSceneAndFadesOut()
 	{
@@ -49,7 +48,6 @@ public class SceneTests
 		Assert.False(screen);
 	}
 
-	// J6
 	[Fact]
 	public void SceneChangeClosesCloudsLoadsTheSceneAndHandsItTheParam()
 	{
@@ -85,7 +83,6 @@ public class SceneTests
 		Assert.Same(back, explore.param);
 	}
 
-	// J7
 	[Fact]
 	public void NavigationGridIsSizedFromGroundCollidersAndAreasAreMarked()
 	{
@@ -126,7 +123,6 @@ public class SceneTests
 		Assert.Equal(Vector3.zero, grid.center);
 	}
 
-	// J9
 	[Fact]
 	public void StoryProgressFollowsTheRulesAndVictoriesCount()
 	{
@@ -219,7 +215,6 @@ public class SceneTests
 		Assert.Equal("NewCity", Application.loadedLevelName);
 	}
 
-	// J23
 	[Fact]
 	public void DefenceTutorialWinsTheFirstBattleAndGoesBackToTheCity()
 	{

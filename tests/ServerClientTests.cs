@@ -3,8 +3,8 @@ using ClientServerCommunication;
 using UnityEngine;
 using Xunit;
 
-// The game's server client (issue 7): profile upload (J3), PvP opponents (J11) and the defence
-// rating (J23, in SceneTests), reaching the in-process server stand-in.
+// The game's server client: profile upload, PvP opponents and the defence rating (in SceneTests),
+// reaching the in-process server stand-in.
 public class ServerClientTests
 {
 	static string udid;
