@@ -30,8 +30,8 @@ public class DefenseSManager : BattleSManager {
 		if (victory && generator.spaceToCover > 0) {
 			generator.getReward();
 
-			if(PPlayer.scenariosUnlock.ContainsKey(global::Player.looseStamp))
-				PPlayer.scenariosUnlock[global::Player.looseStamp] = Production.currentTimestamp + 21600 + 1800; //loose stamp  + 6 hours + 0.5 h
+			if(PPlayer.scenariosUnlock.ContainsKey(Player.looseStamp))
+				PPlayer.scenariosUnlock[Player.looseStamp] = Production.currentTimestamp + Player.deIslingTime + Player.TDWaitTime; //loose stamp  + 6 hours + 0.5 h
 		}
 
 		if (uManager == null)

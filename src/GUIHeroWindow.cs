@@ -135,7 +135,7 @@ public class GUIHeroWindow : Window
 		levelLabel.Localize();
 		levelLabel.text = string.Format(levelLabel.text, lv);
 
-		if ((hero.data as CityUnitData).ID == 85)
+		if ((hero.data as CityUnitData).ID == (int)ID.Enchantress)
 		{
 			banners[0].sprite2D = bannersSprites[1];
 			banners[1].sprite2D = bannersSprites[1];
@@ -166,9 +166,8 @@ public class GUIHeroWindow : Window
 			{
 				if (p != null)
 				{
-					// Only artifacts with id 130 add to defense, using the value for their upgrade
-					// level.
-					if (p.id == 130)
+					// Only health crystals add to defense, using the value for their upgrade level.
+					if (p.id == (int)ID.Crystal_Health)
 						defBonus += (Data.GetByID(p.id) as ArtData).value[p.level];
 				}
 			}
@@ -192,9 +191,8 @@ public class GUIHeroWindow : Window
 			{
 				if (p != null)
 				{
-					// Only artifacts with id 131 add to attack, using the value for their upgrade
-					// level.
-					if (p.id == 131)
+					// Only attack crystals add to attack, using the value for their upgrade level.
+					if (p.id == (int)ID.Crystal_Attack)
 						bonusAtkPower += (Data.GetByID(p.id) as ArtData).value[p.level];
 				}
 			}

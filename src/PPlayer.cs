@@ -118,7 +118,7 @@ public class PPlayer : PData
 
         name = string.Empty;
         // Empty bags, as OnLoad sizes them.
-        bag = new Bag { art = new PArt[15] };
+        bag = new Bag { art = new PArt[Bag.artLimit] };
         tbag = new Bag { art = new PArt[1] };
     }
 
@@ -165,7 +165,7 @@ public class PPlayer : PData
         tbag = _tbag;
         
         // The main bag gets 15 slots and the PvP bag 1; Bag.fixSize pads both to 15 when used.
-        if (bag.art == null) bag.art = new PArt[15];
+        if (bag.art == null) bag.art = new PArt[Bag.artLimit];
         if (tbag.art == null) tbag.art = new PArt[1];
 
         // Fills in resources added after a save was made, so lookups never miss them.

@@ -574,7 +574,7 @@ public class Player : MonoBehaviour
 		EnumDictionary bonus = countPVPBonus();
 		if (bonus.Count != 0)
 		{
-			PBuilding land = PItem.GetAll<PBuilding>().Find((PBuilding x) => { return x.data.getID() == 127; });
+			PBuilding land = PItem.GetAll<PBuilding>().Find((PBuilding x) => { return x.data.getID() == (int)ID.Headquarters; });
 			bool showFlyingParticles = land != null;
 			Vector3 endPoint = new Vector3(2, 0, 2);
 			if (showFlyingParticles)

@@ -643,9 +643,9 @@ public class PopupGUI : MonoBehaviour
 		int max = ad.value[art.level] * 2;
 		int cur = CrystalCraft.currentValue(ad, art);
 		int next = CrystalCraft.upgradedValue(ad, art);
-		// Effect sprites are indexed from ID 130, so an artifact ID of 135 uses index 5. IDs below
-		// 130 are out of range.
-		upgradeStat.Set(GUIManager.instance.artEffectSprites[ad.ID - 130], 
+		// Effect sprites are indexed from Crystal_Health (130), so an artifact ID of 135 uses index 5.
+		// IDs below 130 are out of range.
+		upgradeStat.Set(GUIManager.instance.artEffectSprites[ad.ID - (int)ID.Crystal_Health], 
 		                string.Empty,
 		                cur, next, max, Localization.Get("gui_" + (ID)ad.ID + "_upgrade"),
 		                true);		

@@ -56,13 +56,13 @@ public class UnitRoll : MonoBehaviour {
 			if(a.data == null) a.Deserialize();
 			
 			//1. GOLDENEYE
-			if(a.data.ID == 1 || a.data.ID == 2 || a.data.ID == 3 || a.data.ID == 97) {
+			if(a.data.ID == (int)ID.GoblinMelee || a.data.ID == (int)ID.GoblinRanged || a.data.ID == (int)ID.Orc || a.data.ID == (int)ID.Shaman) {
 				a.resourceType = ResourceType.Gold;
-				if(a.data.ID == 3 || a.data.ID == 97)
+				if(a.data.ID == (int)ID.Orc || a.data.ID == (int)ID.Shaman)
 					a.amount = 10;
 				else a.amount = 5;
 			//2. EXTERMINATE
-			} else if(a.data.ID == 4) {
+			} else if(a.data.ID == (int)ID.Troll) {
 				a.resourceType = ResourceType.Stone;
 				a.amount = 5;
 			}
@@ -103,13 +103,13 @@ public class UnitRoll : MonoBehaviour {
 		foreach(Attacker a in attackers) {
 			if(a.data == null) a.Deserialize();
 			//1. GOLDENEYE
-			if(a.data.ID == 1 || a.data.ID == 2 || a.data.ID == 3 || a.data.ID == 97) {
+			if(a.data.ID == (int)ID.GoblinMelee || a.data.ID == (int)ID.GoblinRanged || a.data.ID == (int)ID.Orc || a.data.ID == (int)ID.Shaman) {
 				a.resourceType = ResourceType.Gold;
-				if(a.data.ID == 3 || a.data.ID == 97)
+				if(a.data.ID == (int)ID.Orc || a.data.ID == (int)ID.Shaman)
 					a.amount = 10;
 				else a.amount = 5;
 			//2. EXTERMINATE
-			} else if(a.data.ID == 4) {
+			} else if(a.data.ID == (int)ID.Troll) {
 				a.resourceType = ResourceType.Stone;
 				a.amount = 5;
 			}

@@ -305,7 +305,7 @@ public class EconomyTests
 		PPlayer.pvpEnemies[4] = new PvpInfo { udid = "b", elo = -1 };
 		PPlayer.pvpEnemies[9] = new PvpInfo { udid = "c", elo = -1 };
 		PPlayer.pvpEnemies[20] = new PvpInfo { udid = "d", elo = -1 };
-		new PBuilding { id = 127, level = 1, pos = new Vector3(4, 0, 4) };
+		new PBuilding { id = (int)ID.Headquarters, level = 1, pos = new Vector3(4, 0, 4) };
 
 		Assert.False(Player.pvpBonusReady);
 		double next = PPlayer.scenariosUnlock[Player.landBonusStamp];

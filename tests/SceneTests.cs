@@ -248,7 +248,7 @@ public class SceneTests
 		WinWave(d);
 		Assert.Equal(320, PPlayer.resources[ResourceType.RatingTD]);
 		Assert.Equal(320, PPlayer.episodeProgress[-255]);
-		Assert.True(PPlayer.scenariosUnlock[Player.looseStamp] >= stamp + 21600 + 1800);
+		Assert.True(PPlayer.scenariosUnlock[Player.looseStamp] >= stamp + Player.deIslingTime + Player.TDWaitTime);
 		AssertBackInTheCity();
 	}
 
