@@ -64,7 +64,7 @@ public class DataLoader : MonoBehaviour
         // values.
         if (PItem.GetAll<PPlayer>().Count == 0)
         {
-            PPlayer player = new PPlayer();
+            new PPlayer();
             PPlayer.firstInit();
         }
         Onliner.sendStat(string.Empty);

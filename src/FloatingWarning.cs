@@ -15,7 +15,7 @@ public class FloatingWarning : FloatingElement
 	{
 		base.Awake();
 		
-		alphaTweener = GetComponent<TweenAlpha>() as TweenAlpha;
+		alphaTweener = GetComponent<TweenAlpha>();
 	}
 	
 	public void Set(string key, MonoBehaviour mb)

@@ -121,15 +121,15 @@ public class GUIArtshopWindow : Window
                 // Filled slots get drag-start, drag-end and drop handlers plus a click handler;
                 // empty slots get no drag-start and no click handler, so they can receive a drop
                 // but cannot start a drag.
-                slot.Set(i, new DraggableGUIItem.EventHandler(OnDragStart), new DraggableGUIItem.EventHandler(OnDragEnd), new DraggableGUIItem.EventHandler(OnDrop));
+                slot.Set(i, OnDragStart, OnDragEnd, OnDrop);
                 ArtData artData = artDataList.Find(delegate (ArtData a) { return a.ID == bag.art[i].id; });
                 // The icon is chosen by artifact level, so the level must be a valid index into
                 // artData.icon.
-                slot.Set(artData.icon[bag.art[i].level], bag.art[i].grade, bag, new DraggableGUIItem.EventHandler(ArtifactInfo));
+                slot.Set(artData.icon[bag.art[i].level], bag.art[i].grade, bag, ArtifactInfo);
             }
             else
             {
-                slot.Set(i, null, new DraggableGUIItem.EventHandler(OnDragEnd), new DraggableGUIItem.EventHandler(OnDrop));
+                slot.Set(i, null, OnDragEnd, OnDrop);
                 slot.Set(null, 0, bag, null);
             }
         }
@@ -138,13 +138,13 @@ public class GUIArtshopWindow : Window
         bag = PPlayer.tbag;
         if (bag.art[0] != null)
         {
-            destructionSlot.Set(0, new DraggableGUIItem.EventHandler(OnDragStart), new DraggableGUIItem.EventHandler(OnDragEnd), new DraggableGUIItem.EventHandler(OnDrop));
+            destructionSlot.Set(0, OnDragStart, OnDragEnd, OnDrop);
             ArtData artData = artDataList.Find(delegate (ArtData a) { return a.ID == bag.art[0].id; });
-            destructionSlot.Set(artData.icon[bag.art[0].level], bag.art[0].grade, bag, new DraggableGUIItem.EventHandler(ArtifactInfo));
+            destructionSlot.Set(artData.icon[bag.art[0].level], bag.art[0].grade, bag, ArtifactInfo);
         }
         else
         {
-            destructionSlot.Set(0, null, new DraggableGUIItem.EventHandler(OnDragEnd), new DraggableGUIItem.EventHandler(OnDrop));
+            destructionSlot.Set(0, null, OnDragEnd, OnDrop);
             destructionSlot.Set(null, 0, bag, null);
         }
 

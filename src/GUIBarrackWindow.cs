@@ -283,7 +283,7 @@ public void OrderUnitRefresh(int newAmount = 1)
             cachedBarrackUnitsCount += unit.amount * (ut.data as MeleeData).hireRoom;
             index++;
         }
-        trainingMenuToggle.value = (arrayCount == 0) ? false : true; // sets the clickable button to true or false
+        trainingMenuToggle.value = arrayCount != 0; // sets the clickable button to true or false
         if (isStateEmpty && trainingMenuToggle.value)
         {
             trainingUnitsPanel.animation.Play();
@@ -381,7 +381,6 @@ public void OrderUnitRefresh(int newAmount = 1)
 
     private void CompleteQueueConfirm()
     {
-        PBarrack pb = currentBuilding.pData as PBarrack;
         Production.instance.CompleteAllQueues((currentBuilding as Barrack).index);
         RefreshAvailableUnits();
         RefreshUnitsQueue();

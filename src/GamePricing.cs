@@ -64,9 +64,6 @@ public static class GamePricing
 		if(time <= 0)
 			return 0;
 		
-		// This value is computed but not used in the returned price.
-		float divideEnd = timeDiv * Mathf.Clamp( time*time/(300*300), 1, 2);
-		
 		// Price is (time/75)^1.25, e.g. 750 s gives 10^1.25, about 17.8.
 		return Mathf.Exp( timeCounter * Mathf.Log(time/timeDiv) );
 		

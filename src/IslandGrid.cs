@@ -176,12 +176,12 @@ public class IslandGrid : MonoBehaviour {
 				
 				if((int)ordering[z] % 2 == 0) {
 					if((int)ordering[uz] % 2 == 1)
-						mes.y = Mathf.Min(mes.y, (float)sides[ordering[uz]][int.MinValue]);
-					else mes.x = Mathf.Max(mes.x, (float)-sides[ordering[uz]][int.MinValue]);
+						mes.y = Mathf.Min(mes.y, sides[ordering[uz]][int.MinValue]);
+					else mes.x = Mathf.Max(mes.x, -sides[ordering[uz]][int.MinValue]);
 				} else {
 					if((int)ordering[uz] % 2 == 1)
-						mes.y = Mathf.Min(mes.y, (float)sides[ordering[uz]][int.MaxValue]);
-					else mes.x = Mathf.Max(mes.x, (float)-sides[ordering[uz]][int.MaxValue]);
+						mes.y = Mathf.Min(mes.y, sides[ordering[uz]][int.MaxValue]);
+					else mes.x = Mathf.Max(mes.x, -sides[ordering[uz]][int.MaxValue]);
 				}
 			}
 			

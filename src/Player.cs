@@ -582,14 +582,14 @@ public class Player : MonoBehaviour
 			foreach (var it in bonus)
 			{
 				ResourceType rt = (ResourceType)it.Key;
-				Production.AddToPlayer(rt, (int)it.Value);
+				Production.AddToPlayer(rt, it.Value);
 				if (showFlyingParticles)
 				{
 					// Flying resource particles are shown only for types up to Gem in the enum.
 					// Every type still gets a floating number.
 					if (rt <= ResourceType.Gem)
-						GUIManager.instance.SpawnResourceParticles(endPoint, (int)it.Value, rt, false);
-					FloatingGUI.instance.ShowNumber((int)it.Value, GUIManager.resourceColors[rt], endPoint);
+						GUIManager.instance.SpawnResourceParticles(endPoint, it.Value, rt, false);
+					FloatingGUI.instance.ShowNumber(it.Value, GUIManager.resourceColors[rt], endPoint);
 				}
 			}
 		}

@@ -63,10 +63,8 @@ public class Serializer : ScriptableObject
     }
     
     public static T deserialize<T>(byte[] obj) {
-        T _obj;
         MemoryStream ms = new MemoryStream(obj);
-        _obj = ProtoBuf.Serializer.Deserialize<T>(ms);
-        return _obj;
+        return ProtoBuf.Serializer.Deserialize<T>(ms);
     }
     
     public static String SerializePlayer()
@@ -93,8 +91,7 @@ public class Serializer : ScriptableObject
         // Clearing first matters because deserializing registers each new item through the PItem
         // constructor.
         if (clearCurrent) PItem.RemoveAll();
-        Serializer loaded = new Serializer();
-        loaded = ProtoBuf.Serializer.Deserialize<Serializer>(ms);
+        Serializer loaded = ProtoBuf.Serializer.Deserialize<Serializer>(ms);
         // OnLoad runs only when clearing, so with clearCurrent false the statics stay as they
         // were.
         if (loaded != null && loaded.PItems != null && clearCurrent)

@@ -53,7 +53,6 @@ public class Utils {
                 if (!checkedFrom.Contains(fromComponent)) {
                     if (toComponent.GetType() == fromComponent.GetType()) {
                         checkedFrom.Add(fromComponent);
-                        var type = fromComponent.GetType();
 
                         // Transform, SpriteRenderer, BoxCollider and Animation get hand-picked
                         // members; other types fall through to a copy of every public field and
