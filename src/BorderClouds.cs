@@ -42,8 +42,8 @@ public class BorderClouds : MonoBehaviour {
 	/// The tapped altar's ID is treated as already on, since its own state may not have changed yet
 	/// when the event fires.
 	/// </summary>
-	public void check (int dummy) {
-		ignore = dummy;
+	public void check (int tappedID) {
+		ignore = tappedID;
 		check();
 		ignore = -1;
 	}

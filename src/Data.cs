@@ -13,9 +13,9 @@ using UnityEngine;
     public static int GetNewID() {
         List<Data> datas = Item.GetAll<Data>();
         int max = 0;
-        for (int q = datas.Count, w = 0; w < q; w++) {
-            if (datas[w].ID > max) {
-                max = datas[w].ID;
+        for (int count = datas.Count, i = 0; i < count; i++) {
+            if (datas[i].ID > max) {
+                max = datas[i].ID;
             }
         }
         max++;

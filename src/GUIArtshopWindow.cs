@@ -265,18 +265,18 @@ public class GUIArtshopWindow : Window
         ArtData attributes = aData.Find(delegate (ArtData b) { return (b.ID == artifact.id); });
         // Stays -1 when there is no upgrade price or no essence entry, and that marks the artifact
         // as not upgradable.
-        int goldUpgradePrice = -1;
+        int essenceUpgradePrice = -1;
         EnumDictionary priceList = CrystalCraft.getUpgradePrice(artifact);
         if (priceList != null)
         {
-            if (!priceList.TryGetValue(ResourceType.Essence, out goldUpgradePrice)) goldUpgradePrice = -1;
+            if (!priceList.TryGetValue(ResourceType.Essence, out essenceUpgradePrice)) essenceUpgradePrice = -1;
         }
         // Upgradable only below the last level in attributes.value and only when an essence price
         // exists.
-        bool upgradable = artifact.level < attributes.value.Length - 1 && goldUpgradePrice != -1;
+        bool upgradable = artifact.level < attributes.value.Length - 1 && essenceUpgradePrice != -1;
         if (upgradable)
         {
-            PopupGUI.instance.ShowUpgrade(attributes, artifact, delegate () { CrystalCraft.tryGrade(artifact, refreshFunc); }, goldUpgradePrice);
+            PopupGUI.instance.ShowUpgrade(attributes, artifact, delegate () { CrystalCraft.tryGrade(artifact, refreshFunc); }, essenceUpgradePrice);
         }
         else
         {
@@ -311,13 +311,13 @@ public class GUIArtshopWindow : Window
             return;
         }
 
-        InventorySlot child = (InventorySlot)currentDrag;
-        InventorySlot parent = (InventorySlot)d;
+        InventorySlot source = (InventorySlot)currentDrag;
+        InventorySlot target = (InventorySlot)d;
         // Swapping works across bags, for example between the inventory and the destruction slot,
         // and dropping a slot onto itself changes nothing.
-        PArt temp = parent.bag.art[parent.index];
-        parent.bag.art[parent.index] = child.bag.art[child.index];
-        child.bag.art[child.index] = temp;
+        PArt temp = target.bag.art[target.index];
+        target.bag.art[target.index] = source.bag.art[source.index];
+        source.bag.art[source.index] = temp;
 
         // currentDrag is cleared without calling Show on the source slot; RefreshLabels re-sets
         // the slots first.

@@ -153,8 +153,8 @@ public void OrderUnitRefresh(int newAmount = 1)
         pendingUnit = ut;
         // Assumes a stack for this unit exists; the dismiss handler is set only when the amount is
         // above zero.
-        int i = (currentBuilding as Barrack).pData.units.Find(delegate (PUnitStack u) { return u.id == ut.ID; }).amount;
-        PopupGUI.instance.ShowUnitDismissRange(ut, UnitDismissConfirm, i, null);
+        int amount = (currentBuilding as Barrack).pData.units.Find(delegate (PUnitStack u) { return u.id == ut.ID; }).amount;
+        PopupGUI.instance.ShowUnitDismissRange(ut, UnitDismissConfirm, amount, null);
     }
 
     // for confrimation upon finalizing unit dismissal, if the remaining is zero,
@@ -248,11 +248,11 @@ public void OrderUnitRefresh(int newAmount = 1)
         foreach (CityMeleeData ut in uDatas)
         {
             PUnitStack pustack = pb.units.Find(delegate (PUnitStack u) { return u.id == ut.ID; });
-            int i = pustack != null ? pustack.amount : 0;
-            bool s = Player.checkProgress(ut.appear);
-            ((UnitIcon)aUnitIcons[index]).SetUnitIcon(index, i, ut.activIcon, ut, OrderUnit, UnitInfo, true, s, null, false,
-                i > 0 ? UnitDismiss : (UnitIcon.EventHandler)null);
-            cachedBarrackUnitsCount += i * (ut.data as MeleeData).hireRoom;
+            int amount = pustack != null ? pustack.amount : 0;
+            bool unlocked = Player.checkProgress(ut.appear);
+            ((UnitIcon)aUnitIcons[index]).SetUnitIcon(index, amount, ut.activIcon, ut, OrderUnit, UnitInfo, true, unlocked, null, false,
+                amount > 0 ? UnitDismiss : (UnitIcon.EventHandler)null);
+            cachedBarrackUnitsCount += amount * (ut.data as MeleeData).hireRoom;
             index++;
         }
     }
@@ -351,10 +351,10 @@ public void OrderUnitRefresh(int newAmount = 1)
             return;
 
         int maxHireRoom = Production.GetBarrackCapacity(currentBuilding.pData as PBarrack),
-            hireRoomLeft = Production.GetBarrackUnitAmount(currentBuilding.pData as PBarrack);
+            hireRoomTaken = Production.GetBarrackUnitAmount(currentBuilding.pData as PBarrack);
         // Replaces the value computed by the refresh methods, so the label shows
         // GetBarrackUnitAmount.
-        cachedBarrackUnitsCount = hireRoomLeft;
+        cachedBarrackUnitsCount = hireRoomTaken;
 
         // The navigation buttons appear only when more than one barrack is available.
         GUIManager.scrollMenu.ShowPrevNext(Production.availableBarracksAmount > 1);

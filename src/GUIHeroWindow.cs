@@ -77,14 +77,14 @@ public class GUIHeroWindow : Window
 		{
 			// Slot i is usable once numArtSlots at the hero's level exceeds i; for example, with
 			// numArtSlots {1,2,4} at level 2, slots 0 and 1 are usable and slot 2 is locked.
-			bool isMaxLevel = data.numArtSlots[hero.level - 1] > i;
+			bool unlocked = data.numArtSlots[hero.level - 1] > i;
 
 			if (playerBag.art[i] != null)
 			{
 				slots[i].Set(i, OnDragStart, OnDragEnd, OnDrop);
 
 				ArtData ad = artifactDatas.Find(a => a.ID == playerBag.art[i].id);
-				slots[i].Set(ad.icon[playerBag.art[i].level], playerBag.art[i].grade, playerBag, isMaxLevel, ArtifactInfo);
+				slots[i].Set(ad.icon[playerBag.art[i].level], playerBag.art[i].grade, playerBag, unlocked, ArtifactInfo);
 
 
 			}
@@ -92,7 +92,7 @@ public class GUIHeroWindow : Window
 			{
 				int heroLevelUnlock = 0;
 
-				if (!isMaxLevel)
+				if (!unlocked)
 				{
 					// Locked slots show the first level whose slot count exceeds i, as a 1-based
 					// level; with {1,2,4}, slot 2 unlocks at level 3. The value stays 0 if no
@@ -114,7 +114,7 @@ public class GUIHeroWindow : Window
 					slots[i].Set(i, null, OnDragEnd, OnDrop);
 				}
 
-				slots[i].Set(null, heroLevelUnlock, playerBag, isMaxLevel, null);
+				slots[i].Set(null, heroLevelUnlock, playerBag, unlocked, null);
 			}
 		}
 

@@ -53,8 +53,8 @@ public class GUIList : MonoBehaviour {
 	private void AddNewItem()
 	{
 		// Clones Items[0], so growing an empty list throws; clones are not reparented here.
-		GUIListItem temporal = Instantiate(Items[0]) as GUIListItem;
-		Items.Add(temporal);
+		GUIListItem newItem = Instantiate(Items[0]) as GUIListItem;
+		Items.Add(newItem);
 
 	}
 	

@@ -86,7 +86,7 @@ public class Serializer : ScriptableObject
     {
         // Restores missing '=' padding before decoding. Input that is still not valid base64
         // throws.
-        byte[] buffer = Convert.FromBase64String(EncodeBase64(base64string));
+        byte[] buffer = Convert.FromBase64String(PadBase64(base64string));
         MemoryStream ms = new MemoryStream(buffer);
         // Clearing first matters because deserializing registers each new item through the PItem
         // constructor.
@@ -108,7 +108,7 @@ public class Serializer : ScriptableObject
     /// <summary>
     /// Pads to a multiple of 4 with '='. Example: a length of 10 becomes 12.
     /// </summary>
-    public static string EncodeBase64(string data)
+    public static string PadBase64(string data)
     {
         string base64EncodedStr = data;
         if (base64EncodedStr.Length % 4 > 0)
