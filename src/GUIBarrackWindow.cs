@@ -91,33 +91,33 @@ public class GUIBarrackWindow : Window
         }
     }
 
-// an event handler upon clicking a unit item
-public void OrderUnit(CityMeleeData ut)
-{
-    pendingUnit = ut;
-    PBarrack barrack = currentBuilding.pData as PBarrack;
-    // The free room is divided by the room one unit needs; integer division already truncates, so
-    // FloorToInt changes nothing. For example, capacity 20 with 13 used and 3 room per unit gives
-    // 2.
-    int amount = Mathf.FloorToInt((Production.GetBarrackCapacity(barrack) - Production.GetBarrackUnitAmount(barrack)) / (ut.data as MeleeData).hireRoom);
-    if (amount > 0)
+    // an event handler upon clicking a unit item
+    public void OrderUnit(CityMeleeData ut)
     {
-        OrderUnitRefresh();
+        pendingUnit = ut;
+        PBarrack barrack = currentBuilding.pData as PBarrack;
+        // The free room is divided by the room one unit needs; integer division already truncates,
+        // so FloorToInt changes nothing. For example, capacity 20 with 13 used and 3 room per unit
+        // gives 2.
+        int amount = Mathf.FloorToInt((Production.GetBarrackCapacity(barrack) - Production.GetBarrackUnitAmount(barrack)) / (ut.data as MeleeData).hireRoom);
+        if (amount > 0)
+        {
+            OrderUnitRefresh();
+        }
+        else
+        {
+            TextGUI.instance.ShowMessage("gui_warning_nobarrackcapacity");
+        }
     }
-    else
-    {
-        TextGUI.instance.ShowMessage("gui_warning_nobarrackcapacity");
-    }
-}
 
-// this function is refreshed upon buying increment
-public void OrderUnitRefresh(int newAmount = 1)
-{
-    PBarrack barrack = currentBuilding.pData as PBarrack;
-    int amount = Mathf.FloorToInt((Production.GetBarrackCapacity(barrack) - Production.GetBarrackUnitAmount(barrack)) / (pendingUnit.data as MeleeData).hireRoom);
-    // The room is recomputed here because this method also runs when the amount is raised.
-    Production.instance.PayForUnits(OrderUnitConfirm, OrderUnitCancel, amount, pendingUnit, newAmount);
-}
+    // this function is refreshed upon buying increment
+    public void OrderUnitRefresh(int newAmount = 1)
+    {
+        PBarrack barrack = currentBuilding.pData as PBarrack;
+        int amount = Mathf.FloorToInt((Production.GetBarrackCapacity(barrack) - Production.GetBarrackUnitAmount(barrack)) / (pendingUnit.data as MeleeData).hireRoom);
+        // The room is recomputed here because this method also runs when the amount is raised.
+        Production.instance.PayForUnits(OrderUnitConfirm, OrderUnitCancel, amount, pendingUnit, newAmount);
+    }
 
     // called when a unit order is confirmed and processed through payment check with sufficiency conditions, called by popup
     private void OrderUnitConfirm(int amount)
