@@ -112,7 +112,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::PItem item in items)
             {
-                // .embed --> PItems
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 // With AsReference, an item that repeats in the list is written once and later
                 // occurrences point back to it. UseConstructor runs the normal constructor when
@@ -134,12 +133,10 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::Serializer();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // .embed
                         List<global::PItem> items = obj.PItems;
                         List<global::PItem> oldItems = items;
                         if (items == null)
                         {
-                            // default/null Constructor
                             items = new List<global::PItem>();
                         }
 
@@ -152,7 +149,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         List<global::PItem> newItems = ReferenceEquals(oldItems, items) ? null : items;
                         if (newItems != null)
                         {
@@ -210,7 +206,6 @@ public sealed class GameDataSerializer : TypeModel
                         // This is how a value starts as PItem and ends as the concrete class.
                         if (obj != null && !(obj is global::PData))
                         {
-                            // new root
                             global::PData root = new global::PData();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PItem)ProtoReader.Merge(reader, obj, root);
@@ -284,7 +279,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PUnit))
                         {
-                            // new root
                             global::PUnit root = new global::PUnit();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PData)ProtoReader.Merge(reader, obj, root);
@@ -298,7 +292,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PPlayer))
                         {
-                            // new root
                             global::PPlayer root = new global::PPlayer();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PData)ProtoReader.Merge(reader, obj, root);
@@ -312,7 +305,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PScenario))
                         {
-                            // new root
                             global::PScenario root = new global::PScenario();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PData)ProtoReader.Merge(reader, obj, root);
@@ -326,7 +318,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PArt))
                         {
-                            // new root
                             global::PArt root = new global::PArt();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PData)ProtoReader.Merge(reader, obj, root);
@@ -396,7 +387,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PExploreScenario))
                         {
-                            // new root
                             global::PExploreScenario root = new global::PExploreScenario();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PScenario)ProtoReader.Merge(reader, obj, root);
@@ -451,7 +441,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::System.Boolean enemy in enemies)
             {
-                // .item
                 ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(enemy, writer);
             }
@@ -462,7 +451,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::System.Boolean item in looted)
             {
-                // .item
                 ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(item, writer);
             }
@@ -473,9 +461,7 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::AltarState road in roads)
             {
-                // .item
                 ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
-                // enum
                 switch (road)
                 {
                     case global::AltarState.empty:
@@ -513,7 +499,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::System.Boolean building in buildings)
             {
-                // .item
                 ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
                 ProtoWriter.WriteBoolean(building, writer);
             }
@@ -584,7 +569,6 @@ public sealed class GameDataSerializer : TypeModel
                         List<global::System.Boolean> oldEnemies = enemies;
                         if (enemies == null)
                         {
-                            // default/null Constructor
                             enemies = new List<global::System.Boolean>();
                         }
 
@@ -612,7 +596,6 @@ public sealed class GameDataSerializer : TypeModel
                             ProtoReader.EndSubItem(token, reader);
                         }
 
-                        // After
                         List<global::System.Boolean> newEnemies = ReferenceEquals(oldEnemies, enemies) ? null : enemies;
                         if (newEnemies != null)
                         {
@@ -632,7 +615,6 @@ public sealed class GameDataSerializer : TypeModel
                         List<global::System.Boolean> oldLooted = looted;
                         if (looted == null)
                         {
-                            // default/null Constructor
                             looted = new List<global::System.Boolean>();
                         }
 
@@ -655,7 +637,6 @@ public sealed class GameDataSerializer : TypeModel
                             ProtoReader.EndSubItem(token, reader);
                         }
 
-                        // After
                         List<global::System.Boolean> newLooted = ReferenceEquals(oldLooted, looted) ? null : looted;
                         if (newLooted != null)
                         {
@@ -675,7 +656,6 @@ public sealed class GameDataSerializer : TypeModel
                         List<global::AltarState> oldRoads = roads;
                         if (roads == null)
                         {
-                            // default/null Constructor
                             roads = new List<global::AltarState>();
                         }
 
@@ -687,7 +667,6 @@ public sealed class GameDataSerializer : TypeModel
                             int fieldNumber = reader.FieldNumber;
                             do
                             {
-                                // enum: Read
                                 int number = reader.ReadInt32();
                                 switch (number)
                                 {
@@ -713,7 +692,6 @@ public sealed class GameDataSerializer : TypeModel
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             while (ProtoReader.HasSubValue(WireType.Variant, reader))
                             {
-                                // enum: Read
                                 int number = reader.ReadInt32();
                                 switch (number)
                                 {
@@ -735,7 +713,6 @@ public sealed class GameDataSerializer : TypeModel
                             ProtoReader.EndSubItem(token, reader);
                         }
 
-                        // After
                         List<global::AltarState> newRoads = ReferenceEquals(oldRoads, roads) ? null : roads;
                         if (newRoads != null)
                         {
@@ -788,7 +765,6 @@ public sealed class GameDataSerializer : TypeModel
                         List<global::System.Boolean> oldBuildings = buildings;
                         if (buildings == null)
                         {
-                            // default/null Constructor
                             buildings = new List<global::System.Boolean>();
                         }
 
@@ -811,7 +787,6 @@ public sealed class GameDataSerializer : TypeModel
                             ProtoReader.EndSubItem(token, reader);
                         }
 
-                        // After
                         List<global::System.Boolean> newBuildings = ReferenceEquals(oldBuildings, buildings) ? null : buildings;
                         if (newBuildings != null)
                         {
@@ -859,7 +834,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::System.Int32, global::System.Int32> entry in unitGrades)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -880,7 +854,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::ResourceType, global::System.Int32> entry in resources)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(6, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -893,7 +866,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::System.Int32, global::System.Int32> entry in episodeProgress)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(7, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -906,7 +878,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::System.String, global::PScenario> entry in savedScenarios)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(8, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -919,7 +890,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::TutorialLines, global::System.Boolean> entry in tutorialComplete)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(9, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -932,7 +902,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::System.String, global::System.Double> entry in scenariosUnlock)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(10, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -1025,17 +994,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::System.Int32, global::System.Int32> oldUnitGrades = unitGrades;
                         if (unitGrades == null)
                         {
-                            // default/null Constructor
                             unitGrades = new Dictionary<global::System.Int32, global::System.Int32>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::System.Int32, global::System.Int32> entry = new KeyValuePair<global::System.Int32, global::System.Int32>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::System.Int32, global::System.Int32> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1044,7 +1010,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::System.Int32, global::System.Int32> newUnitGrades = ReferenceEquals(oldUnitGrades, unitGrades) ? null : unitGrades;
                         if (newUnitGrades != null)
                         {
@@ -1085,17 +1050,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::ResourceType, global::System.Int32> oldResources = resources;
                         if (resources == null)
                         {
-                            // default/null Constructor
                             resources = new Dictionary<global::ResourceType, global::System.Int32>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::ResourceType, global::System.Int32> entry = new KeyValuePair<global::ResourceType, global::System.Int32>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::ResourceType, global::System.Int32> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1104,7 +1066,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::ResourceType, global::System.Int32> newResources = ReferenceEquals(oldResources, resources) ? null : resources;
                         if (newResources != null)
                         {
@@ -1123,17 +1084,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::System.Int32, global::System.Int32> oldEpisodeProgress = episodeProgress;
                         if (episodeProgress == null)
                         {
-                            // default/null Constructor
                             episodeProgress = new Dictionary<global::System.Int32, global::System.Int32>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::System.Int32, global::System.Int32> entry = new KeyValuePair<global::System.Int32, global::System.Int32>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::System.Int32, global::System.Int32> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1142,7 +1100,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::System.Int32, global::System.Int32> newEpisodeProgress = ReferenceEquals(oldEpisodeProgress, episodeProgress) ? null : episodeProgress;
                         if (newEpisodeProgress != null)
                         {
@@ -1161,17 +1118,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::System.String, global::PScenario> oldSavedScenarios = savedScenarios;
                         if (savedScenarios == null)
                         {
-                            // default/null Constructor
                             savedScenarios = new Dictionary<global::System.String, global::PScenario>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::System.String, global::PScenario> entry = new KeyValuePair<global::System.String, global::PScenario>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::System.String, global::PScenario> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1180,7 +1134,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::System.String, global::PScenario> newSavedScenarios = ReferenceEquals(oldSavedScenarios, savedScenarios) ? null : savedScenarios;
                         if (newSavedScenarios != null)
                         {
@@ -1199,17 +1152,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::TutorialLines, global::System.Boolean> oldTutorialComplete = tutorialComplete;
                         if (tutorialComplete == null)
                         {
-                            // default/null Constructor
                             tutorialComplete = new Dictionary<global::TutorialLines, global::System.Boolean>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::TutorialLines, global::System.Boolean> entry = new KeyValuePair<global::TutorialLines, global::System.Boolean>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::TutorialLines, global::System.Boolean> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1218,7 +1168,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::TutorialLines, global::System.Boolean> newTutorialComplete = ReferenceEquals(oldTutorialComplete, tutorialComplete) ? null : tutorialComplete;
                         if (newTutorialComplete != null)
                         {
@@ -1237,17 +1186,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::System.String, global::System.Double> oldScenariosUnlock = scenariosUnlock;
                         if (scenariosUnlock == null)
                         {
-                            // default/null Constructor
                             scenariosUnlock = new Dictionary<global::System.String, global::System.Double>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::System.String, global::System.Double> entry = new KeyValuePair<global::System.String, global::System.Double>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::System.String, global::System.Double> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -1256,7 +1202,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::System.String, global::System.Double> newScenariosUnlock = ReferenceEquals(oldScenariosUnlock, scenariosUnlock) ? null : scenariosUnlock;
                         if (newScenariosUnlock != null)
                         {
@@ -1294,7 +1239,6 @@ public sealed class GameDataSerializer : TypeModel
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             global::PvpInfo enemy = null;
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             int enemyField;
@@ -1320,7 +1264,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // Init
                         int oldLength = existing != null ? existing.Length : 0;
                         // Worked size: with no existing array and 4 entries read, oldLength is 0
                         // and result has length 4.
@@ -1329,7 +1272,6 @@ public sealed class GameDataSerializer : TypeModel
                             existing.CopyTo(result, 0);
                         list.CopyTo(result, oldLength);
 
-                        // After
                         if (result != null)
                         {
                             obj._pvpEnemies = result;
@@ -1459,7 +1401,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PUniqueUnit))
                         {
-                            // new root
                             global::PUniqueUnit root = new global::PUniqueUnit();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PUnit)ProtoReader.Merge(reader, obj, root);
@@ -1473,7 +1414,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PUnitStack))
                         {
-                            // new root
                             global::PUnitStack root = new global::PUnitStack();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PUnit)ProtoReader.Merge(reader, obj, root);
@@ -1487,7 +1427,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PHero))
                         {
-                            // new root
                             global::PHero root = new global::PHero();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PUnit)ProtoReader.Merge(reader, obj, root);
@@ -1595,7 +1534,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PBuilding))
                         {
-                            // new root
                             global::PBuilding root = new global::PBuilding();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PUniqueUnit)ProtoReader.Merge(reader, obj, root);
@@ -1706,7 +1644,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PBarrack))
                         {
-                            // new root
                             global::PBarrack root = new global::PBarrack();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1720,7 +1657,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PLab))
                         {
-                            // new root
                             global::PLab root = new global::PLab();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1734,7 +1670,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PCastle))
                         {
-                            // new root
                             global::PCastle root = (global::PCastle)BclHelpers.GetUninitializedObject(typeof(global::PCastle));
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1748,7 +1683,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PMageTower))
                         {
-                            // new root
                             global::PMageTower root = new global::PMageTower();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1762,7 +1696,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PMine))
                         {
-                            // new root
                             global::PMine root = new global::PMine();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1776,7 +1709,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PStore))
                         {
-                            // new root
                             global::PStore root = new global::PStore();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1790,7 +1722,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         if (obj != null && !(obj is global::PHeroCamp))
                         {
-                            // new root
                             global::PHeroCamp root = new global::PHeroCamp();
                             ProtoReader.NoteObject(root, reader);
                             obj = (global::PBuilding)ProtoReader.Merge(reader, obj, root);
@@ -1827,7 +1758,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::PUnitStack unit in units)
             {
-                // .embed --> units
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 BclHelpers.WriteNetObject(unit, writer, 19, BclHelpers.NetObjectOptions.AsReference | BclHelpers.NetObjectOptions.UseConstructor);
             }
@@ -1838,7 +1768,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::PUnitStack unit in queue)
             {
-                // .embed --> queue
                 ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                 // This uses the same reference tracking as units. A stack shared between the two
                 // lists is stored once and resolved to a single object on load.
@@ -1866,12 +1795,10 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::PBarrack();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // .embed
                         List<global::PUnitStack> units = obj.units;
                         List<global::PUnitStack> oldUnits = units;
                         if (units == null)
                         {
-                            // default/null Constructor
                             units = new List<global::PUnitStack>();
                         }
 
@@ -1885,7 +1812,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         List<global::PUnitStack> newUnits = ReferenceEquals(oldUnits, units) ? null : units;
                         if (newUnits != null)
                         {
@@ -1900,12 +1826,10 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::PBarrack();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // .embed
                         List<global::PUnitStack> queue = obj.queue;
                         List<global::PUnitStack> oldQueue = queue;
                         if (queue == null)
                         {
-                            // default/null Constructor
                             queue = new List<global::PUnitStack>();
                         }
 
@@ -1916,7 +1840,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         List<global::PUnitStack> newQueue = ReferenceEquals(oldQueue, queue) ? null : queue;
                         if (newQueue != null)
                         {
@@ -1960,7 +1883,6 @@ public sealed class GameDataSerializer : TypeModel
         // A type value outside the table throws here, which stops the whole save.
         global::ResourceType value = obj.type;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (value)
         {
             case global::ResourceType.None:
@@ -2014,7 +1936,6 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::PStore();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // enum: Read
                         {
                             int number = reader.ReadInt32();
                             switch (number)
@@ -2083,7 +2004,6 @@ public sealed class GameDataSerializer : TypeModel
 
         global::ResourceType value = obj.type;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (value)
         {
             case global::ResourceType.None:
@@ -2149,7 +2069,6 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::PMine();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // enum: Read
                         {
                             int number = reader.ReadInt32();
                             switch (number)
@@ -2313,7 +2232,6 @@ public sealed class GameDataSerializer : TypeModel
         global::PHero hero = obj.hero;
         if (hero != null)
         {
-            // .embed --> hero
             ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
             // The hero uses reference tracking, so a hero that is also stored elsewhere through
             // net-object fields is restored as one shared instance.
@@ -2333,7 +2251,6 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::PHeroCamp();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // .embed --> hero
                         global::PHero hero = (global::PHero)BclHelpers.ReadNetObject(obj.hero, reader, 19, typeof(global::PHero), BclHelpers.NetObjectOptions.AsReference | BclHelpers.NetObjectOptions.UseConstructor);
                         if (hero != null) obj.hero = hero;
                     }
@@ -2450,11 +2367,9 @@ public sealed class GameDataSerializer : TypeModel
                             ProtoReader.EndSubItem(token, reader);
                         }
 
-                        // Init
                         int[] availableSpells = new int[spells.Count];
                         spells.CopyTo(availableSpells, 0);
 
-                        // After
                         if (availableSpells != null)
                         {
                             obj.availableSpells = availableSpells;
@@ -2820,7 +2735,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (global::PUnitStack unitStack in casulates)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(unitStack, writer);
                 // Stacks are written as full PItem subtype chains so that the PItem-based Read can
@@ -2835,7 +2749,6 @@ public sealed class GameDataSerializer : TypeModel
         {
             foreach (KeyValuePair<global::ResourceType, global::System.Single> entry in resources)
             {
-                // .embed
                 ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                 SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                 GameDataSerializer.Write(entry, writer);
@@ -2860,19 +2773,16 @@ public sealed class GameDataSerializer : TypeModel
                             obj = new global::SwagInfo();
                             ProtoReader.NoteObject(obj, reader);
                         }
-                        // .embed
                         List<global::PUnitStack> casulates = obj.casulates;
                         List<global::PUnitStack> oldCasulates = casulates;
                         if (casulates == null)
                         {
-                            // default/null Constructor
                             casulates = new List<global::PUnitStack>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             global::PItem item = null;
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             // Entries are read through the PItem root and then cast. A stored item
@@ -2885,7 +2795,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         List<global::PUnitStack> newCasulates = ReferenceEquals(oldCasulates, casulates) ? null : casulates;
                         if (newCasulates != null)
                         {
@@ -2904,17 +2813,14 @@ public sealed class GameDataSerializer : TypeModel
                         Dictionary<global::ResourceType, global::System.Single> oldResources = resources;
                         if (resources == null)
                         {
-                            // default/null Constructor
                             resources = new Dictionary<global::ResourceType, global::System.Single>();
                         }
 
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             KeyValuePair<global::ResourceType, global::System.Single> entry = new KeyValuePair<global::ResourceType, global::System.Single>();
 
-                            // .embed
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             KeyValuePair<global::ResourceType, global::System.Single> item = Read(entry, reader);
                             ProtoReader.EndSubItem(token, reader);
@@ -2923,7 +2829,6 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // After
                         Dictionary<global::ResourceType, global::System.Single> newResources = ReferenceEquals(oldResources, resources) ? null : resources;
                         if (newResources != null)
                         {
@@ -3006,7 +2911,6 @@ public sealed class GameDataSerializer : TypeModel
                         int fieldNumber = reader.FieldNumber;
                         do
                         {
-                            // .item
                             global::PArt art = null;
                             SubItemToken token = ProtoReader.StartSubItem(reader);
                             int artField;
@@ -3015,7 +2919,6 @@ public sealed class GameDataSerializer : TypeModel
                             {
                                 if (artField == 1)
                                 {
-                                    // embedded message
                                     global::PArt current = art;
                                     SubItemToken artToken = ProtoReader.StartSubItem(reader);
                                     // Read goes through the PItem root, so the stored subtype
@@ -3034,14 +2937,12 @@ public sealed class GameDataSerializer : TypeModel
                         }
                         while (reader.TryReadFieldHeader(fieldNumber));
 
-                        // Init
                         int oldLength = existing != null ? existing.Length : 0;
                         global::PArt[] result = new global::PArt[oldLength + list.Count];
                         if (oldLength != 0)
                             existing.CopyTo(result, 0);
                         list.CopyTo(result, oldLength);
 
-                        // After
                         if (result != null)
                         {
                             obj.art = result;
@@ -3075,7 +2976,6 @@ public sealed class GameDataSerializer : TypeModel
     {
         global::ID key = obj.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (key)
         {
             case global::ID.None:
@@ -3367,7 +3267,6 @@ public sealed class GameDataSerializer : TypeModel
             {
                 case 1:
                     {
-                        // enum: Read
                         int number = reader.ReadInt32();
                         // This initial value never reaches the result. Every valid number
                         // overwrites it and any other number throws.
@@ -3667,7 +3566,6 @@ public sealed class GameDataSerializer : TypeModel
     private static void Write(in global::ResourceType obj, ProtoWriter writer)
     {
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (obj)
         {
             case global::ResourceType.None:
@@ -3710,7 +3608,6 @@ public sealed class GameDataSerializer : TypeModel
     }
     private static global::ResourceType Read(in global::ResourceType obj, ProtoReader reader)
     {
-        // enum: Read
         int number = reader.ReadInt32();
         // Every accepted number assigns result, so the initial value is returned only if
         // ThrowEnumException returns without throwing.
@@ -3798,7 +3695,6 @@ public sealed class GameDataSerializer : TypeModel
     {
         global::ResourceType key = obj.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (key)
         {
             case global::ResourceType.None:
@@ -3854,7 +3750,6 @@ public sealed class GameDataSerializer : TypeModel
             {
                 case 1:
                     {
-                        // enum: Read
                         int number = reader.ReadInt32();
                         global::ResourceType type = ResourceType.Essence;
                         switch (number)
@@ -3955,7 +3850,6 @@ public sealed class GameDataSerializer : TypeModel
                     {
                         global::PScenario current = value;
 
-                        // embedded message
                         SubItemToken token = ProtoReader.StartSubItem(reader);
                         // A null value from the entry starts a fresh object, and the subtype tags
                         // inside decide its class.
@@ -3979,7 +3873,6 @@ public sealed class GameDataSerializer : TypeModel
     {
         global::TutorialLines key = obj.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (key)
         {
             case global::TutorialLines.gender:
@@ -4030,7 +3923,6 @@ public sealed class GameDataSerializer : TypeModel
             {
                 case 1:
                     {
-                        // enum: Read
                         int number = reader.ReadInt32();
                         global::TutorialLines line = TutorialLines.gender;
                         switch (number)
@@ -4128,7 +4020,6 @@ public sealed class GameDataSerializer : TypeModel
     private static void Write(in global::AltarState obj, ProtoWriter writer)
     {
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (obj)
         {
             case global::AltarState.empty:
@@ -4147,7 +4038,6 @@ public sealed class GameDataSerializer : TypeModel
     }
     private static global::AltarState Read(in global::AltarState obj, ProtoReader reader)
     {
-        // enum: Read
         int number = reader.ReadInt32();
         global::AltarState result = AltarState.empty;
         switch (number)
@@ -4171,7 +4061,6 @@ public sealed class GameDataSerializer : TypeModel
     {
         global::ResourceType key = obj.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (key)
         {
             case global::ResourceType.None:
@@ -4227,7 +4116,6 @@ public sealed class GameDataSerializer : TypeModel
             {
                 case 1:
                     {
-                        // enum: Read
                         int number = reader.ReadInt32();
                         global::ResourceType type = ResourceType.Essence;
                         switch (number)
@@ -4289,7 +4177,6 @@ public sealed class GameDataSerializer : TypeModel
     private static void Write(in global::ID obj, ProtoWriter writer)
     {
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (obj)
         {
             case global::ID.None:
@@ -4566,7 +4453,6 @@ public sealed class GameDataSerializer : TypeModel
     }
     private static global::ID Read(in global::ID obj, ProtoReader reader)
     {
-        // enum: Read
         int number = reader.ReadInt32();
         global::ID result = ID.Archmage;
         switch (number)
@@ -4847,7 +4733,6 @@ public sealed class GameDataSerializer : TypeModel
     private static void Write(in global::TutorialLines obj, ProtoWriter writer)
     {
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
-        // enum
         switch (obj)
         {
             case global::TutorialLines.gender:
@@ -4881,7 +4766,6 @@ public sealed class GameDataSerializer : TypeModel
     }
     private static global::TutorialLines Read(in global::TutorialLines obj, ProtoReader reader)
     {
-        // enum: Read
         int number = reader.ReadInt32();
         global::TutorialLines result = TutorialLines.gender;
         switch (number)
